@@ -1,0 +1,22 @@
+public class BlackmanDefaultHeroSkin : HeroSkin
+{
+    public BlackmanDefaultHeroSkin(ShootBehaviour shootBehaviour, string Id, HeroType heroType) : base(shootBehaviour, Id, heroType)
+    {
+        //皮肤模型
+        heroSkin = "Default";
+
+        string heroName = heroType.ToString();
+
+        //死亡音效                
+        dieSound = heroType + "_die";
+        //换弹音效
+        reloadSound = heroType + "_reload";
+        //命中头部音效
+        headHitSound = heroType + "_headhit";
+    }
+
+    public override HeroSkill GetHeroSkill()
+    {
+        return new BlackmanLightShieldSkill(shootBehaviour, "Blackman_001");
+    }
+}

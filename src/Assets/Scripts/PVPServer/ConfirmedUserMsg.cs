@@ -1,0 +1,6 @@
+public class ConfirmedUserMsg
+{
+    public string stateCode;
+
+    public string value;
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+/// <summary>
+/// 角色属性
+/// </summary>
+
+public class FiremagicHeroProperty : Hero
+{
+    public FiremagicHeroProperty()
+    {
+        heroType = HeroType.Firemagic;
+
+        url = "Hero/" + heroType;
+
+        aimSpeed = 20;
+
+        preloadNum = 2;
+
+        firePoint = new Vector3(0, -0.1f, 0);
+    }
+}

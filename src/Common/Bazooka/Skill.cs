@@ -1,0 +1,7 @@
+namespace Bazooka
+{
+    public class Skill
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace Blackman
+{
+    public class Skill
+    {
+
+    }
+}

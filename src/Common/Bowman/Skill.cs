@@ -1,0 +1,6 @@
+namespace Bowman
+{
+    public class Skill
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Clown
+{
+    public class Skill
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Firemagic
+{
+    public class Skill
+    {
+    }
+}

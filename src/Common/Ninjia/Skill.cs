@@ -1,0 +1,6 @@
+namespace Ninjia
+{
+    public class Skill
+    {
+    }
+}

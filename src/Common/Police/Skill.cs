@@ -1,0 +1,6 @@
+namespace Police
+{
+    public class Skill
+    {
+    }
+}

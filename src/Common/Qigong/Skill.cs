@@ -1,0 +1,6 @@
+namespace Qigong
+{
+    public class Skill
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Revolver
+{
+    public class Skill
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SHero
+{
+    public class Skill
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sniper
+{
+    public class Skill
+    {
+    }
+}

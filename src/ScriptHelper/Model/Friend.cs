@@ -1,0 +1,10 @@
+using ProtoBuf;
+using System.Collections.Generic;
+
+namespace Define
+{
+	public class FriendList
+	{
+		public List<Friend> friendList;
+	}
+}

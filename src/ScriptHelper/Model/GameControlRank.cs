@@ -1,0 +1,15 @@
+namespace Define
+{
+	public class GameControlRank
+	{
+		public string winer;
+
+		public string loser;
+
+		public string state;
+
+		public string value;
+
+		public string DeviceUniqueIdentifier;
+	}
+}

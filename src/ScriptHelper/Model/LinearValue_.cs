@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Define
+{
+	[ProtoContract]
+	public class LinearValue_
+	{
+		[ProtoMember(1)]
+		public short BSP;
+	}
+}

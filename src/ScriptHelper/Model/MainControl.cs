@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Define
+{
+	public class MainControl
+	{
+		public string OnlyCode;
+
+		public string ServerUUID;
+	}
+}

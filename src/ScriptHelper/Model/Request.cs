@@ -1,0 +1,7 @@
+namespace Define
+{
+	public class Request
+	{
+		public byte[] bys;
+	}
+}
