@@ -1,0 +1,32 @@
+// The host's part: where the assets are, the scenes in build order, the server stand-in, and the first scene.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Host
+{
+    /// <summary>The game's src/Assets folder, found upwards from the working folder or the program's folder.</summary>
+    public static string AssetsPath()
+    {
+        foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+        {
+            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+            {
+                string candidate = Path.Combine(dir.FullName, "src", "Assets");
+                if (Directory.Exists(candidate)) return candidate;
+            }
+        }
+        throw new DirectoryNotFoundException("src/Assets not found");
+    }
+
+    /// <summary>Boots the game: a fresh engine, the scenes registered, the first scene loaded.</summary>
+    public static void Start()
+    {
+        Engine.Reset();
+        Application.dataPath = AssetsPath();
+        PlayerPrefs.Load(null);
+        Scenes.Register();
+        Engine.LoadSceneNow("Login");
+        Engine.Step();
+    }
+}

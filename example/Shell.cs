@@ -1,0 +1,147 @@
+// The typed commands of the start: show [path], click <path>, type <path> <text>, slide <path> <value>,
+// key <KeyCode> [frames], wait <frames>, quit. A path is GameObject names joined by '/'.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class Shell
+{
+    readonly TextWriter output;
+
+    public Shell(TextWriter output) { this.output = output; }
+
+    /// <summary>Runs one command line; false on quit.</summary>
+    public bool Run(string line)
+    {
+        string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0 || parts[0].StartsWith("#")) return true;
+        try
+        {
+            switch (parts[0])
+            {
+                case "quit":
+                    return false;
+                case "show":
+                    Show(parts.Length > 1 ? line.Trim().Substring(5).Trim() : null);
+                    break;
+                case "click":
+                    Click(Need(Rest(line)));
+                    Engine.Step();
+                    break;
+                case "type":
+                    Type(parts);
+                    Engine.Step();
+                    break;
+                case "slide":
+                    Need(parts[1]).GetComponent<Slider>().value = float.Parse(parts[2]);
+                    Engine.Step();
+                    break;
+                case "key":
+                    var key = (KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true);
+                    int frames = parts.Length > 2 ? int.Parse(parts[2]) : 1;
+                    Input.Press(key);
+                    Engine.Run(frames);
+                    Input.Release(key);
+                    Engine.Step();
+                    break;
+                case "wait":
+                    Engine.Run(parts.Length > 1 ? int.Parse(parts[1]) : 1);
+                    break;
+                default:
+                    output.WriteLine("unknown command: " + parts[0]);
+                    break;
+            }
+        }
+        catch (Exception e)
+        {
+            output.WriteLine("error: " + e.Message);
+        }
+        return true;
+    }
+
+    static string Rest(string line)
+    {
+        string t = line.Trim();
+        int i = t.IndexOf(' ');
+        return i < 0 ? "" : t.Substring(i + 1).Trim();
+    }
+
+    void Type(string[] parts)
+    {
+        GameObject go = Need(parts[1]);
+        go.GetComponent<InputField>().Type(parts.Length > 2 ? parts[2] : "");
+    }
+
+    /// <summary>The active object at a path of names from a root object.</summary>
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Trim('/').Split('/');
+        foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+        {
+            if (root.name != names[0]) continue;
+            Transform t = names.Length == 1 ? root.transform : root.transform.Find(string.Join("/", names.Skip(1)));
+            if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+        }
+        return null;
+    }
+
+    static GameObject Need(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) throw new ArgumentException("no active object at " + path);
+        return go;
+    }
+
+    /// <summary>A click as a player makes it: the button or toggle answers, else the pointer handlers.</summary>
+    public static void Click(GameObject go)
+    {
+        var button = go.GetComponent<Button>();
+        if (button != null)
+        {
+            if (!button.Click()) throw new InvalidOperationException(go.name + " is not interactable");
+            return;
+        }
+        var toggle = go.GetComponent<Toggle>();
+        if (toggle != null)
+        {
+            toggle.Click();
+            return;
+        }
+        var data = new PointerEventData { pointerPress = go };
+        bool any = ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+        any |= ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+        any |= ExecuteEvents.Execute<IPointerClickHandler>(go, data, (h, d) => h.OnPointerClick((PointerEventData)d));
+        if (!any) throw new InvalidOperationException(go.name + " takes no click");
+    }
+
+    void Show(string path)
+    {
+        if (path == null)
+        {
+            output.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+                if (root.activeSelf) Print(root, root.name, 0);
+        }
+        else Print(Need(path), path, 0);
+    }
+
+    void Print(GameObject go, string path, int depth)
+    {
+        string extra = "";
+        var text = go.GetComponent<Text>();
+        if (text != null && !string.IsNullOrEmpty(text.text)) extra += " \"" + text.text.Replace("\n", "\\n") + "\"";
+        var input = go.GetComponent<InputField>();
+        if (input != null) extra += " [input: \"" + input.text + "\"]";
+        if (go.GetComponent<Button>() != null) extra += " [button]";
+        var toggle = go.GetComponent<Toggle>();
+        if (toggle != null) extra += toggle.isOn ? " [toggle on]" : " [toggle off]";
+        var slider = go.GetComponent<Slider>();
+        if (slider != null) extra += " [slider " + slider.value + "]";
+        output.WriteLine(new string(' ', depth * 2) + path + extra);
+        foreach (Transform child in go.transform)
+            if (child.gameObject.activeSelf) Print(child.gameObject, path + "/" + child.name, depth + 1);
+    }
+}

@@ -1,0 +1,17 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class StartTests
+{
+    [Fact]
+    public void BootsIntoTheLoginScene()
+    {
+        Host.Start();
+        var output = new StringWriter();
+        new Shell(output).Run("show");
+        Assert.StartsWith("scene Login", output.ToString());
+    }
+}
