@@ -245,7 +245,7 @@ namespace UnityEngine
     {
         /// <summary>Set by the start: the game's src/Assets folder.</summary>
         public static string dataPath = "Assets";
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static int targetFrameRate = -1;
@@ -260,7 +260,7 @@ namespace UnityEngine
 
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
-        public static bool isEditor { get { return false; } }
+        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor; } }
 
         public static bool QuitRequested { get; private set; }
 

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LitJson;
 using Newtonsoft.Json;
 using Define;
-using ReClass;
 
 
 

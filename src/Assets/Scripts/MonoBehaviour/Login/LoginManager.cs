@@ -1,0 +1,35 @@
+// Missing from the first commit: the Login scene's controller. It loads the language, owns the scene's panels
+// (activation, naming, the start button) and enters the main menu from the start button.
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class LoginManager : MonoBehaviour
+{
+    public static LoginManager Instance;
+
+    public static bool isLogoEnding;
+
+    public GameObject ActiveAccountPanel;
+
+    public GameObject startbtn;
+
+    public GameObject RenamePanel;
+
+    void Awake()
+    {
+        Instance = this;
+        Multilingual.Load(this);
+    }
+
+    void Start()
+    {
+        startbtn.GetComponent<Button>().onClick.AddListener(OnStartClick);
+        isLogoEnding = true;
+    }
+
+    public void OnStartClick()
+    {
+        SceneManager.LoadScene("New Scene");
+    }
+}
