@@ -1,5 +1,5 @@
 // Missing from the first commit: the toast messages (a pool of SingleToust from the Resources prefab "Toust",
-// shown on the persistent canvas), as JumpText does for floating texts.
+// shown on the scene's canvas), as JumpText does for floating texts.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,14 +11,7 @@ public static class Toust
 
     private static Transform Canvas
     {
-        get
-        {
-            if (DontDestroyCanvas.Instance != null)
-            {
-                return DontDestroyCanvas.Instance.transform;
-            }
-            return GameObject.Find("Canvas").transform;
-        }
+        get { return GameObject.Find("Canvas").transform; }
     }
 
     private static SingleToust GetFreeToust()
