@@ -92,7 +92,7 @@ public class UserMsgSendAndReceive : MonoBehaviour {
                 AllInfo landData = new AllInfo();
                 landData.OnlyCode = userLandAllMsg.OnlyCode;
                 landData.OtherAttribute = SystemInfo.deviceUniqueIdentifier;
-                string data = Define.DataZip.Serialize<AllInfo>(landData);
+                byte[] data = Define.DataZip.Serialize<AllInfo>(landData);
 
                 StartCoroutine(UploadData.Upload("LOGIN", data));
 
@@ -479,7 +479,7 @@ public class UserMsgSendAndReceive : MonoBehaviour {
             landData.OnlyCode = userLandAllMsg.OnlyCode;
             landData.OtherAttribute = SystemInfo.deviceUniqueIdentifier;
 
-            string data = Define.DataZip.Serialize<AllInfo>(landData);
+            byte[] data = Define.DataZip.Serialize<AllInfo>(landData);
             StartCoroutine(UploadData.Upload("LOGIN", data));
         }
 
