@@ -8,6 +8,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float fieldOfView = 60f;
+        public float nearClipPlane = 0.3f;
         public float orthographicSize = 5f;
         public bool orthographic;
         public float depth;

@@ -65,6 +65,18 @@ public enum HitBody
     OutBox
 }
 
+public enum PropType
+{
+    GOLDCOIN,
+    ENERGY,
+    HERO,
+    SKIN,
+    WEAPON,
+    TOWER,
+    TITLE,
+    PROP
+}
+
 namespace Define
 {
     [ProtoContract]
@@ -176,6 +188,20 @@ namespace Define
         WEAPON,
         TOWER,
         TITLE
+    }
+
+    public enum ShopCode
+    {
+        BUY,
+        FRESH,
+        GOLDFRESH,
+        ADFRESH
+    }
+
+    public enum Page
+    {
+        SHOP,
+        SUPPLYPAGE
     }
 
     public enum WeaponState

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataBuff;
 using System; //引入命名空间
 
 public static class Purchease
@@ -56,7 +55,7 @@ public static class Purchease
         int Cost = int.Parse(Define.Json.GetValue("Talent", "ID", ID, "Coin"));
         if (TalentPanelManager.TPM != null)
         {
-            if (TalentPanelManager.TPM.Selected.SelectedTar.Location == TalentLocation.Main)
+            if (TalentPanelManager.TPM.Selected.SelectedTar.Location == TalentIcon.TalentPos.List)
             {
                 TalentPanelManager.TPM.Selected.SelectedTar.isTiming = true;
             }
