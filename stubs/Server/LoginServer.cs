@@ -66,8 +66,9 @@ namespace ServerStandIn
             return Success(account, account.UserCode);
         }
 
-        // The answer carries no user code: RegBackHandle then goes back to the login page (IsBan "0"); the
-        // user code reaches the client when it logs in.
+        // The answer carries no user code; the user code reaches the client when it logs in. An account made on
+        // the register page (it sends the device id) awaits its activation code (IsBan "-1": RegBackHandle opens
+        // the activation panel); a guest's (quick start sends none) is active at once (IsBan "0").
         ConfirmedUserMsg Register(UserLandMessage message)
         {
             if (string.IsNullOrEmpty(message.Account) || string.IsNullOrEmpty(message.Password))
@@ -82,7 +83,7 @@ namespace ServerStandIn
             account.Name = message.Account;
             account.Password = message.Password;
             account.UserCode = Guid.NewGuid().ToString("N");
-            account.IsBan = "0";
+            account.IsBan = string.IsNullOrEmpty(message.OnlyCode) ? "0" : "-1";
             Accounts.Add(account.Name, account);
             Players.Add(account.UserCode, NewPlayer.Create(account.UserCode, nextPlayerId++));
             return Success(account, string.Empty);
@@ -131,6 +132,7 @@ namespace ServerStandIn
             }
             account.Active = true;
             account.ActiveCode = message.Password;
+            account.IsBan = "0";
             return Success(account, account.UserCode);
         }
 
