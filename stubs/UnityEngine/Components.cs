@@ -161,9 +161,13 @@ namespace UnityEngine
             public float startSpeed { get; set; }
 
             public float simulationSpeed { get; set; }
+
+            public float startLifetimeMultiplier { get { return system.lifetimeValue; } set { system.lifetimeValue = value; } }
         }
 
         internal float durationValue = 1f;
+
+        internal float lifetimeValue = 5f;
         internal bool loopValue;
         internal Color color = Color.white;
         public bool isPlaying { get; private set; }

@@ -468,7 +468,7 @@ public class NoviceGuideController : MonoBehaviour
                 SpecialTipsShow(PlayerAndAiState.Fire3, false);
                 break;
             case NoviceStep.Fire3:
-                ((NoviceAI.IdleAiState)noviceGuideAlMove.aiStateManager.GetAiStateBase(AIState.Idle)).isExecute = true;
+                ((AI.NoviceAI.IdleAiState)noviceGuideAlMove.aiStateManager.GetAiStateBase(AIState.Idle)).isExecute = true;
                 break;
             case NoviceStep.ExChangeHero:
                 CreateStepEffect("UI_Click", new Vector3(6.8f, 0, 60), new Vector3(0, 180, 0));
