@@ -1,4 +1,3 @@
-using Combat;
 using Newtonsoft.Json;
 using ProtoBuf;
 using System;

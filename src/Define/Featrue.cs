@@ -66,7 +66,7 @@ namespace Define
                     name = longstring + name;
                 }
 
-                Data_Weapon dw = Excel2Json.Data.Weapon[type][name];
+                Data_Weapon dw = Data.Weapon[type][name];
 
                 return dw.P_BaseAtk_B + Base_P * dw.P_BaseAtk_BR + (dw.P_BaseAtk_S + dw.P_BaseAtk_SR * Slope_P) * value;
             }

@@ -1,4 +1,3 @@
-using MyCustomMath;
 using Newtonsoft.Json;
 using ProtoBuf;
 using System;

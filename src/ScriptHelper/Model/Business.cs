@@ -1,7 +1,6 @@
 using ProtoBuf;
 using PVPServer.share.Logic;
 using System.Collections.Generic;
-using Useful;
 
 namespace Define
 {

@@ -382,7 +382,7 @@ namespace Define
         /// </summary>  
         /// <param name="model">obj</param>  
         /// <returns>byte[]</returns>  
-        public static byte[] Serialize<T>(object model)
+        public static byte[] Serialize<T>(T model)
         {
             try
             {

@@ -187,15 +187,19 @@ namespace Define
 
 namespace Define.Buff
 {
+    // Flags: a sub-buff's trigger is read from words such as "After Start" or "Periodic ed" joined by |
+    // (SubBuffData), and Override.ToStrings takes After and ed back out.
+    [System.Flags]
     public enum BuffTriggle
     {
-        Start,
-        After,
-        Periodic,
-        EtenalPeriodic,
-        Remove,
-        Destroy,
-        TimeOut
+        Start = 1,
+        After = 2,
+        ed = 4,
+        Periodic = 8,
+        EtenalPeriodic = 16,
+        Remove = 32,
+        Destroy = 64,
+        TimeOut = 128
     }
 
     public enum BuffCompete

@@ -128,7 +128,7 @@ namespace Define.Buff
                     break;
             }
         }
-        public List<DataChange> On(BuffTriggle situation, int TriggleCount, object obj, HpData hpdata = null, bool dead = false)
+        public List<DataChange> On(BuffTriggle situation, int TriggleCount, object obj = null, HpData hpdata = null, bool dead = false)
         {
             temp = new List<DataChange>();
             return temp.Distinct<DataChange>().ToList<DataChange>();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataBuff;
 using System; //引入命名空间
 
 public static class Purchease

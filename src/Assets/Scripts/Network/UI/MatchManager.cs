@@ -2,7 +2,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using Define;
-using DataBuff;
 
 public class MatchManager : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-using PVPServer.share.Logic.RawRole;
+using PVPServer.share.Logic;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,7 +39,7 @@ namespace Define
         public static List<Pos_x100> SimAimline(HeroType hero, Pos_x100 firepoint, Vector3 dir, float aimtime, float duration, bool left = true)
         {
             List<Pos_x100> plist = new List<Pos_x100>();
-            Bullet info = Data.RawRole[hero].BulletInfo;
+            RawRole.Bullet info = Data.RawRole[hero].BulletInfo;
             plist.Add(firepoint);
             dir.Normalize();
             if (info.BulletGravity == 0)
@@ -66,7 +66,7 @@ namespace Define
         public static List<Vector3> SimAimlineV3(HeroType hero, Pos_x100 firepoint, Vector3 dir, float aimtime, float LineLenth, bool left = true)
         {
             List<Vector3> plist = new List<Vector3>();
-            Bullet info = Data.RawRole[hero].BulletInfo;
+            RawRole.Bullet info = Data.RawRole[hero].BulletInfo;
             plist.Add(firepoint.V3);
             dir.Normalize();
             if (info.BulletGravity == 0)
