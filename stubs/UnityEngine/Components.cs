@@ -8,6 +8,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float fieldOfView = 60f;
+        public float nearClipPlane = 0.3f;
         public float orthographicSize = 5f;
         public bool orthographic;
         public float depth;
@@ -161,9 +162,13 @@ namespace UnityEngine
             public float startSpeed { get; set; }
 
             public float simulationSpeed { get; set; }
+
+            public float startLifetimeMultiplier { get { return system.lifetimeValue; } set { system.lifetimeValue = value; } }
         }
 
         internal float durationValue = 1f;
+
+        internal float lifetimeValue = 5f;
         internal bool loopValue;
         internal Color color = Color.white;
         public bool isPlaying { get; private set; }
