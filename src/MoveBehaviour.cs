@@ -7,7 +7,10 @@ public enum PlayerState {
     Idle,
     Move,
     Inertia,
-    Dead
+    Dead,
+    Aim,
+    Fire,
+    Reload
 }
 public abstract class MoveBehaviour : MonoBehaviour {
     #region public

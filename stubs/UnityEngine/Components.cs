@@ -49,6 +49,12 @@ namespace UnityEngine
         }
     }
 
+    public static class GL
+    {
+        /// <summary>Clears the screen with the camera's skybox: nothing is drawn here.</summary>
+        public static void ClearWithSkybox(bool clearDepth, Camera camera) { }
+    }
+
     public struct AnimatorStateInfo
     {
         internal string stateName;
@@ -56,6 +62,11 @@ namespace UnityEngine
         public float length;
 
         public bool IsName(string name) { return stateName == name; }
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public class Animator : Behaviour
@@ -164,6 +175,10 @@ namespace UnityEngine
             public float simulationSpeed { get; set; }
 
             public float startLifetimeMultiplier { get { return system.lifetimeValue; } set { system.lifetimeValue = value; } }
+
+            public float startSizeYMultiplier { get; set; }
+
+            public float startRotationYMultiplier { get; set; }
         }
 
         internal float durationValue = 1f;

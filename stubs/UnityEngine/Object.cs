@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideAndDontSave = 61, DontSave = 52 }
 
     public class Object
     {

@@ -96,10 +96,28 @@ namespace UnityEngine.UI
         public Texture texture;
     }
 
+    public struct ColorBlock
+    {
+        public Color pressedColor;
+        public Color disabledColor;
+
+        public static ColorBlock defaultColorBlock
+        {
+            get { return new ColorBlock { pressedColor = new Color(0.78f, 0.78f, 0.78f, 1f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) }; }
+        }
+    }
+
+    public struct SpriteState
+    {
+        public Sprite pressedSprite;
+    }
+
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
+        public ColorBlock colors = ColorBlock.defaultColorBlock;
+        public SpriteState spriteState;
 
         public bool IsInteractable()
         {

@@ -80,7 +80,7 @@ public class SniperBullet : Bullet
             if (shootBehaviour.operation.isLeft && !HitGrounded)
             {
 			HitGrounded = true;
-                Net_out.Hit(bulletID, HitBody.Ground, -1, ServerLeft);
+                Net_out.Hit(bulletID, global::HitBody.Ground, -1, ServerLeft);
             }
         }
     }

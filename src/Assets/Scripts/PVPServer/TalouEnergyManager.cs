@@ -30,7 +30,7 @@ public class TalouEnergyManager : Singleton<TalouEnergyManager>
 
         for (float i = 0; i < num; i++)
         {
-            TalouEnergy temp = Instantiate<TalouEnergy>(Resources.Load<TalouEnergy>("Effect/UI_eff/TalouEnergy"), new Vector3(tran.position.x + spacing * i, tran.position.y, tran.position.z), Quaternion.identity);
+            TalouEnergy temp = Object.Instantiate<TalouEnergy>(Resources.Load<TalouEnergy>("Effect/UI_eff/TalouEnergy"), new Vector3(tran.position.x + spacing * i, tran.position.y, tran.position.z), Quaternion.identity);
 
             temp.transform.SetParent(tran);
             temp.transform.localScale = Vector3.one;
@@ -164,11 +164,11 @@ public class TalouEnergyManager : Singleton<TalouEnergyManager>
         {
             if (isleft)
             {
-                Destroy(leftList[i].gameObject);
+                Object.Destroy(leftList[i].gameObject);
             }
             else
             {
-                Destroy(rightList[i].gameObject);
+                Object.Destroy(rightList[i].gameObject);
             }
         }
         if (isleft)

@@ -424,7 +424,7 @@ public abstract class ShootBehaviour : MonoBehaviour, Health
 
     public abstract void OnTakeDamage(float damage, bool ishit, bool ishead, Define.ServerFire fire, bool igonre);
 
-    public void TakeDamage(float damage, bool ishit, bool ishead, Define.ServerFire fire,bool igonre)
+    public void TakeDamage(float damage, bool ishit, bool ishead = false, Define.ServerFire fire = null,bool igonre = false)
     {
         hero.TakeDamage(this, damage, ishit, ishead, fire,igonre);
     }
@@ -1026,7 +1026,7 @@ public abstract class ShootBehaviour : MonoBehaviour, Health
     /// 设置滚动条的值
     /// </summary>
     /// <param name="slider"></param>
-    public virtual void SetSliderValue(int slider)
+    public virtual void SetSliderValue(int slider = 0)
     {
         switch (slider)
         {

@@ -32,7 +32,7 @@ public class PoliceStrafeSkill : HeroSkill
 		{
 			if ((bool)playerOperationPanel)
 			{
-				playerOperationPanel.OnAim(isAiming: false);
+				playerOperationPanel.OnAim(isAim: false);
 			}
 			if (shootBehaviour.isHit)
 			{

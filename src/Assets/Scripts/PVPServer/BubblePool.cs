@@ -1,0 +1,33 @@
+// Missing from the first commit: the pool of chat bubbles (Bubble puts itself back in Free when it ends).
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 气泡对象池
+/// </summary>
+public static class BubblePool
+{
+    public static List<Bubble> Free = new List<Bubble>();
+
+    public static List<Bubble> InUse = new List<Bubble>();
+
+    /// <summary>
+    /// 取一个空闲的气泡，没有就新建一个
+    /// </summary>
+    /// <returns></returns>
+    public static Bubble GetFree()
+    {
+        Bubble bubble;
+        if (Free.Count > 0)
+        {
+            bubble = Free[0];
+            Free.RemoveAt(0);
+        }
+        else
+        {
+            bubble = Object.Instantiate(Resources.Load<Bubble>("UIPanel/UIItem/Bubble"), UiController.Instance.HpParent);
+        }
+        InUse.Add(bubble);
+        return bubble;
+    }
+}
