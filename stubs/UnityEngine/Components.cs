@@ -64,6 +64,7 @@ namespace UnityEngine
         string state = "";
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
+        public Avatar avatar;
         public bool applyRootMotion;
 
         public void SetFloat(string name, float value) { parameters[name] = value; }
@@ -213,6 +214,7 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         public Mesh sharedMesh;
+        public Transform[] bones = new Transform[0];
     }
 
     public class SpriteRenderer : Renderer

@@ -53,6 +53,8 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

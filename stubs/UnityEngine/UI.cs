@@ -52,7 +52,20 @@ namespace UnityEngine.UI
 
         public virtual void SetAllDirty() { }
 
+        public virtual void SetMaterialDirty() { }
+
+        public virtual void SetVerticesDirty() { }
+
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
+
         public virtual void SetNativeSize() { }
+    }
+
+    public class VertexHelper
+    {
+        public int currentVertCount;
+
+        public void Clear() { currentVertCount = 0; }
     }
 
     public class MaskableGraphic : Graphic
@@ -100,6 +113,8 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Graphic targetGraphic;
+
+        public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
 
         public bool IsInteractable()
         {
@@ -258,6 +273,11 @@ namespace UnityEngine.UI
     {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
+        public enum MovementType { Unrestricted, Elastic, Clamped }
+
+        public MovementType movementType = MovementType.Elastic;
+        public float elasticity = 0.1f;
+
         public RectTransform content;
         public RectTransform viewport;
         public bool horizontal = true;
@@ -285,6 +305,10 @@ namespace UnityEngine.UI
     {
         public RectOffset padding = new RectOffset();
         public TextAnchor childAlignment;
+
+        public virtual void SetLayoutHorizontal() { }
+
+        public virtual void SetLayoutVertical() { }
     }
 
     public class GridLayoutGroup : LayoutGroup
@@ -354,6 +378,13 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
     {
+        protected virtual void Awake() { }
+
+        protected virtual void OnEnable() { }
+
+        protected virtual void OnDisable() { }
+
+        public virtual bool IsActive() { return isActiveAndEnabled; }
     }
     public interface IEventSystemHandler { }
 
@@ -375,6 +406,11 @@ namespace UnityEngine.EventSystems
 
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+    }
+
     public class BaseEventData
     {
         public GameObject selectedObject;
@@ -393,6 +429,7 @@ namespace UnityEngine.EventSystems
         public GameObject pointerEnter;
         public GameObject pointerPress;
         public GameObject rawPointerPress;
+        public RaycastResult pointerCurrentRaycast;
 
         public PointerEventData() { }
 

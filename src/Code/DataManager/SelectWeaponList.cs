@@ -161,7 +161,7 @@ public class SelectWeaponList : ScrollList
     public override void Hide()
     {
         canvasGroup.alpha = 0;
-        top.weaponPanel.OnCloseClick();
+        ((WeaponInfo)top.weaponPanel).OnCloseClick();
         RestoreDefault();
     }
 
@@ -553,7 +553,7 @@ public class SelectWeaponList : ScrollList
         RestoreDefault();
         fuseWeaponList.Add(firstWeapon);
         Init();
-        top.weaponPanel.Refresh();
+        ((WeaponInfo)top.weaponPanel).Refresh();
         CrossScene.CoinInit();
     }
 }

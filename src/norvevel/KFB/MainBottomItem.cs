@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Define;
 using System;
-using Define.Extension;
 
 public class MainBottomItem : MainMenuItem
 {

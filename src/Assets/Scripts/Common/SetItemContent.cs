@@ -132,7 +132,7 @@ public class SetItemContent : MonoBehaviour
 		achievementname.text = Multilingual.GetLanguage(achieve.AchieveID + "_" + "name");
 		achievecontent.text = Multilingual.GetLanguage(achieve.AchieveID + "_" + "content");
 		achieveword.text = "“"+ Multilingual.GetLanguage(achieve.AchieveID + "_" + "word") + "”";
-		currentnum =achieve.Param_1.Value();
+		currentnum =(float)achieve.Param_1.Value();
 		maxnum = int.Parse(Multilingual.GetLanguage(achieve.AchieveID + "_" + "maxnum"));
 		achievement.value = currentnum / maxnum;
 		if (achievement.value >= 1)
@@ -343,7 +343,7 @@ public class SetItemContent : MonoBehaviour
 	/// </summary>
 	public void setcontent()
     {
-        if (achievementpanel.set[key].FuncResult())
+        if ((bool)achievementpanel.set[key].FuncResult())
         {
             checkachievement();
         }

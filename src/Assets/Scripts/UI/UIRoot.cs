@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI.DataBinding;
-using DragonBones;
 using System;
-using UnityEngine.UI.Spine;
 using System.Collections.Generic;
 
 public class UIRoot : MonoBehaviour

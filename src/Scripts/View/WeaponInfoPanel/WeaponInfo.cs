@@ -138,7 +138,7 @@ public class WeaponInfo : HeroInfoPanelBase
     public override void Replace(string args, bool isEnable)
     {
         var info = weaponList.GetWeaponModeSizelInfo(currentHero.hero);
-        if (weaponList.listState == E_WeaponListState.UpgradeState)
+        if (weaponList.listState == SelectWeaponList.ListState.Select)
         {
             //确定状态
             OnSelectListStateShow(info, args);

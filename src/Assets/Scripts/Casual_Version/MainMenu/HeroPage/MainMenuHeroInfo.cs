@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Define;
 using UnityEngine;
 using UnityEngine.UI;
-using CrossScene;
 using System;
 using System.Text;
 using UnityEngine.Networking;
@@ -69,7 +68,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
         warningsure.transform.GetComponentInChildren<Text>().text= Multilingual.GetLanguage("Btn_Sure");
         warningsure.onClick.AddListener(warningsureclick);
         warning.transform.localScale = Vector3.zero;
-        roles = AllInfo.PlayerOwn.playerown;
+        roles = CrossScene.AllInfo.PlayerOwn.playerown;
         RadarObject = transform.Find("Radar").gameObject;
         radar = RadarObject.transform.Find("radar").GetComponent<Radar>();
         wear = RadarObject.transform.Find("Wear").GetComponent<Text>();
@@ -99,7 +98,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
     {
         skillScroll.anchoredPosition = Vector3.zero;
         currentHero = HeroListInfo.Instance.GetCurrentHeroInfo();
-        SetHeroInfo(currentHero.hero, !AllInfo.PlayerOwn.playerown[currentHero.hero].isLock);
+        SetHeroInfo(currentHero.hero, !CrossScene.AllInfo.PlayerOwn.playerown[currentHero.hero].isLock);
     }
     
     //设置一开始不变文本内容
@@ -215,7 +214,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
 
     private void unlockhero()
     {
-        if (AllInfo.GoldCoin< int.Parse(price.text))
+        if (CrossScene.AllInfo.GoldCoin< int.Parse(price.text))
         {
             warning.transform.localScale = Vector3.one;
             warningtext.text = Multilingual.GetLanguage("RI_Warning_Coin");
@@ -241,7 +240,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
     }
     private void warningsureclick()
     {
-        if (AllInfo.GoldCoin < int.Parse(price.text))
+        if (CrossScene.AllInfo.GoldCoin < int.Parse(price.text))
         {
             warning.transform.localScale = Vector3.zero;
             SoundManager.instance.Play("btn-change");
@@ -259,7 +258,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
         WWWForm form = new WWWForm();
         GameControl control = new GameControl();
         control.DeviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
-        control.winer = AllInfo.OnlyCode;
+        control.winer = CrossScene.AllInfo.OnlyCode;
         control.loser = Kind;
         control.value =value;
 
@@ -286,7 +285,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
                 break;
 
             case ResponseCode.GOLDCOIN_NOT_ENOUGHT:
-                AllInfo.GoldCoin = int.Parse(Encoding.UTF8.GetString(request.bys));
+                CrossScene.AllInfo.GoldCoin = int.Parse(Encoding.UTF8.GetString(request.bys));
                 DontDestroyCanvas.Instance.HideTransforming();
                 DontDestroyCanvas.Instance.ShowWarning("金币数据错误，请重新登录");
                 Toust.Pull(Language.GetText("Toust_Coin_NotEnouth"), 2f, 1f);
@@ -413,7 +412,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
                 roles[currentHero.hero].isLock = false;
                 HeroListInfo.Instance.AddNewProp(PropType.HERO, currentHero.hero);
                 //钱币变更
-                AllInfo.CoinChange(-1 * int.Parse(Multilingual.GetLanguage("RI_" + currentHero.hero + "_Price")));
+                CrossScene.CoinChange(-1 * int.Parse(Multilingual.GetLanguage("RI_" + currentHero.hero + "_Price")));
 
                 //结果变更
                 heroName.text = Multilingual.GetLanguage("RI_" + currentHero.hero + "_Name");
@@ -424,7 +423,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
     private void removetrap()
     {
         Debug.Log("removetrap");
-        selectHeroList.buttonDict[currentHero.hero].IsEnable(!AllInfo.PlayerOwn.playerown[currentHero.hero].isLock, ScrollButton.LockType.lockUI_hero_eff);
+        selectHeroList.buttonDict[currentHero.hero].IsEnable(!CrossScene.AllInfo.PlayerOwn.playerown[currentHero.hero].isLock, ScrollButton.LockType.lockUI_hero_eff);
         //光效
         Effect effectBox = GenericityPool<Effect>.GetGameObject("Effect/UI_eff", "Open_Item_eff", Vector3.zero, Quaternion.identity);
         effectBox.Play(selectHeroList.buttonDict[currentHero.hero].transform, 1.5f);

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Define;
-using PlayerInfo = Define.Shero;
 namespace PVPServer.share.Logic
 {
+    using PlayerInfo = Define.Shero;
     public class BulletManager
     {
         private int Round;
