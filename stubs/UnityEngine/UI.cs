@@ -114,14 +114,14 @@ namespace UnityEngine.UI
         public bool interactable = true;
         public Graphic targetGraphic;
 
-        public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
-
         public bool IsInteractable()
         {
             foreach (CanvasGroup g in GetComponentsInParent<CanvasGroup>())
                 if (!g.interactable) return false;
             return interactable;
         }
+
+        public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
 
         public virtual void Select() { }
     }
