@@ -95,23 +95,17 @@ public class Shell
         return go;
     }
 
-    /// <summary>A click as a player makes it: the button or toggle answers, else the pointer handlers.</summary>
+    /// <summary>A click as a player makes it: the button or toggle answers, and so do the pointer handlers.</summary>
     public static void Click(GameObject go)
     {
+        bool any = false;
         var button = go.GetComponent<Button>();
-        if (button != null)
-        {
-            if (!button.Click()) throw new InvalidOperationException(go.name + " is not interactable");
-            return;
-        }
+        if (button != null && !button.Click()) throw new InvalidOperationException(go.name + " is not interactable");
         var toggle = go.GetComponent<Toggle>();
-        if (toggle != null)
-        {
-            toggle.Click();
-            return;
-        }
+        if (toggle != null) toggle.Click();
+        any = button != null || toggle != null;
         var data = new PointerEventData { pointerPress = go };
-        bool any = ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+        any |= ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d));
         any |= ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
         any |= ExecuteEvents.Execute<IPointerClickHandler>(go, data, (h, d) => h.OnPointerClick((PointerEventData)d));
         if (!any) throw new InvalidOperationException(go.name + " takes no click");
