@@ -237,6 +237,16 @@ namespace UnityEngine
 
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
 
+        public int numPositions { get { return positionCount; } set { positionCount = value; } }
+
+        public void SetPositions(Vector3[] positions)
+        {
+            for (int i = 0; i < positions.Length; i++)
+            {
+                points[i] = positions[i];
+            }
+        }
+
         public Vector3 GetPosition(int index)
         {
             Vector3 p;

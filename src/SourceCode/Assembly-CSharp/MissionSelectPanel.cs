@@ -1,8 +1,6 @@
 using Common;
 using System;
 using System.Collections.Generic;
-using ZalroNix;
-using LuaInterface;
 using UnityEngine;
 using UnityEngine.UI;
 

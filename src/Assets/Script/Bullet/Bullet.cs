@@ -1,4 +1,3 @@
-using DataEnum;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections;
@@ -408,7 +407,7 @@ public abstract class Bullet : XCollider
                 CollisionTower(col);
                 if (shootBehaviour.operation.isLeft)
                 {
-                    Net_out.Hit(bulletID, DataEnum.HitBody.Tower, -1, ServerLeft);
+                    Net_out.Hit(bulletID, global::HitBody.Tower, -1, ServerLeft);
                 }
                 break;
             case "Ground":
@@ -416,7 +415,7 @@ public abstract class Bullet : XCollider
                 CollisionGround(col);
                 if (shootBehaviour.operation.isLeft)
                 {
-                    Net_out.Hit(bulletID, DataEnum.HitBody.Ground, -1, ServerLeft);
+                    Net_out.Hit(bulletID, global::HitBody.Ground, -1, ServerLeft);
                 }
                 break;
             case "Head":
@@ -434,7 +433,7 @@ public abstract class Bullet : XCollider
                 }
                 CollisionHead(col);
                 if (shootBehaviour.operation.isLeft || CrossScene.AIFight)
-                    Net_out.Hit(bulletID, DataEnum.HitBody.Head, col.transform.parent.GetComponent<ShootBehaviour>().operation.ServerLeft, ServerLeft);
+                    Net_out.Hit(bulletID, global::HitBody.Head, col.transform.parent.GetComponent<ShootBehaviour>().operation.ServerLeft, ServerLeft);
                 break;
             case "Body":
                 if (!canColliderHero||!GameController.Instance.isOpenFriendDamage)
@@ -450,7 +449,7 @@ public abstract class Bullet : XCollider
                 }
                 CollisionBody(col);
                 if (shootBehaviour.operation.isLeft || CrossScene.AIFight)
-                    Net_out.Hit(bulletID, DataEnum.HitBody.Body, col.transform.parent.GetComponent<ShootBehaviour>().operation.ServerLeft, ServerLeft);
+                    Net_out.Hit(bulletID, global::HitBody.Body, col.transform.parent.GetComponent<ShootBehaviour>().operation.ServerLeft, ServerLeft);
                 break;
             case "Bullet":
                 if (!GameController.Instance.isOpenFriendDamage)
@@ -497,7 +496,7 @@ public abstract class Bullet : XCollider
             _tag = "Bound";
             if (GameController.connected && shootBehaviour.operation.isLeft)
             {
-                Net_out.Hit(bulletID, DataEnum.HitBody.OutBox, -1, ServerLeft);
+                Net_out.Hit(bulletID, global::HitBody.OutBox, -1, ServerLeft);
             }
             ResetStatistica();
             BulletManager.Instance.DestroyBullet(this);
@@ -601,7 +600,7 @@ public abstract class Bullet : XCollider
         isCollider = false;
         Buff buff = col.collider.GetComponent<Buff>();
         buff.AddBuffAndDestroy(shootBehaviour);
-        Net_out.Hit(bulletID, DataEnum.HitBody.TowerBuff, -1, ServerLeft, 0, buff.id);
+        Net_out.Hit(bulletID, global::HitBody.TowerBuff, -1, ServerLeft, 0, buff.id);
     }
 
     public virtual void SetBulletLevel(int num)

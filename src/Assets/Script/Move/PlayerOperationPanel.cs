@@ -1,4 +1,3 @@
-using Ctrl;
 using Define;
 using UnityEngine;
 using UnityEngine.Events;

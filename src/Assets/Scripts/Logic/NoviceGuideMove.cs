@@ -1,4 +1,3 @@
-using MeldaTo.Gui;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

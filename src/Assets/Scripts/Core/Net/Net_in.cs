@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BestHTTP.WebSocket.Extensions;
 using Define;
 using Newtonsoft.Json;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using ClassDB;
 using UnityEngine;
 
 public class SkinProperty

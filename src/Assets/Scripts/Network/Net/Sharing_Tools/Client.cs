@@ -218,7 +218,7 @@ public static class Client
     {
         Send_N(ip, new Order(order, msg));
     }
-    public static void Sync_S(List<Define.SyncInfo> info,bool back)
+    public static void Sync_S(List<Define.SyncInfo> info,bool back=true)
     {
         Define.CtoS ctos = new Define.CtoS
         {

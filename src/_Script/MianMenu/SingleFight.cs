@@ -1,0 +1,22 @@
+// Missing from the first commit: one fight of a saved battle in the battle details (BattleDetial): its start time
+// and rounds, and a button that plays its replay through ReplayManager.
+using PVPServer.share;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SingleFight : MonoBehaviour
+{
+    public Replay SF;
+    public Text Info;
+
+    public void UpdateSF()
+    {
+        Info.text = SF.StartInfo.StartTime.GetTime().ToString("HH:mm:ss") + "  " + SF.StartInfo.roundlist.Count;
+    }
+
+    public void Play()
+    {
+        new ReplayManager().Init();
+        ReplayManager.Play(SF);
+    }
+}
