@@ -75,6 +75,7 @@ namespace UnityEngine
         string state = "";
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
+        public Avatar avatar;
         public bool applyRootMotion;
 
         public void SetFloat(string name, float value) { parameters[name] = value; }
@@ -228,6 +229,7 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         public Mesh sharedMesh;
+        public Transform[] bones = new Transform[0];
     }
 
     public class SpriteRenderer : Renderer
@@ -249,6 +251,16 @@ namespace UnityEngine
         readonly Dictionary<int, Vector3> points = new Dictionary<int, Vector3>();
 
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
+
+        public int numPositions { get { return positionCount; } set { positionCount = value; } }
+
+        public void SetPositions(Vector3[] positions)
+        {
+            for (int i = 0; i < positions.Length; i++)
+            {
+                points[i] = positions[i];
+            }
+        }
 
         public Vector3 GetPosition(int index)
         {
