@@ -316,6 +316,14 @@ namespace UnityEngine
             return asset;
         }
 
+        /// <summary>The names of the assets taken from this bundle so far (its placeholders are made by name).</summary>
+        public string[] GetAllAssetNames() { return new List<string>(assets.Keys).ToArray(); }
+
+        /// <summary>A placeholder bundle holds whatever asset is asked of it by name.</summary>
+        public bool Contains(string name) { return true; }
+
+        public Object[] LoadAllAssets() { return new List<Object>(assets.Values).ToArray(); }
+
         public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
 
         public static AssetBundle LoadFromFile(string path) { return System.IO.File.Exists(path) ? new AssetBundle { name = path } : null; }

@@ -6,6 +6,10 @@ public class VampiresKissGenius:Genius
     {
         print("I am VampiresKissGenius");
     }
+
+    public override void OnUpdate()
+    {
+    }
 }
 
 public class GeniusSystem : MonoBehaviour {
