@@ -1,5 +1,6 @@
 // Missing from the first commit: the battle part of Effect, the hooks by which a bullet (GetThisBullet, on its
-// hit effects) and a skill (GetPlayer) tell an effect who made it; the plain effect ignores them. Apart from
+// hit effects; SetProperty, the damage a Bazooka blast carries) and a skill (GetPlayer) tell an effect who made
+// it; the plain effect ignores them. Apart from
 // Effect.cs so that Effect builds before Bullet and ShootBehaviour do.
 public partial class Effect
 {
@@ -8,6 +9,10 @@ public partial class Effect
     }
 
     public virtual void GetPlayer(ShootBehaviour ps)
+    {
+    }
+
+    public virtual void SetProperty(int[] damage)
     {
     }
 }
