@@ -1,6 +1,7 @@
 // The host's part: where the assets are, the scenes in build order, the server stand-in, and the first scene.
 using System;
 using System.IO;
+using ServerStandIn;
 using UnityEngine;
 
 public static class Host
@@ -19,9 +20,14 @@ public static class Host
         throw new DirectoryNotFoundException("src/Assets not found");
     }
 
-    /// <summary>Boots the game: a fresh engine, the scenes registered, the first scene loaded.</summary>
+    /// <summary>The server stand-in this start talks to (a new one, empty, at each start).</summary>
+    public static GameServer Server;
+
+    /// <summary>Boots the game: the server stand-in, a fresh engine, the scenes registered, the first scene loaded.</summary>
     public static void Start()
     {
+        if (Server != null) Server.Stop();
+        Server = GameServer.Start();
         Engine.Reset();
         Application.dataPath = AssetsPath();
         PlayerPrefs.Load(null);
