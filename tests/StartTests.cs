@@ -13,5 +13,8 @@ public class StartTests
         var output = new StringWriter();
         new Shell(output).Run("show");
         Assert.StartsWith("scene Login", output.ToString());
+        Assert.Contains("Canvas/LandUI/PageLand/UserName [input: \"\"]", output.ToString());
+        Assert.Contains("Canvas/LandUI/PageLand/LandBtn [button]", output.ToString());
+        Assert.True(DontDestroyCanvas.Instance != null);
     }
 }
