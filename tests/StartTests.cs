@@ -15,6 +15,7 @@ public class StartTests
         Assert.StartsWith("scene Login", output.ToString());
         Assert.Contains("Canvas/LandUI/PageLand/UserName [input: \"\"]", output.ToString());
         Assert.Contains("Canvas/LandUI/PageLand/LandBtn [button]", output.ToString());
-        Assert.True(DontDestroyCanvas.Instance != null);
+        new Shell(output).Run("wait 5");
+        Assert.Equal("Back", Multilingual.GetLanguage("Btn_Back"));
     }
 }
