@@ -3,7 +3,7 @@
 using UnityEngine;
 using static Build;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
