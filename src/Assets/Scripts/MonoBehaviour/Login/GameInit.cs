@@ -1,5 +1,5 @@
 // Missing from the first commit: the game's settings, read from Resources/GameInit (a plain JSON file shipped
-// with the game): the host names of the login server and the data server.
+// with the game): the host names of the login server and the data server, and the match server's address.
 using UnityEngine;
 
 public class GameInit
@@ -9,6 +9,8 @@ public class GameInit
     public string Login;
 
     public string Data;
+
+    public string Match;
 
     public static GameInit Instance
     {

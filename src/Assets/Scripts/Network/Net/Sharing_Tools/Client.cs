@@ -16,7 +16,7 @@ public static class Client
     public static IPAddress localIP = null;
     public static IPEndPoint local=null;
     public static int localport;
-    public static IPAddress  IPA= IPAddress.Parse("203.0.113.10");
+    public static IPAddress  IPA= IPAddress.Parse(GameInit.Instance.Match);
     public static IPEndPoint Serverip = new IPEndPoint(IPA, 11000);
     public static IPEndPoint SyncIp;
     public static IPEndPoint selfip;
