@@ -8,6 +8,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("Login", Login);
+        Engine.RegisterScene("New Scene", MainMenu);
     }
 
     static void Camera()
@@ -17,7 +18,7 @@ public static partial class Scenes
         camera.AddComponent<UnityEngine.Camera>();
     }
 
-    /// <summary>The persistent canvas: no-network tips, transforming and warning overlays, the quit dialog.</summary>
+    /// <summary>The persistent canvas: no-network tips, transforming and warning overlays, the quit dialog, the settings.</summary>
     static void PersistentCanvas()
     {
         GameObject canvas = Node("DontDestroyCanvas", null);
@@ -32,6 +33,7 @@ public static partial class Scenes
         Button("Btn-Cancel", bg, "");
         Button("Btn-Sure", bg, "");
         Add(canvas, "DontDestroyCanvas");
+        Add(canvas, "Setting.SettingManager");
     }
 
     static void Login()

@@ -98,13 +98,12 @@ public class Shell
     /// <summary>A click as a player makes it: the button or toggle answers, and so do the pointer handlers.</summary>
     public static void Click(GameObject go)
     {
-        bool any = false;
         var button = go.GetComponent<Button>();
-        if (button != null && !button.Click()) throw new InvalidOperationException(go.name + " is not interactable");
         var toggle = go.GetComponent<Toggle>();
+        bool any = button != null || toggle != null;
+        if (button != null && !button.Click()) throw new InvalidOperationException(go.name + " is not interactable");
         if (toggle != null) toggle.Click();
-        any = button != null || toggle != null;
-        var data = new PointerEventData { pointerPress = go };
+        var data = new PointerEventData { pointerPress = go, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
         any |= ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d));
         any |= ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
         any |= ExecuteEvents.Execute<IPointerClickHandler>(go, data, (h, d) => h.OnPointerClick((PointerEventData)d));

@@ -1,6 +1,7 @@
 // Runs the game as the start does: a fresh boot into the Login scene, typed commands, and what the game logged.
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public class Game
@@ -10,9 +11,12 @@ public class Game
 
     public Game()
     {
+        ResetGameStatics();
         Debug.Logged += (type, text) => Log.Add(text);
         Engine.OnException = e => Log.Add("Exception: " + e);
         Host.Start();
+        SetStatic(typeof(Language), "Inited", false);
+        Language.Init();
     }
 
     public Game Run(params string[] commands)
@@ -22,6 +26,39 @@ public class Game
     }
 
     public static GameObject Find(string path) { return Shell.Find(path); }
+
+    public static string TextAt(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+
+    /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
+    /// first entry to the main menu, the settings window made once (and, after the boot, the language setting that
+    /// the first boot writes to the fresh preferences).</summary>
+    static void ResetGameStatics()
+    {
+        SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
+        LoginUI.isLoginEnter = false;
+        SetStatic(typeof(Setting.SettingManager), "MainSetting", null);
+        SetStatic(typeof(Setting.Prefab), "Inited", false);
+    }
+
+    static void SetStatic(System.Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
+    }
+
+    /// <summary>A named player who has done the tutorial (as the server's INIT_USER leaves one: Revolver, Sniper and
+    /// Bazooka unlocked, 8000 coins) logs in through the UI and clicks the start button into the main menu.</summary>
+    public static Game InMainMenu(string name = "Alice", int coins = 8000)
+    {
+        const string account = "player01";
+        var game = new Game().Register(account, "secret12").Activate("CODE1");
+        Define.AllInfo player = Host.Server.Players[Host.Server.Accounts[account].UserCode];
+        player.Name = name;
+        player.PlayerOwn.playerown[HeroType.Revolver.ToString()].isLock = false;
+        player.PlayerOwn.playerown[HeroType.Sniper.ToString()].isLock = false;
+        player.PlayerOwn.playerown[HeroType.Bazooka.ToString()].isLock = false;
+        player.GoldCoin = coins;
+        return game.LogIn(account, "secret12").Run("click Canvas/StartBtn", "wait 10");
+    }
 
     /// <summary>The register page filled and sent.</summary>
     public Game Register(string account, string password)

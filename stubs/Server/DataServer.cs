@@ -30,6 +30,9 @@ namespace ServerStandIn
                         case "CONTROL":
                             response = Control(FromProtobuf<GameControl>(ReadRequest(field.Value)));
                             break;
+                        case "PVE":
+                            response = Pve(FromProtobuf<LevelControl>(ReadRequest(field.Value)));
+                            break;
                         default:
                             response = Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
                             break;
@@ -73,6 +76,8 @@ namespace ServerStandIn
             {
                 case ControlState.RENAME:
                     return Rename(control);
+                case ControlState.SETTITLE:
+                    return SetTitle(control);
                 default:
                     return Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
             }

@@ -43,11 +43,11 @@ namespace ServerStandIn
             info.Towers = new Towers();
             info.Towers.towers = new List<string> { "1" };
 
-            // Five title slots (TitlePanel), all empty.
+            // Five title slots (TitlePanel), all empty, and three owned titles to fill them with.
             info.title = new Title();
             info.title.title = new List<string> { "", "", "", "", "" };
             info.titleSet = new titleSet();
-            info.titleSet.titleset = new List<string>();
+            info.titleSet.titleset = new List<string> { "Swift", "Iron", "Wolves" };
 
             info.AchievementList = new AchievementList();
             info.AchievementList.achievemnetlist = new List<string>();

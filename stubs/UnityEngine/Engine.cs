@@ -276,8 +276,9 @@ namespace UnityEngine
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
             if (obj is GameObject go)
             {
-                foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
+                // Parent first, as Unity: a parent's OnDestroy still finds its children.
                 foreach (Component c in go.components.ToList()) DestroyComponent(c);
+                foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
                 go.destroyed = true;
                 if (go.transform.parentValue != null) go.transform.parentValue.children.Remove(go.transform);
                 roots.Remove(go);
@@ -350,6 +351,9 @@ namespace UnityEngine
                 go.Attach(nc);
                 map[c] = nc;
             }
+            // Parent first, as Unity wakes an instantiated hierarchy.
+            foreach (Component nc in go.components)
+                if (!(nc is Transform)) ComponentAdded(nc);
             foreach (Transform child in source.transform.children)
             {
                 if (child.destroyed) continue;
@@ -358,8 +362,6 @@ namespace UnityEngine
                 cc.transform.parentValue = go.transform;
                 go.transform.children.Add(cc.transform);
             }
-            foreach (Component nc in go.components)
-                if (!(nc is Transform)) ComponentAdded(nc);
             return go;
         }
 
@@ -393,7 +395,12 @@ namespace UnityEngine
                 Object mapped;
                 return map.TryGetValue(o, out mapped) ? mapped : o;
             }
-            if (value is Events.UnityEventBase) return Activator.CreateInstance(value.GetType());
+            if (value is Events.UnityEventBase ev)
+            {
+                var copy = (Events.UnityEventBase)Activator.CreateInstance(value.GetType());
+                foreach (KeyValuePair<Object, string> call in ev.persistentCalls) copy.AddPersistentCall((Object)Remap(call.Key, map), call.Value);
+                return copy;
+            }
             if (value is Array a && !(value is string))
             {
                 var copy = (Array)a.Clone();

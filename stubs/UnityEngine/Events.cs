@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events: UnityAction and UnityEvent, plain lists of listeners.
+// Stand-in for UnityEngine.Events: UnityAction and UnityEvent, plain lists of listeners (and of the calls wired in
+// the inspector).
 using System;
 using System.Collections.Generic;
 
@@ -12,7 +13,26 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
+        // The calls wired in the inspector: a public method without arguments on an object, run before the
+        // listeners that code adds (a prefab's event field: [{ "target": {"ref": path}, "type": T, "method": M }]).
+        internal readonly List<KeyValuePair<Object, string>> persistentCalls = new List<KeyValuePair<Object, string>>();
+
         public abstract int GetListenerCount();
+
+        public int GetPersistentEventCount() { return persistentCalls.Count; }
+
+        internal void AddPersistentCall(Object target, string method) { persistentCalls.Add(new KeyValuePair<Object, string>(target, method)); }
+
+        protected void InvokePersistentCalls()
+        {
+            foreach (KeyValuePair<Object, string> call in persistentCalls.ToArray())
+            {
+                if (!call.Key) continue;
+                System.Reflection.MethodInfo method = call.Key.GetType().GetMethod(call.Value, Type.EmptyTypes);
+                try { method.Invoke(call.Key, null); }
+                catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            }
+        }
     }
 
     [Serializable]
@@ -30,6 +50,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistentCalls();
             foreach (UnityAction a in listeners.ToArray()) a();
         }
     }

@@ -206,7 +206,7 @@ public class TitlePanel : PanelBase {
     /// </summary>
     public void cleantitle(int num)
     {
-        titlestring[num] = null;
+        titlestring[num] = string.Empty;
         int tmp = titlefrom[num];
         if (tmp >= 0)
         {

@@ -13,6 +13,7 @@ public class SystemPanel:PanelBase
 
         language = transform.Find("Panel/Language").GetComponent<Text>();
         languageType = transform.Find("Panel/Language/Text").GetComponent<Text>();
+        language.GetComponent<Button>().onClick.AddListener(Setting.SettingManager.OpenSetting);
 
         SetText();
         Multilingual.RegisterMultilingual(SetText);
