@@ -8,6 +8,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("Login", Login);
+        Engine.RegisterScene("daytime_nobody", DaytimeNobody);
     }
 
     static void Camera()

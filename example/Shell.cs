@@ -1,5 +1,5 @@
 // The typed commands of the start: show [path], click <path>, type <path> <text>, slide <path> <value>,
-// key <KeyCode> [frames], wait <frames>, quit. A path is GameObject names joined by '/'.
+// key <KeyCode> [frames], wait <frames>, scene <name>, quit. A path is GameObject names joined by '/'.
 using System;
 using System.IO;
 using System.Linq;
@@ -49,6 +49,12 @@ public class Shell
                     break;
                 case "wait":
                     Engine.Run(parts.Length > 1 ? int.Parse(parts[1]) : 1);
+                    break;
+                case "scene":
+                    // Opens a registered scene by name, as Unity's editor opens a scene to play it.
+                    if (!Engine.HasScene(parts[1])) throw new ArgumentException("no scene " + parts[1]);
+                    Engine.LoadSceneNow(parts[1]);
+                    Engine.Step();
                     break;
                 default:
                     output.WriteLine("unknown command: " + parts[0]);

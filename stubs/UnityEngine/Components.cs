@@ -73,6 +73,8 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         string state = "";
+        float stateTime;
+        bool wasLive;
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
         public Avatar avatar;
@@ -106,15 +108,84 @@ namespace UnityEngine
 
         public void ResetTrigger(string name) { parameters.Remove(name); }
 
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName) { Enter(stateName); }
 
-        public void Play(string stateName, int layer) { state = stateName; }
+        public void Play(string stateName, int layer) { Enter(stateName); }
 
-        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName); }
 
-        public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
+        public void CrossFade(string stateName, float transitionDuration) { Enter(stateName); }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { stateName = state, normalizedTime = 1f, length = 1f }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            AnimatorState s = Current;
+            if (s == null) return new AnimatorStateInfo { stateName = state, normalizedTime = 1f, length = 1f };
+            return new AnimatorStateInfo { stateName = state, normalizedTime = s.length <= 0f ? 1f : stateTime / s.length, length = s.length };
+        }
+
+        AnimatorState Current { get { return runtimeAnimatorController == null ? null : runtimeAnimatorController.Find(state); } }
+
+        void Enter(string stateName)
+        {
+            state = stateName;
+            stateTime = 0f;
+            AnimatorState s = Current;
+            if (s != null) Fire(s, -1f, 0f);
+        }
+
+        /// <summary>One frame of the controller: the first transition whose condition holds (a trigger is used up), then
+        /// the state's clock runs (times its speed parameter) and the animation events it passes go to the object's scripts.</summary>
+        internal void Tick(float dt)
+        {
+            RuntimeAnimatorController c = runtimeAnimatorController;
+            if (c == null || c.states.Count == 0) return;
+            if (!wasLive)
+            {
+                // (Re)activated: the controller starts again from its default state with default parameters.
+                wasLive = true;
+                parameters.Clear();
+                state = c.states[0].name;
+                stateTime = 0f;
+            }
+            AnimatorState s = Current;
+            foreach (AnimatorTransition t in c.transitions)
+            {
+                if (t.from != null && t.from != state) continue;
+                if (t.to == state && t.from == null) continue;
+                if (!Holds(t)) continue;
+                if (t.trigger != null) parameters.Remove(t.trigger);
+                Enter(t.to);
+                return;
+            }
+            if (s == null) return;
+            float rate = speed * (s.speedParameter != null && parameters.ContainsKey(s.speedParameter) ? GetFloat(s.speedParameter) : 1f);
+            float before = stateTime;
+            stateTime += dt * rate;
+            Fire(s, before, stateTime);
+            if (state == s.name && s.next != null && stateTime >= s.length) Enter(s.next);
+        }
+
+        bool Holds(AnimatorTransition t)
+        {
+            if (t.trigger != null) return parameters.ContainsKey(t.trigger);
+            if (t.exitTime && (Current == null || stateTime < Current.length)) return false;
+            if (t.parameter == null) return t.exitTime;
+            return GetBool(t.parameter) == t.value;
+        }
+
+        void Fire(AnimatorState s, float from, float to)
+        {
+            string at = state;
+            foreach (AnimationEvent e in s.events)
+            {
+                if (e.time <= from || e.time > to || (from < 0f && e.time > 0f)) continue;
+                if (e.time == 0f && from >= 0f) continue;
+                gameObject.SendMessage(e.functionName, e.intParameter.HasValue ? (object)e.intParameter.Value : e.stringParameter);
+                if (state != at) return;
+            }
+        }
+
+        internal void Sleep() { wasLive = false; }
     }
 
     public class Animation : Behaviour

@@ -194,7 +194,8 @@ namespace UnityEngine
             if (b is MonoBehaviour m)
             {
                 CallMessage(b, "OnDisable", null);
-                StopCoroutines(m, c => true);
+                // As in Unity, a disabled script's coroutines go on; they stop when its object goes inactive.
+                if (!m.gameObject.activeInHierarchy) StopCoroutines(m, c => true);
             }
         }
 
@@ -542,6 +543,7 @@ namespace UnityEngine
                     CallMessage(m, "Start", null);
                 }
                 foreach (MonoBehaviour m in Live()) CallIf(m, "Update");
+                TickAnimators();
                 RunInvokes();
                 RunCoroutines(false);
                 foreach (MonoBehaviour m in Live()) CallIf(m, "LateUpdate");
@@ -561,6 +563,18 @@ namespace UnityEngine
                 pendingScene = null;
                 LoadSceneNow(s);
             }
+        }
+
+        /// <summary>The animators of live objects run their controllers after Update; one not live starts again when it is.</summary>
+        static void TickAnimators()
+        {
+            foreach (GameObject go in AllSceneObjects())
+                foreach (Animator a in go.components.OfType<Animator>().ToList())
+                {
+                    if (a.destroyed) continue;
+                    if (a.enabledValue && go.activeInHierarchy) a.Tick(Time.deltaTime);
+                    else a.Sleep();
+                }
         }
 
         public static void Run(int frames)

@@ -693,7 +693,10 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random rng = new System.Random();
+        private static System.Random rng = new System.Random();
+
+        /// <summary>Starts the generator from a seed, so that the same seed gives the same numbers.</summary>
+        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         // Max exclusive; when max <= min the range runs the other way, as in Unity.
         public static int Range(int minInclusive, int maxExclusive)

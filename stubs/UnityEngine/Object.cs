@@ -222,8 +222,11 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
+            // The object asked is searched whatever its own active flag; its inactive children only with includeInactive.
             var found = new List<T>();
-            Collect(this, includeInactive, found);
+            if (destroyed) return found.ToArray();
+            found.AddRange(components.Where(c => !c.destroyed).OfType<T>());
+            foreach (Transform child in transform.children.ToList()) Collect(child.gameObject, includeInactive, found);
             return found.ToArray();
         }
 
