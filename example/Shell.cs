@@ -1,5 +1,6 @@
 // The typed commands of the start: show [path], click <path>, type <path> <text>, slide <path> <value>,
-// key <KeyCode> [frames], wait <frames>, scene <name>, quit. A path is GameObject names joined by '/'.
+// key <KeyCode> [frames], hold <path> [frames],
+// wait <frames>, scene <name>, quit. A path is GameObject names joined by '/'.
 using System;
 using System.IO;
 using System.Linq;
@@ -46,6 +47,9 @@ public class Shell
                     Engine.Run(frames);
                     Input.Release(key);
                     Engine.Step();
+                    break;
+                case "hold":
+                    Hold(parts);
                     break;
                 case "wait":
                     Engine.Run(parts.Length > 1 ? int.Parse(parts[1]) : 1);
@@ -101,6 +105,19 @@ public class Shell
         return go;
     }
 
+    /// <summary>The pointer pressed on an object and held for some frames, then lifted off it (a held button).</summary>
+    static void Hold(string[] parts)
+    {
+        GameObject go = Need(parts[1]);
+        int frames = parts.Length > 2 ? int.Parse(parts[2]) : 1;
+        var data = new PointerEventData { pointerPress = go };
+        ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+        Engine.Run(frames);
+        ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+        ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+        Engine.Step();
+    }
+
     /// <summary>A click as a player makes it: the button or toggle answers, and so do the pointer handlers.</summary>
     public static void Click(GameObject go)
     {
@@ -140,6 +157,9 @@ public class Shell
         if (toggle != null) extra += toggle.isOn ? " [toggle on]" : " [toggle off]";
         var slider = go.GetComponent<Slider>();
         if (slider != null) extra += " [slider " + slider.value + "]";
+        if (!(go.transform is RectTransform) && go.transform.parent == null)
+            extra += string.Format(System.Globalization.CultureInfo.InvariantCulture, " @({0:0.##}, {1:0.##})", go.transform.position.x, go.transform.position.y);
+        if (go.transform.localScale == Vector3.zero) extra += " [scale 0]";
         output.WriteLine(new string(' ', depth * 2) + path + extra);
         foreach (Transform child in go.transform)
             if (child.gameObject.activeSelf) Print(child.gameObject, path + "/" + child.name, depth + 1);
