@@ -121,6 +121,13 @@ public static partial class Scenes
         boundBox.isTrigger = true;
     }
 
+    /// <summary>The loading scene (MainScreenManager, MainSceneUI and the match go through it): it loads Loading.scene.</summary>
+    static void LoadingScene()
+    {
+        Camera();
+        Node("Loading", null, "Loading");
+    }
+
     static void Place(GameObject go, float x, float y)
     {
         go.transform.position = new Vector3(x, y, 0);

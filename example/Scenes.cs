@@ -9,6 +9,7 @@ public static partial class Scenes
     {
         Engine.RegisterScene("Login", Login);
         Engine.RegisterScene("daytime_nobody", DaytimeNobody);
+        Engine.RegisterScene("Loading", LoadingScene);
     }
 
     static void Camera()

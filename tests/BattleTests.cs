@@ -77,6 +77,18 @@ public class BattleTests
     }
 
     [Fact]
+    public void WhenTheOneHeroDiesTheOtherSideWinsAndANewDuelLoads()
+    {
+        var game = Duel(11, FightMode.Challenge).Run("key B", "wait 60");
+        Assert.Equal("0/100", Text("Canvas/UI/RightHp/HpRatio"));
+        MoveBehaviour winner = GameController.Instance.leftPlayer;
+        Assert.NotNull(winner.transform.Find("WinnerIcon(Clone)"));
+        game.Run("wait 200");
+        Assert.NotSame(winner, GameController.Instance.leftPlayer);
+        Assert.Equal(Right.hp + "/" + Right.hp, Text("Canvas/UI/RightHp/HpRatio"));
+    }
+
+    [Fact]
     public void InTheGroupDuelTheNextHeroComesInAndTheLastDeathEndsTheMatch()
     {
         var game = Duel(11, FightMode.Group);

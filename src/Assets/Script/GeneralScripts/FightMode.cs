@@ -1,4 +1,6 @@
-// Missing from the first commit: the battle modes (1 hero, 3 heroes, the 1v1 duel, challenge, PVE).
+// Missing from the first commit: the battle modes. The one-hero duel goes by three names in the callers (Single in
+// GameController, Common in PlayerShoot.Die, Challenge in GameModePanel and HeroListInfo, each picking the one-hero
+// slot HeroInfoDict[3]), so they are one value; Group is three heroes a side, Pve the PVE mission.
 /// <summary>
 /// 战斗模式
 /// </summary>
@@ -6,7 +8,7 @@ public enum FightMode
 {
     Single,
     Group,
-    Common,
-    Challenge,
-    Pve
+    Pve,
+    Common = Single,
+    Challenge = Single
 }
