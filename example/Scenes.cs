@@ -9,6 +9,8 @@ public static partial class Scenes
     {
         Engine.RegisterScene("Login", Login);
         Engine.RegisterScene("New Scene", MainMenu);
+        Engine.RegisterScene("daytime_nobody", DaytimeNobody);
+        Engine.RegisterScene("Loading", LoadingScene);
     }
 
     static void Camera()
