@@ -8,6 +8,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("Login", Login);
+        Engine.RegisterScene("NoviceGuide", NoviceGuide);
     }
 
     static void Camera()

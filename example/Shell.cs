@@ -1,5 +1,5 @@
-// The typed commands of the start: show [path], click <path>, type <path> <text>, slide <path> <value>,
-// key <KeyCode> [frames], wait <frames>, quit. A path is GameObject names joined by '/'.
+// The typed commands of the start: show [path], click <path>, press <path> [frames] [dx dy], type <path> <text>,
+// slide <path> <value>, key <KeyCode> [frames], wait <frames>, quit. A path is GameObject names joined by '/'.
 using System;
 using System.IO;
 using System.Linq;
@@ -30,6 +30,9 @@ public class Shell
                 case "click":
                     Click(Need(Rest(line)));
                     Engine.Step();
+                    break;
+                case "press":
+                    Press(line);
                     break;
                 case "type":
                     Type(parts);
@@ -67,6 +70,24 @@ public class Shell
         string t = line.Trim();
         int i = t.IndexOf(' ');
         return i < 0 ? "" : t.Substring(i + 1).Trim();
+    }
+
+    /// <summary>A touch held on an object for some frames, dragged by (dx, dy) screen points after the first frame
+    /// if given, then lifted (the finger leaves it: pointer up and exit).</summary>
+    void Press(string line)
+    {
+        string[] parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        GameObject go = Need(parts[1]);
+        int frames = parts.Length > 2 ? int.Parse(parts[2]) : 1;
+        var data = new PointerEventData { pointerPress = go };
+        if (!ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d)))
+            throw new InvalidOperationException(go.name + " takes no touch");
+        Engine.Step();
+        if (parts.Length > 4) data.position += new Vector2(float.Parse(parts[3], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[4], System.Globalization.CultureInfo.InvariantCulture));
+        Engine.Run(frames - 1);
+        ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+        ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+        Engine.Step();
     }
 
     void Type(string[] parts)

@@ -93,6 +93,6 @@ public class AccountTests
         game.Run("type Canvas/RenamePanel/Image/InputField Alice", "click Canvas/RenamePanel/Image/ButtonConfirm", "wait 10");
         Assert.Equal("Alice", Host.Server.Players[code].Name);
         Assert.Equal("Alice", CrossScene.AllInfo.Name);
-        Assert.Contains("[Engine] LoadScene(\"NoviceGuide\"): scene not in the build", game.Log);
+        Assert.Equal("NoviceGuide", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 }

@@ -73,6 +73,8 @@ namespace ServerStandIn
             {
                 case ControlState.RENAME:
                     return Rename(control);
+                case ControlState.INIT_USER:
+                    return InitUser(control);
                 default:
                     return Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
             }

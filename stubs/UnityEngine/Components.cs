@@ -78,7 +78,16 @@ namespace UnityEngine
         public Avatar avatar;
         public bool applyRootMotion;
 
-        public void SetFloat(string name, float value) { parameters[name] = value; }
+        // The clip playing (a state of the controller that has events): its time and the events still to come.
+        RuntimeAnimatorController.State playing;
+        float playingTime;
+        int nextEvent;
+
+        public void SetFloat(string name, float value)
+        {
+            parameters[name] = value;
+            Enter(name);
+        }
 
         public float GetFloat(string name)
         {
@@ -86,7 +95,12 @@ namespace UnityEngine
             return parameters.TryGetValue(name, out v) && v is float f ? f : 0f;
         }
 
-        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetBool(string name, bool value)
+        {
+            bool was = GetBool(name);
+            parameters[name] = value;
+            if (value && !was) Enter(name);
+        }
 
         public bool GetBool(string name)
         {
@@ -102,7 +116,11 @@ namespace UnityEngine
             return parameters.TryGetValue(name, out v) && v is int i ? i : 0;
         }
 
-        public void SetTrigger(string name) { parameters[name] = true; }
+        public void SetTrigger(string name)
+        {
+            parameters[name] = true;
+            Enter(name);
+        }
 
         public void ResetTrigger(string name) { parameters.Remove(name); }
 
@@ -115,6 +133,38 @@ namespace UnityEngine
         public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { stateName = state, normalizedTime = 1f, length = 1f }; }
+
+        // A parameter set: the controller's state that this parameter enters starts to play (its trigger is used).
+        void Enter(string parameter)
+        {
+            if (runtimeAnimatorController == null || runtimeAnimatorController.states == null) return;
+            foreach (RuntimeAnimatorController.State s in runtimeAnimatorController.states)
+            {
+                if (s.enter != parameter) continue;
+                state = s.name;
+                playing = s;
+                playingTime = 0f;
+                nextEvent = 0;
+                return;
+            }
+        }
+
+        // Each frame: the clip advances by the animator's speed (and its speed parameter when one was set) and
+        // its events reach the scripts on this object, as Unity's animation events do.
+        internal void Tick(float deltaTime)
+        {
+            if (playing == null) return;
+            float rate = speed;
+            if (playing.speed != null && parameters.TryGetValue(playing.speed, out object v) && v is float f) rate *= f;
+            playingTime += deltaTime * rate;
+            RuntimeAnimatorController.State clip = playing;
+            while (playing == clip && clip.events != null && nextEvent < clip.events.Count && clip.events[nextEvent].time <= playingTime)
+            {
+                AnimationEvent e = clip.events[nextEvent++];
+                gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+            }
+            if (playing == clip && (clip.events == null || nextEvent >= clip.events.Count)) playing = null;
+        }
     }
 
     public class Animation : Behaviour

@@ -542,6 +542,9 @@ namespace UnityEngine
                     CallMessage(m, "Start", null);
                 }
                 foreach (MonoBehaviour m in Live()) CallIf(m, "Update");
+                foreach (GameObject g in AllSceneObjects())
+                    if (g.activeInHierarchy)
+                        foreach (Animator a in g.GetComponents<Animator>()) if (a.enabled) a.Tick(Time.deltaTime);
                 RunInvokes();
                 RunCoroutines(false);
                 foreach (MonoBehaviour m in Live()) CallIf(m, "LateUpdate");

@@ -170,14 +170,21 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        // Through each parent's own scale, rotation and position in turn (the full matrix, so a mirrored parent
+        // mirrors a rotated child as in Unity).
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 inParent = localPositionValue + localRotationValue * Vector3.Scale(localScaleValue, p);
+            return parentValue == null ? inParent : parentValue.TransformPoint(inParent);
+        }
 
         public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            Vector3 local = Quaternion.Inverse(rotation) * (p - position);
-            Vector3 s = lossyScale;
+            Vector3 inParent = parentValue == null ? p : parentValue.InverseTransformPoint(p);
+            Vector3 local = Quaternion.Inverse(localRotationValue) * (inParent - localPositionValue);
+            Vector3 s = localScaleValue;
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
 

@@ -58,6 +58,7 @@ public class Multilingual
 
     public static IEnumerator LoadLanguage()
     {
+        finish = false;
         string path;
         languageDic = new Dictionary<string, string>();
         numberDic = new Dictionary<string, string>();
