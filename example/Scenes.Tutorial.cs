@@ -65,12 +65,11 @@ public static partial class Scenes
         }
         Add(switchBtn, "NetWorkingSwitchBtn");
         Add(switchBtn, "animate");
-        GameObject black = Panel("BlackPanel", ui, false);
         Add(ui, "UiController");
         Set(ui, "UiController", "viceUiTransform", vice);
         Set(ui, "UiController", "leftSwitchBtn", switchBtn);
-        Set(ui, "UiController", "blackPanel", black);
 
+        // The camera looks back along z: the left player stands at +x and shoots towards -x (Operation.GetBulletEuler).
         GameObject controller = Node("GameController", null);
         Point("LeftInitPosition", controller, 7f);
         Point("RightInitPosition", controller, -7f);

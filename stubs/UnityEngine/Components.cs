@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine components that only hold state here: Camera, Animator, AudioSource, ParticleSystem,
-// the renderers, Light. Nothing is drawn or heard; the state the scripts read back is kept.
+// the renderers, Light. Nothing is drawn or heard; the state the scripts read back is kept. The Animator also plays
+// the animation events of its controller asset (a parameter enters a state, its events reach the scripts in time).
 using System;
 using System.Collections.Generic;
 
