@@ -52,7 +52,7 @@ public class TutorialTests
     void ShootUntilTheStepEnds(Game game, bool head)
     {
         NoviceGuideController.NoviceStep step = Step;
-        for (int i = 0; i < 40 && Step == step && Game.Find("Canvas/ViceCanvas/Btn-StartStep").GetComponent<RectTransform>().anchoredPosition.y > 1000; i++)
+        for (int i = 0; i < 40 && Step == step && NoviceGuideController.Instance.isEnable == 0; i++)
         {
             Shoot(game, head);
         }
