@@ -11,6 +11,7 @@ public static partial class Scenes
         Engine.RegisterScene("New Scene", MainMenu);
         Engine.RegisterScene("daytime_nobody", DaytimeNobody);
         Engine.RegisterScene("Loading", LoadingScene);
+        Engine.RegisterScene("NoviceGuide", NoviceGuide);
     }
 
     static void Camera()

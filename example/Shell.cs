@@ -1,6 +1,6 @@
-// The typed commands of the start: show [path], click <path>, type <path> <text>, slide <path> <value>,
-// key <KeyCode> [frames], hold <path> [frames],
-// wait <frames>, scene <name>, quit. A path is GameObject names joined by '/'.
+// The typed commands of the start: show [path], click <path>, press (or hold) <path> [frames] [dx dy],
+// type <path> <text>, slide <path> <value>, key <KeyCode> [frames], wait <frames>, scene <name>, quit.
+// A path is GameObject names joined by '/'.
 using System;
 using System.IO;
 using System.Linq;
@@ -32,6 +32,10 @@ public class Shell
                     Click(Need(Rest(line)));
                     Engine.Step();
                     break;
+                case "press":
+                case "hold":
+                    Press(line);
+                    break;
                 case "type":
                     Type(parts);
                     Engine.Step();
@@ -47,9 +51,6 @@ public class Shell
                     Engine.Run(frames);
                     Input.Release(key);
                     Engine.Step();
-                    break;
-                case "hold":
-                    Hold(parts);
                     break;
                 case "wait":
                     Engine.Run(parts.Length > 1 ? int.Parse(parts[1]) : 1);
@@ -79,6 +80,24 @@ public class Shell
         return i < 0 ? "" : t.Substring(i + 1).Trim();
     }
 
+    /// <summary>A touch held on an object for some frames, dragged by (dx, dy) screen points after the first frame
+    /// if given, then lifted (the finger leaves it: pointer up and exit).</summary>
+    void Press(string line)
+    {
+        string[] parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        GameObject go = Need(parts[1]);
+        int frames = parts.Length > 2 ? int.Parse(parts[2]) : 1;
+        var data = new PointerEventData { pointerPress = go };
+        if (!ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d)))
+            throw new InvalidOperationException(go.name + " takes no touch");
+        Engine.Step();
+        if (parts.Length > 4) data.position += new Vector2(float.Parse(parts[3], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[4], System.Globalization.CultureInfo.InvariantCulture));
+        Engine.Run(frames - 1);
+        ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+        ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+        Engine.Step();
+    }
+
     void Type(string[] parts)
     {
         GameObject go = Need(parts[1]);
@@ -106,18 +125,6 @@ public class Shell
     }
 
     /// <summary>The pointer pressed on an object and held for some frames, then lifted off it (a held button).</summary>
-    static void Hold(string[] parts)
-    {
-        GameObject go = Need(parts[1]);
-        int frames = parts.Length > 2 ? int.Parse(parts[2]) : 1;
-        var data = new PointerEventData { pointerPress = go };
-        ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d));
-        Engine.Run(frames);
-        ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
-        ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
-        Engine.Step();
-    }
-
     /// <summary>A click as a player makes it: the button or toggle answers, and so do the pointer handlers.</summary>
     public static void Click(GameObject go)
     {

@@ -78,6 +78,8 @@ namespace ServerStandIn
                     return Rename(control);
                 case ControlState.SETTITLE:
                     return SetTitle(control);
+                case ControlState.INIT_USER:
+                    return InitUser(control);
                 default:
                     return Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
             }
