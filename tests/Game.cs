@@ -31,13 +31,18 @@ public class Game
 
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
     /// first entry to the main menu, the settings window made once (and, after the boot, the language setting that
-    /// the first boot writes to the fresh preferences).</summary>
+    /// the first boot writes to the fresh preferences), the rank worked out, the first promotion (not shown), the
+    /// leaderboards and the achievements to load.</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
         LoginUI.isLoginEnter = false;
         SetStatic(typeof(Setting.SettingManager), "MainSetting", null);
         SetStatic(typeof(Setting.Prefab), "Inited", false);
+        SetStatic(typeof(RankFameManager), "instance", null);
+        SetStatic(typeof(PromotionPanel), "isFirst", false);
+        ShowRank.fs = ShowRank.win = null;
+        CrossScene.achievementupdated = true;
     }
 
     static void SetStatic(System.Type type, string field, object value)

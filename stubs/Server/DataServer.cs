@@ -33,6 +33,9 @@ namespace ServerStandIn
                         case "PVE":
                             response = Pve(FromProtobuf<LevelControl>(ReadRequest(field.Value)));
                             break;
+                        case "ACHIEVEMENT":
+                            response = Achievement(FromProtobuf<GameControl>(ReadRequest(field.Value)));
+                            break;
                         default:
                             response = Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
                             break;
@@ -78,6 +81,8 @@ namespace ServerStandIn
                     return Rename(control);
                 case ControlState.SETTITLE:
                     return SetTitle(control);
+                case ControlState.RANK:
+                    return Rank(control);
                 default:
                     return Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
             }

@@ -21,6 +21,7 @@ public class UIRoot : MonoBehaviour
         isDown = false;
         if (!LoginUI.isLoginEnter)
         {
+            Data.InitData();
             Singleton<HeroManager>.Instance.LoadHeroIcons();
             Singleton<JsonDateManager>.Instance.LoadInfo();        
         	RankFameManager.Instance.SetRankIcon();
