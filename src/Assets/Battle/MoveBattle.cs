@@ -98,7 +98,7 @@ public class MoveBattle : MonoBehaviour
         {
             Pos.anchoredPosition += new Vector2(0, 3);
         }
-        if (System.Math.Abs(Pos.anchoredPosition.y + Dis - Upos.anchoredPosition.y) < 3)
+        if (Upos != null && System.Math.Abs(Pos.anchoredPosition.y + Dis - Upos.anchoredPosition.y) < 3)
         {
             Pos.anchoredPosition = new Vector2(0, Upos.anchoredPosition.y - Dis);
             CanMoveUp = false;

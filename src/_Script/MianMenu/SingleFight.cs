@@ -1,5 +1,7 @@
 // Missing from the first commit: one fight of a saved battle in the battle details (BattleDetial): its start time
-// and rounds, and a button that plays its replay through ReplayManager.
+// and rounds, and a button that plays its replay through ReplayManager (what it played is logged when it stops).
+using System.Collections;
+using Define;
 using PVPServer.share;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,5 +20,14 @@ public class SingleFight : MonoBehaviour
     {
         new ReplayManager().Init();
         ReplayManager.Play(SF);
+        Debug.Log("Replay " + Info.text + ": " + SF.Line.Count + " points");
+        StartCoroutine(Played());
+    }
+
+    IEnumerator Played()
+    {
+        yield return new WaitWhile(() => ReplayManager.Running);
+        Debug.Log("Replay " + Info.text + ": played to point " + ReplayManager.Current + " of " + SF.Line.Count + " in "
+            + (int)(XTime.Now - ReplayManager.PlayStart).TotalMilliseconds + " ms");
     }
 }
