@@ -31,5 +31,10 @@ public static partial class Scenes
         GameObject coin = Node("Coin", coins);
         Label("Text", coin, "");
         Button("Btn-Shop", coins, "Shop");
+
+        // The canvas that the toasts (Toust) show on.
+        GameObject toasts = Node("Canvas", null);
+        toasts.AddComponent<RectTransform>();
+        toasts.AddComponent<Canvas>();
     }
 }

@@ -33,6 +33,9 @@ namespace ServerStandIn
                         case "PVE":
                             response = Pve(FromProtobuf<LevelControl>(ReadRequest(field.Value)));
                             break;
+                        case "BUSINESS":
+                            response = Business(FromProtobuf<Business>(ReadRequest(field.Value)));
+                            break;
                         default:
                             response = Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
                             break;

@@ -53,8 +53,8 @@ namespace ServerStandIn
             info.AchievementList.achievemnetlist = new List<string>();
             info.Linked = new Linked();
             info.Linked.linekd = new List<string>();
-            info.Shoplist = new Shop();
-            info.Shoplist.pages = new Dictionary<string, Shop_Page>();
+            info.Shoplist = GameServer.NewShop();
+            info.ShopFlushTime = GameServer.ShopNow();
 
             info.Statistics = NewStatistics();
             info.box = NewBoxes();

@@ -421,6 +421,11 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
         {
             if (routine == null) return null;
+            if (owner == null)
+            {
+                Debug.LogError("Coroutine couldn't be started because the behaviour is destroyed");
+                return null;
+            }
             var c = new Coroutine { Owner = owner, Root = routine, MethodName = methodName };
             c.stack.Push(routine);
             coroutines.Add(c);

@@ -1,0 +1,88 @@
+// The shop's jobs from the start: open it from the coin panel, buy a limited-time item, not enough coins refused,
+// refresh it (coins, ad), buy a supply box; every coin panel follows the balance.
+using System.Linq;
+using Define;
+using UnityEngine.UI;
+using Xunit;
+
+public class ShopTests
+{
+    const string Shop = "UIRoot/ShopPanel(Clone)";
+    const string Items = Shop + "/Scroll View/Viewport/Content/LimitTime/GameObject/";
+
+    static AllInfo Stored() { return Host.Server.Players[CrossScene.AllInfo.OnlyCode]; }
+
+    [Fact]
+    public void ALimitedTimeItemIsBoughtWithCoins()
+    {
+        var game = Game.InMainMenu("Alice", 8000).Run("click UIRoot/CoinPanel/Btn-Shop");
+        Assert.Equal("Hawk", Game.TextAt(Items + "Shopitem-0/Background/Title"));
+        Assert.Equal("1000", Game.TextAt(Items + "Shopitem-0/Price/Text"));
+
+        game.Run("click " + Items + "Shopitem-0/Price", "wait 5");
+        Assert.Equal(7000, Stored().GoldCoin);
+        Assert.Contains("Hawk", Stored().titleSet.titleset);
+        Assert.Equal(7000, CrossScene.AllInfo.GoldCoin);
+        Assert.Equal("Hawk", CrossScene.AllInfo.titleSet.titleset[0]);
+        Assert.Equal("商品 已出售", Game.TextAt(Items + "Shopitem-0/Background/Title"));
+        game.Run("wait 1000");
+        Assert.Equal("7000", Game.TextAt("UIRoot/CoinPanel/Coin/Text"));
+    }
+
+    [Fact]
+    public void AnItemDearerThanTheCoinsIsRefused()
+    {
+        var game = Game.InMainMenu("Alice", 8000).Run("click UIRoot/CoinPanel/Btn-Shop");
+        Assert.Equal("12000", Game.TextAt(Items + "Shopitem-3/Price/Text"));
+        Assert.False(Game.Find(Items + "Shopitem-3/Price").GetComponent<Button>().interactable);
+
+        // The server holds the balance: coins spent elsewhere since the page was shown refuse the purchase there.
+        Stored().GoldCoin = 500;
+        game.Run("click " + Items + "Shopitem-0/Price", "wait 5");
+        Assert.Equal(500, Stored().GoldCoin);
+        Assert.DoesNotContain("Hawk", Stored().titleSet.titleset);
+        Assert.Equal(1, Stored().Shoplist.pages["SHOP"].page[0].Num);
+    }
+
+    [Fact]
+    public void TheLimitedTimePageIsRefreshedWithCoinsByAnAdAndWhenItsTimeRunsOut()
+    {
+        var game = Game.InMainMenu("Alice", 8000).Run("click UIRoot/CoinPanel/Btn-Shop");
+        game.Run("click " + Shop + "/Scroll View/Viewport/Content/LimitTime/Kind/Time/RefreshCoin", "wait 5");
+        Assert.Equal(5000, Stored().GoldCoin);
+        Assert.Equal(5000, CrossScene.AllInfo.GoldCoin);
+        Assert.Equal("Mist", Game.TextAt(Items + "Shopitem-0/Background/Title"));
+
+        // No rewarded video is ever filled: the interstitial that the main menu loaded is shown instead.
+        game.Run("click " + Shop + "/Scroll View/Viewport/Content/LimitTime/Kind/Time/RefreshAd", "wait 5");
+        Assert.Equal("Reef", Game.TextAt(Items + "Shopitem-0/Background/Title"));
+        Assert.Equal(5000, Stored().GoldCoin);
+
+        // Four hours after the last refresh, the page refreshes itself.
+        long fourHoursAgo = ServerStandIn.GameServer.ShopNow() - 4 * 3600 * 1000L - 1000;
+        Stored().ShopFlushTime = fourHoursAgo;
+        CrossScene.AllInfo.ShopFlushTime = fourHoursAgo;
+        game.Run("click " + Shop + "/Btn-Back", "click UIRoot/CoinPanel/Btn-Shop", "wait 5");
+        Assert.Equal("Hawk", Game.TextAt(Items + "Shopitem-0/Background/Title"));
+        Assert.True(Stored().ShopFlushTime > fourHoursAgo);
+    }
+
+    [Fact]
+    public void TheCoinPanelShowsTheBalanceAndRollsToEachChange()
+    {
+        const string coins = "UIRoot/CoinPanel/Coin/Text";
+        var game = Game.InMainMenu("Alice", 8000).Run("wait 1000");
+        Assert.Equal("8000", Game.TextAt(coins));
+        Assert.Contains(Game.Find("UIRoot/CoinPanel").GetComponent<CoinPanel>(), CrossScene.CoinManager);
+
+        game.Run("click UIRoot/CoinPanel/Btn-Shop", "click " + Items + "Shopitem-2/Price", "wait 100");
+        int rolling = int.Parse(Game.TextAt(coins));
+        Assert.InRange(rolling, 5001, 7999);
+        game.Run("wait 1000");
+        Assert.Equal("5000", Game.TextAt(coins));
+
+        game.Run("click " + Shop + "/Scroll View/Viewport/Content/LimitTime/Kind/Time/RefreshCoin", "wait 1000");
+        Assert.Equal("2000", Game.TextAt(coins));
+        Assert.Equal(2000, Stored().GoldCoin);
+    }
+}
