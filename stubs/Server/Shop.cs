@@ -14,7 +14,7 @@ namespace ServerStandIn
         static readonly string[] ShopTitles = { "Hawk", "Bolt", "Edge", "Fang", "Mist", "Dusk", "Rock", "Star", "Reef", "Gale", "Jade", "Onyx" };
         static readonly int[] ShopTitlePrices = { 1000, 2000, 3000, 12000, 1500, 2500, 3500, 9000, 800, 1200, 4000, 6000 };
 
-        // The four supply boxes: their prices and their prizes.
+        // The four supply boxes' prices (BoxPrizes says what each holds).
         static readonly int[] SupplyPrices = { 500, 1000, 2000, 5000 };
 
         const int RefreshPrice = 3000;
