@@ -33,5 +33,9 @@ public static partial class Scenes
         Button("Btn-Shop", coins, "Shop");
 
         SavedBattles();
+        // The canvas that the toasts (Toust) show on.
+        GameObject toasts = Node("Canvas", null);
+        toasts.AddComponent<RectTransform>();
+        toasts.AddComponent<Canvas>();
     }
 }

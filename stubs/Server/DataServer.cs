@@ -36,6 +36,9 @@ namespace ServerStandIn
                         case "ACHIEVEMENT":
                             response = Achievement(FromProtobuf<GameControl>(ReadRequest(field.Value)));
                             break;
+                        case "BUSINESS":
+                            response = Business(FromProtobuf<Business>(ReadRequest(field.Value)));
+                            break;
                         default:
                             response = Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
                             break;
