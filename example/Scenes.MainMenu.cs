@@ -6,7 +6,7 @@ using static Build;
 public static partial class Scenes
 {
     // The sounds the menu's buttons play (placeholders by name).
-    static readonly string[] MenuSounds = { "btn-change", "btn-sure", "gameStart", "teamLvUP", "learnUI_pickTop", "learnUI_pickLeft", "boxOpen_itemGet",
+    static readonly string[] MenuSounds = { "btn-change", "btn-sure", "gameStart", "teamLvUP", "learnUI_pickTop", "learnUI_pickLeft", "boxOpen_itemGet", "boxOpen_goldGet",
         "titleblank0", "titleblank1", "titleblank2", "titleblank3", "titleblank4", "TitleClear", "TitleChange" };
 
     static void MainMenu()

@@ -133,6 +133,7 @@ public class Shell
         if (toggle != null) extra += toggle.isOn ? " [toggle on]" : " [toggle off]";
         var slider = go.GetComponent<Slider>();
         if (slider != null) extra += " [slider " + slider.value + "]";
+        if (go.transform.localScale == Vector3.zero) extra += " [scale 0]";
         output.WriteLine(new string(' ', depth * 2) + path + extra);
         foreach (Transform child in go.transform)
             if (child.gameObject.activeSelf) Print(child.gameObject, path + "/" + child.name, depth + 1);

@@ -33,6 +33,9 @@ namespace ServerStandIn
                         case "PVE":
                             response = Pve(FromProtobuf<LevelControl>(ReadRequest(field.Value)));
                             break;
+                        case "BOXSYSTEM":
+                            response = BoxSystem(FromProtobuf<BoxControl>(ReadRequest(field.Value)));
+                            break;
                         default:
                             response = Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
                             break;

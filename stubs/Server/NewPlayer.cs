@@ -115,7 +115,8 @@ namespace ServerStandIn
         }
 
         // Slots: 0 fame box (30 min timer), 1 free box (15 min timer), 2 win box (Cost = wins of 10),
-        // 3-6 the four battle-box slots, empty (Cost -1). StartTime 0: both timers have run out.
+        // 3-6 the four battle-box slots, empty (Cost -1) but the first: a NORMAL box, locked, skipped for 100 coins.
+        // StartTime 0: both timers have run out.
         static BoxList NewBoxes()
         {
             var boxes = new BoxList();
@@ -127,6 +128,8 @@ namespace ServerStandIn
             {
                 boxes.blist.Add(NewBox(BoxStyle.FIGHTBOX, -1));
             }
+            boxes.blist[3].Cost = 100;
+            boxes.blist[3].quality = BoxQuality.NORMAL;
             return boxes;
         }
 
