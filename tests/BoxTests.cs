@@ -95,6 +95,25 @@ public class BoxTests
         Assert.Equal(Vector3.zero, Game.Find(Box + "NormalBoxShow/BoxShow0/Box").transform.localScale);
     }
 
+    // No rewarded video is ever filled, so BoxEnter shows an interstitial; its end sends ADOPEN with the ad token.
+    [Fact]
+    public void ABattleBoxIsSkippedByAnAd()
+    {
+        var game = Game.InMainMenu();
+        var player = Host.Server.Players[CrossScene.AllInfo.OnlyCode];
+        game.Run("click " + Box + "NormalBoxShow/BoxShow0/Box", "click " + Open + "NormalBoxEnter/Unlock", "wait 5",
+            "click " + Open + "NormalBoxEnter/SkipAll", "wait 5");
+        Assert.Equal("Coin", Game.TextAt(Open + "Item/Kind/Text"));
+        Assert.Equal(8000 + int.Parse(Game.TextAt(Open + "Item/Info/Text")), player.GoldCoin);
+        Assert.Equal(-1, player.box.blist[3].Cost);
+
+        // A made-up ad token opens nothing.
+        player.box.blist[4].Cost = 100;
+        ((BoxOpenPanel)BoothManager.Instance.GetPanel("BoxOpen")).showboxopen(4, Define.BoxControlState.ADOPEN, "0#1");
+        game.Run("wait 5");
+        Assert.Equal(100, player.box.blist[4].Cost);
+    }
+
     [Fact]
     public void SkippingABoxWithoutEnoughCoinsIsRefused()
     {
