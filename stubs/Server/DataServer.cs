@@ -39,6 +39,9 @@ namespace ServerStandIn
                         case "BUSINESS":
                             response = Business(FromProtobuf<Business>(ReadRequest(field.Value)));
                             break;
+                        case "BOXSYSTEM":
+                            response = BoxSystem(FromProtobuf<BoxControl>(ReadRequest(field.Value)));
+                            break;
                         default:
                             response = Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
                             break;
