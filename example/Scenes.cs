@@ -25,8 +25,8 @@ public static partial class Scenes
         canvas.AddComponent<RectTransform>();
         canvas.AddComponent<Canvas>();
         Panel("Image", canvas, false);
-        Panel("Transforming", canvas, false);
-        Panel("Warning", canvas, false);
+        Label("Text", Panel("Transforming", canvas, false), "");
+        Label("Text", Panel("Warning", canvas, false), "");
         GameObject quit = Panel("QuitGamePanel", canvas, false, "QuitGamePanel");
         GameObject bg = Panel("Bg", quit, true);
         Label("Text", bg, "");

@@ -30,14 +30,16 @@ public class Game
     public static string TextAt(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
-    /// first entry to the main menu, the settings window made once (and, after the boot, the language setting that
-    /// the first boot writes to the fresh preferences).</summary>
+    /// first entry to the main menu, the hero page's lineup and pooled effects, the settings window made once (and,
+    /// after the boot, the language setting that the first boot writes to the fresh preferences).</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
         LoginUI.isLoginEnter = false;
         SetStatic(typeof(Setting.SettingManager), "MainSetting", null);
         SetStatic(typeof(Setting.Prefab), "Inited", false);
+        SetStatic(typeof(HeroListInfo), "instance", null);
+        GenericityPool<Effect>.Clear();
     }
 
     static void SetStatic(System.Type type, string field, object value)

@@ -78,6 +78,12 @@ namespace ServerStandIn
                     return Rename(control);
                 case ControlState.SETTITLE:
                     return SetTitle(control);
+                case ControlState.BUY_THINGS:
+                    return BuyThings(control);
+                case ControlState.FIGHTCONFIG:
+                    return FightConfigure(control);
+                case ControlState.HEROCONFIG:
+                    return HeroConfigure(control);
                 default:
                     return Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
             }

@@ -182,6 +182,8 @@ namespace UnityEngine
                 if (type == typeof(RectTransform) && !(ownTransform is RectTransform)) Engine.PromoteToRect(this);
                 return ownTransform;
             }
+            // A graphic requires a RectTransform, as in Unity: the plain transform becomes one.
+            if (typeof(UI.Graphic).IsAssignableFrom(type) && !(ownTransform is RectTransform)) Engine.PromoteToRect(this);
             var c = (Component)Activator.CreateInstance(type);
             Attach(c);
             Engine.ComponentAdded(c);
@@ -222,16 +224,17 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
+            // As Unity: the object asked is searched even when inactive; includeInactive is about the ones below it.
             var found = new List<T>();
-            Collect(this, includeInactive, found);
+            Collect(this, true, found, includeInactive);
             return found.ToArray();
         }
 
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+        static void Collect<T>(GameObject go, bool includeSelf, List<T> found, bool includeInactive)
         {
-            if (go.destroyed || (!includeInactive && !go.activeSelfValue)) return;
+            if (go.destroyed || (!includeSelf && !includeInactive && !go.activeSelfValue)) return;
             found.AddRange(go.components.Where(c => !c.destroyed).OfType<T>());
-            foreach (Transform child in go.transform.children.ToList()) Collect(child.gameObject, includeInactive, found);
+            foreach (Transform child in go.transform.children.ToList()) Collect(child.gameObject, false, found, includeInactive);
         }
 
         public T GetComponentInParent<T>()

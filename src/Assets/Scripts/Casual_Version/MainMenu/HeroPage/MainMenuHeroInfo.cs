@@ -285,7 +285,7 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
                 break;
 
             case ResponseCode.GOLDCOIN_NOT_ENOUGHT:
-                CrossScene.AllInfo.GoldCoin = int.Parse(Encoding.UTF8.GetString(request.bys));
+                CrossScene.AllInfo.GoldCoin = int.Parse(Encoding.UTF8.GetString(response.bys));
                 DontDestroyCanvas.Instance.HideTransforming();
                 DontDestroyCanvas.Instance.ShowWarning("金币数据错误，请重新登录");
                 Toust.Pull(Language.GetText("Toust_Coin_NotEnouth"), 2f, 1f);
