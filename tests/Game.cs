@@ -30,9 +30,9 @@ public class Game
     public static string TextAt(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
-    /// first entry to the main menu, the settings window made once (and, after the boot, the language setting that
-    /// the first boot writes to the fresh preferences), the rank worked out, the first promotion (not shown), the
-    /// leaderboards and the achievements to load.</summary>
+    /// first entry to the main menu, the hero page's lineup and pooled effects, the settings window made once (and,
+    /// after the boot, the language setting that the first boot writes to the fresh preferences), the rank worked
+    /// out, the first promotion (not shown), the leaderboards and the achievements to load.</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
@@ -43,6 +43,8 @@ public class Game
         SetStatic(typeof(PromotionPanel), "isFirst", false);
         ShowRank.fs = ShowRank.win = null;
         CrossScene.achievementupdated = true;
+        SetStatic(typeof(HeroListInfo), "instance", null);
+        GenericityPool<Effect>.Clear();
     }
 
     static void SetStatic(System.Type type, string field, object value)

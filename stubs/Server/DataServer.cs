@@ -91,6 +91,12 @@ namespace ServerStandIn
                     return InitUser(control);
                 case ControlState.RANK:
                     return Rank(control);
+                case ControlState.BUY_THINGS:
+                    return BuyThings(control);
+                case ControlState.FIGHTCONFIG:
+                    return FightConfigure(control);
+                case ControlState.HEROCONFIG:
+                    return HeroConfigure(control);
                 default:
                     return Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
             }

@@ -182,6 +182,8 @@ namespace UnityEngine
                 if (type == typeof(RectTransform) && !(ownTransform is RectTransform)) Engine.PromoteToRect(this);
                 return ownTransform;
             }
+            // A graphic requires a RectTransform, as in Unity: the plain transform becomes one.
+            if (typeof(UI.Graphic).IsAssignableFrom(type) && !(ownTransform is RectTransform)) Engine.PromoteToRect(this);
             var c = (Component)Activator.CreateInstance(type);
             Attach(c);
             Engine.ComponentAdded(c);
