@@ -31,5 +31,6 @@ public static partial class Scenes
         GameObject coin = Node("Coin", coins);
         Label("Text", coin, "");
         Button("Btn-Shop", coins, "Shop");
+        OnlineMenu(root);
     }
 }

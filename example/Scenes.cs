@@ -9,6 +9,7 @@ public static partial class Scenes
     {
         Engine.RegisterScene("Login", Login);
         Engine.RegisterScene("New Scene", MainMenu);
+        Engine.RegisterScene("Loading", LoadingScene);
     }
 
     static void Camera()

@@ -15,6 +15,9 @@ public class Game
         Debug.Logged += (type, text) => Log.Add(text);
         Engine.OnException = e => Log.Add("Exception: " + e);
         Host.Start();
+        // No socket to the match server yet and no ping samples, as in a fresh process.
+        CrossScene.Quit();
+        ProcessMine.ResetPing();
         SetStatic(typeof(Language), "Inited", false);
         Language.Init();
     }
@@ -30,7 +33,7 @@ public class Game
     public static string TextAt(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
-    /// first entry to the main menu, the settings window made once (and, after the boot, the language setting that
+    /// first entry to the main menu, the settings window made once, the online match state (and, after the boot, the language setting that
     /// the first boot writes to the fresh preferences).</summary>
     static void ResetGameStatics()
     {
@@ -38,6 +41,10 @@ public class Game
         LoginUI.isLoginEnter = false;
         SetStatic(typeof(Setting.SettingManager), "MainSetting", null);
         SetStatic(typeof(Setting.Prefab), "Inited", false);
+        CrossScene.GameState = MatchState.Idle;
+        Net_in.isMatchAi = false;
+        Loading.LED = false;
+        typeof(Application).GetProperty("QuitRequested").SetValue(null, false);
     }
 
     static void SetStatic(System.Type type, string field, object value)

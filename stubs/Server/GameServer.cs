@@ -34,6 +34,7 @@ namespace ServerStandIn
             {
                 server.Listen(loginPort, server.HandleLogin, "text/plain; charset=utf-8");
                 server.Listen(dataPort, server.HandleData, "application/octet-stream");
+                server.Match = MatchServer.Start(server);
             }
             catch
             {

@@ -570,6 +570,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Application.Quit: OnApplicationQuit on every live behaviour.</summary>
+        internal static void ApplicationQuit()
+        {
+            foreach (MonoBehaviour m in Live()) CallMessage(m, "OnApplicationQuit", null);
+        }
+
         public static void Run(int frames)
         {
             for (int i = 0; i < frames; i++) Step();

@@ -268,6 +268,7 @@ namespace UnityEngine
         {
             Debug.Log("[Engine] Application.Quit");
             QuitRequested = true;
+            Engine.ApplicationQuit();
         }
 
         public static void OpenURL(string url) { Debug.Log("[Engine] OpenURL " + url); }

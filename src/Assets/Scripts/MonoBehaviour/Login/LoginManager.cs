@@ -1,5 +1,6 @@
 // Missing from the first commit: the Login scene's controller. It loads the language, owns the scene's panels
-// (activation, naming, the start button) and enters the main menu from the start button.
+// (activation, naming, the start button) and enters the main menu from the start button, opening the socket to the
+// match server (Client) on the way.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -30,6 +31,10 @@ public class LoginManager : MonoBehaviour
 
     public void OnStartClick()
     {
+        if (Client.Client_S == null || Client.isQuit)
+        {
+            Client.InitSocket();
+        }
         SceneManager.LoadScene("New Scene");
     }
 }

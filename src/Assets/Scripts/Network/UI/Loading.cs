@@ -1,5 +1,5 @@
 // Missing from the first commit: the "Loading" scene's loader. It loads the scene named in Loading.scene once
-// allowSceneActivation is set, and notes when the game started.
+// allowSceneActivation is set or the battle server's GameStart has come (LED), and notes when the game started.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -18,10 +18,11 @@ public class Loading : MonoBehaviour
     IEnumerator Start()
     {
         GameStart = DateTime.Now;
-        while (!allowSceneActivation)
+        while (!allowSceneActivation && !LED)
         {
             yield return null;
         }
+        LED = false;
         SceneManager.LoadScene(scene);
     }
 }

@@ -22,6 +22,7 @@ public class LostConnectPanel : MonoBehaviour {
     public void Active()
     {
         Debug.Log("Lost Connect");
+        panel.gameObject.SetActive(true);
     }
     public void BacktoLogin()
     {

@@ -28,7 +28,7 @@ public static class Client
     public static Datapanel PingPanel;
     public static DateTime TimeSyncStart;
 
-    public static IPEndPoint PingServer;
+    public static IPEndPoint PingServer = new IPEndPoint(IPA, 10001);
     public static IPEndPoint SubPingServer;
     public static bool PingMain = true;
     public static IPEndPoint CurrentPingServer { get { return PingMain ? PingServer : SubPingServer; } }

@@ -1,0 +1,176 @@
+// The online jobs from the main menu against the match and battle server stand-in: ping and Matchable, the AI offer
+// to a player left alone, two players paired and handed to the battle server (the second one a plain UDP socket that
+// speaks the protocol, as the client's statics allow one client a process), cancel and quit, the lost connection.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Define;
+using ServerStandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class OnlineTests
+{
+    const string Bottom = "UIRoot/MainMenuPanel(Clone)/Content/MainBottom/";
+    const string Matching = "UIRoot/MatchManager/MatchingPanel(Clone)";
+
+    static MatchServer Server { get { return Host.Server.Match; } }
+
+    /// <summary>Runs frames until the condition holds (the network answers in real time), at most the seconds given.</summary>
+    static bool Until(Func<bool> done, int seconds = 10)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (!done())
+        {
+            if (DateTime.Now > end) return false;
+            Engine.Step();
+            Thread.Sleep(2);
+        }
+        return true;
+    }
+
+    [Fact]
+    public void ThePingIsAnsweredAndTheStartButtonFollowsMatchable()
+    {
+        var game = Game.InMainMenu();
+        Assert.True(Until(() => XTime.SpanList.Count > 3));
+        Assert.EndsWith("ms", Game.TextAt("UIRoot/Datapanel/Text"));
+
+        Server.Matchable = false;
+        Assert.True(Until(() => !CrossScene.Matchable));
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.Equal("已禁用", Game.TextAt(Bottom + "GameStartButton/Text"));
+        Assert.Null(Game.Find(Matching));
+
+        Server.Matchable = true;
+        Assert.True(Until(() => CrossScene.Matchable));
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.NotNull(Game.Find(Matching));
+        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
+    }
+
+    [Fact]
+    public void APlayerLeftAloneIsOfferedTheAiMatchAndLoadsTheBattle()
+    {
+        var game = Game.InMainMenu();
+        Server.AiWaitMilliseconds = 300;
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.True(Until(() => game.Log.Contains("[Engine] LoadScene(\"networking\"): scene not in the build")));
+        Assert.Contains(Server.Log, l => l.StartsWith("MatchAI offered to " + CrossScene.AllInfo.UID));
+    }
+
+    [Fact]
+    public void CancellingTheMatchLeavesTheQueueAndQuittingWhileMatchingToo()
+    {
+        var game = Game.InMainMenu();
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
+        game.Run("click " + Matching + "/CancelBtn");
+        Assert.Equal(MatchState.Idle, CrossScene.GameState);
+        Assert.True(Until(() => Server.Log.Any(l => l.Contains("left the queue"))));
+
+        game.Run("click " + Bottom + "GameStartButton", "click UIRoot/MainMenuPanel(Clone)/Content/MainTopLeft/Btn-Quit");
+        Assert.True(Until(() => Server.Log.Count(l => l.Contains("waits")) == 2));
+        game.Run("click DontDestroyCanvas/QuitGamePanel/Bg/Btn-Sure");
+        Assert.True(Until(() => Server.Log.Count(l => l.Contains("left the queue")) == 2));
+        Assert.DoesNotContain(Server.Log, l => l.StartsWith("MatchAI"));
+    }
+
+    [Fact]
+    public void TwoPlayersArePairedConfirmedHandedToTheBattleServerAndTheOneLeftIsToldOfAQuit()
+    {
+        var game = Game.InMainMenu("Alice");
+        AllInfo bobInfo = NewPlayer.Create("bob-code", 99);
+        bobInfo.Name = "Bob";
+        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
+
+        using (var bob = new Peer())
+        {
+            bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
+            int[] battle = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
+            Assert.NotNull(bob.Got(Sorder.OnlineCheck));
+            Assert.Equal(IPAddress.Loopback, battle[0].ToIPAddress());
+            bob.Send(battle[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = battle[2], Lon = bobInfo.UID }));
+            GameStartInfo bobStart = DataZip.DeSerialize<GameStartInfo>(bob.Await(Sorder.GameInfo));
+            Assert.Equal("Alice", bobStart.Playerlist[0].Name);
+            Assert.True(string.IsNullOrEmpty(bobStart.Playerlist[1].Name));
+
+            Assert.True(Until(() => game.Log.Contains("[Engine] LoadScene(\"networking\"): scene not in the build")));
+            Assert.NotNull(bob.Await(Sorder.GameStart));
+            Assert.Equal(MatchState.Loading, CrossScene.GameState);
+            Assert.True(CrossScene.isLeft);
+            Assert.Equal("Bob", CrossScene.tempright.Name);
+            Assert.Equal(bobStart.RoomID, CrossScene.RoomID);
+
+            CrossScene.Quit();
+            GGInfo end = DataZip.DeSerialize<GGInfo>(bob.Await(Sorder.GameEnd));
+            Assert.Equal(1, end.Winner);
+            Assert.Equal(bobStart.RoomID, end.RoomID);
+        }
+    }
+
+    [Fact]
+    public void WithTheServerStoppedTheLostConnectionPanelOpensAndBackGoesToLogin()
+    {
+        var game = Game.InMainMenu();
+        Assert.True(Until(() => XTime.SpanList.Count > 0));
+        Server.Stop();
+        Assert.True(Until(() => Game.Find("UIRoot/LostConnectPanel/Panel") != null, 30));
+        game.Run("click UIRoot/LostConnectPanel/Panel/Backbtn", "wait 2");
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+    }
+
+    /// <summary>A second player as a plain UDP socket: orders out numbered from 1 for each server port, as the client's
+    /// OrderManager numbers them, and the server's orders in (once each).</summary>
+    class Peer : IDisposable
+    {
+        readonly UdpClient socket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        readonly Dictionary<Sorder, byte[]> got = new Dictionary<Sorder, byte[]>();
+        readonly Dictionary<int, int> index = new Dictionary<int, int>();
+
+        public void Send(int port, Corder order, byte[] bytes)
+        {
+            int last;
+            index.TryGetValue(port, out last);
+            index[port] = last + 1;
+            byte[] data = DataZip.Serialize(new List<Order> { new Order(order, bytes) { Index = last + 1 } });
+            socket.Send(data, data.Length, new IPEndPoint(IPAddress.Loopback, port));
+        }
+
+        public byte[] Got(Sorder order)
+        {
+            byte[] bytes;
+            return got.TryGetValue(order, out bytes) ? bytes ?? new byte[0] : null;
+        }
+
+        public byte[] Await(Sorder order)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (Got(order) == null)
+            {
+                if (DateTime.Now > end) throw new TimeoutException("no " + order);
+                // The game's frames go on meanwhile, so the other client answers too.
+                if (socket.Available == 0)
+                {
+                    Engine.Step();
+                    Thread.Sleep(2);
+                    continue;
+                }
+                IPEndPoint from = null;
+                foreach (Order o in DataZip.DeSerialize<List<Order>>(socket.Receive(ref from)))
+                {
+                    if (o.Server != null && !got.ContainsKey((Sorder)o.Server)) got[(Sorder)o.Server] = o.Bytes;
+                }
+            }
+            return Got(order);
+        }
+
+        public void Dispose() { socket.Dispose(); }
+    }
+}
