@@ -70,6 +70,7 @@ namespace ServerStandIn
         readonly List<Waiting> queue = new List<Waiting>();
         readonly List<Pairing> confirming = new List<Pairing>();
         readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
+        readonly HashSet<IPEndPoint> pinged = new HashSet<IPEndPoint>();
         readonly IPAddress address = IPAddress.Loopback;
         bool stopped;
         int nextRoom = 1;
@@ -212,6 +213,10 @@ namespace ServerStandIn
                     DateTime.Now.GetBytes().CopyTo(back, 0);
                     back[5] = (byte)(Matchable ? 1 : 0);
                     Send(port, from, new List<Order> { new Order(Sorder.PingBack, back) });
+                    if (pinged.Add(from))
+                    {
+                        Note("Ping from " + from.Port + " answered on " + port.Number + (Matchable ? ", matchable" : ", not matchable"));
+                    }
                     break;
                 case Corder.Match:
                 case Corder.GroupMatch:
@@ -241,13 +246,16 @@ namespace ServerStandIn
 
         void MatchAsked(Port port, IPEndPoint from, long uid)
         {
-            queue.RemoveAll(w => w.UID == uid);
+            bool again = queue.RemoveAll(w => w.UID == uid) > 0;
             var asking = new Waiting { UID = uid, From = from, Port = port, Since = DateTime.Now };
             Waiting other = queue.FirstOrDefault(w => w.Port == port);
             if (other == null)
             {
                 queue.Add(asking);
-                Note("Match " + uid + " waits on " + port.Number);
+                if (!again)
+                {
+                    Note("Match " + uid + " waits on " + port.Number);
+                }
                 return;
             }
             queue.Remove(other);
