@@ -31,6 +31,8 @@ public static partial class Scenes
         GameObject coin = Node("Coin", coins);
         Label("Text", coin, "");
         Button("Btn-Shop", coins, "Shop");
+
+        SavedBattles();
         OnlineMenu(root);
     }
 }

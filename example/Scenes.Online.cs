@@ -1,5 +1,5 @@
-// The online parts of the main menu (the match manager with its matching panel, the ping panel, the lost-connection
-// panel) and the "Loading" scene that the match hands on to, before the battle scene it names.
+// The online parts of the main menu: the match manager with its matching panel, the ping panel, the lost-connection
+// panel (the "Loading" scene the match hands on to is in Scenes.Battle.cs).
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
@@ -29,11 +29,5 @@ public static partial class Scenes
         Set(lost, "LostConnectPanel", "panel", panel);
         Set(lost, "LostConnectPanel", "Backbtn", back);
         Set(lost, "LostConnectPanel", "text", text);
-    }
-
-    static void LoadingScene()
-    {
-        Camera();
-        Node("Loading", null, "Loading");
     }
 }

@@ -9,7 +9,9 @@ public static partial class Scenes
     {
         Engine.RegisterScene("Login", Login);
         Engine.RegisterScene("New Scene", MainMenu);
+        Engine.RegisterScene("daytime_nobody", DaytimeNobody);
         Engine.RegisterScene("Loading", LoadingScene);
+        Engine.RegisterScene("NoviceGuide", NoviceGuide);
     }
 
     static void Camera()

@@ -1,5 +1,6 @@
-// The typed commands of the start: show [path], click <path>, type <path> <text>, slide <path> <value>,
-// key <KeyCode> [frames], wait <frames>, quit. A path is GameObject names joined by '/'.
+// The typed commands of the start: show [path], click <path>, press (or hold) <path> [frames] [dx dy],
+// type <path> <text>, slide <path> <value>, key <KeyCode> [frames], wait <frames>, scene <name>, quit.
+// A path is GameObject names joined by '/'.
 using System;
 using System.IO;
 using System.Linq;
@@ -31,6 +32,10 @@ public class Shell
                     Click(Need(Rest(line)));
                     Engine.Step();
                     break;
+                case "press":
+                case "hold":
+                    Press(line);
+                    break;
                 case "type":
                     Type(parts);
                     Engine.Step();
@@ -50,6 +55,12 @@ public class Shell
                 case "wait":
                     Engine.Run(parts.Length > 1 ? int.Parse(parts[1]) : 1);
                     break;
+                case "scene":
+                    // Opens a registered scene by name, as Unity's editor opens a scene to play it.
+                    if (!Engine.HasScene(parts[1])) throw new ArgumentException("no scene " + parts[1]);
+                    Engine.LoadSceneNow(parts[1]);
+                    Engine.Step();
+                    break;
                 default:
                     output.WriteLine("unknown command: " + parts[0]);
                     break;
@@ -67,6 +78,24 @@ public class Shell
         string t = line.Trim();
         int i = t.IndexOf(' ');
         return i < 0 ? "" : t.Substring(i + 1).Trim();
+    }
+
+    /// <summary>A touch held on an object for some frames, dragged by (dx, dy) screen points after the first frame
+    /// if given, then lifted (the finger leaves it: pointer up and exit).</summary>
+    void Press(string line)
+    {
+        string[] parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        GameObject go = Need(parts[1]);
+        int frames = parts.Length > 2 ? int.Parse(parts[2]) : 1;
+        var data = new PointerEventData { pointerPress = go };
+        if (!ExecuteEvents.Execute<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d)))
+            throw new InvalidOperationException(go.name + " takes no touch");
+        Engine.Step();
+        if (parts.Length > 4) data.position += new Vector2(float.Parse(parts[3], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[4], System.Globalization.CultureInfo.InvariantCulture));
+        Engine.Run(frames - 1);
+        ExecuteEvents.Execute<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+        ExecuteEvents.Execute<IPointerExitHandler>(go, data, (h, d) => h.OnPointerExit((PointerEventData)d));
+        Engine.Step();
     }
 
     void Type(string[] parts)
@@ -95,6 +124,7 @@ public class Shell
         return go;
     }
 
+    /// <summary>The pointer pressed on an object and held for some frames, then lifted off it (a held button).</summary>
     /// <summary>A click as a player makes it: the button or toggle answers, and so do the pointer handlers.</summary>
     public static void Click(GameObject go)
     {
@@ -133,6 +163,9 @@ public class Shell
         if (toggle != null) extra += toggle.isOn ? " [toggle on]" : " [toggle off]";
         var slider = go.GetComponent<Slider>();
         if (slider != null) extra += " [slider " + slider.value + "]";
+        if (!(go.transform is RectTransform) && go.transform.parent == null)
+            extra += string.Format(System.Globalization.CultureInfo.InvariantCulture, " @({0:0.##}, {1:0.##})", go.transform.position.x, go.transform.position.y);
+        if (go.transform.localScale == Vector3.zero) extra += " [scale 0]";
         output.WriteLine(new string(' ', depth * 2) + path + extra);
         foreach (Transform child in go.transform)
             if (child.gameObject.activeSelf) Print(child.gameObject, path + "/" + child.name, depth + 1);

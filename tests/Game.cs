@@ -33,14 +33,19 @@ public class Game
     public static string TextAt(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
-    /// first entry to the main menu, the settings window made once, the online match state (and, after the boot, the language setting that
-    /// the first boot writes to the fresh preferences).</summary>
+    /// first entry to the main menu, the settings window made once (and, after the boot, the language setting that
+    /// the first boot writes to the fresh preferences), the rank worked out, the first promotion (not shown), the
+    /// leaderboards and the achievements to load, the online match state.</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
         LoginUI.isLoginEnter = false;
         SetStatic(typeof(Setting.SettingManager), "MainSetting", null);
         SetStatic(typeof(Setting.Prefab), "Inited", false);
+        SetStatic(typeof(RankFameManager), "instance", null);
+        SetStatic(typeof(PromotionPanel), "isFirst", false);
+        ShowRank.fs = ShowRank.win = null;
+        CrossScene.achievementupdated = true;
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
         Loading.LED = false;
