@@ -37,5 +37,6 @@ public static partial class Scenes
         GameObject toasts = Node("Canvas", null);
         toasts.AddComponent<RectTransform>();
         toasts.AddComponent<Canvas>();
+        OnlineMenu(root);
     }
 }

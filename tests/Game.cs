@@ -15,6 +15,9 @@ public class Game
         Debug.Logged += (type, text) => Log.Add(text);
         Engine.OnException = e => Log.Add("Exception: " + e);
         Host.Start();
+        // No socket to the match server yet and no ping samples, as in a fresh process.
+        CrossScene.Quit();
+        ProcessMine.ResetPing();
         SetStatic(typeof(Language), "Inited", false);
         Language.Init();
     }
@@ -32,7 +35,7 @@ public class Game
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
     /// first entry to the main menu, the hero page's lineup and pooled effects, the settings window made once (and,
     /// after the boot, the language setting that the first boot writes to the fresh preferences), the rank worked
-    /// out, the first promotion (not shown), the leaderboards and the achievements to load.</summary>
+    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state.</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
@@ -45,6 +48,10 @@ public class Game
         CrossScene.achievementupdated = true;
         SetStatic(typeof(HeroListInfo), "instance", null);
         GenericityPool<Effect>.Clear();
+        CrossScene.GameState = MatchState.Idle;
+        Net_in.isMatchAi = false;
+        Loading.LED = false;
+        typeof(Application).GetProperty("QuitRequested").SetValue(null, false);
     }
 
     static void SetStatic(System.Type type, string field, object value)

@@ -577,6 +577,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Application.Quit: OnApplicationQuit on every live behaviour.</summary>
+        internal static void ApplicationQuit()
+        {
+            foreach (MonoBehaviour m in Live()) CallMessage(m, "OnApplicationQuit", null);
+        }
+
         /// <summary>The animators of live objects run their controllers after Update; one not live starts again when it is.</summary>
         static void TickAnimators()
         {
