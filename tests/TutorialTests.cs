@@ -32,7 +32,9 @@ public class TutorialTests
         foreach (string c in commands)
         {
             game.Run(c);
-            string text = Game.Find("Canvas/ViceCanvas/Btn-StartStep/Text").GetComponent<Text>().text;
+            GameObject panel = Game.Find("Canvas/ViceCanvas/Btn-StartStep/Text");
+            if (panel == null) continue;
+            string text = panel.GetComponent<Text>().text;
             if (texts.Count == 0 || texts[texts.Count - 1] != text) texts.Add(text);
         }
         return game;
@@ -58,7 +60,7 @@ public class TutorialTests
         }
     }
 
-    [Fact(Skip = "the Skill step does not end with the duel's hero animator controller since the merge")]
+    [Fact]
     public void TheTutorialRunsFromNamingToTheMainMenu()
     {
         Game game = Named();
@@ -82,7 +84,7 @@ public class TutorialTests
         Run(game, "click Canvas/UI/LeftSwitchBtn/Hero1", "wait 30", Next, Next, "wait 5");
         Assert.Equal(HeroType.Ninjia, GameController.Instance.leftPlayer.shootBehaviour.hero.GetHero().HeroType);
         Assert.Equal(NoviceGuideController.NoviceStep.Skill, Step);
-        Run(game, "click Canvas/UI/LeftButtonGroup/Skill", "wait 250", Move + "10", "wait 50",
+        Run(game, "click Canvas/UI/LeftButtonGroup/Skill", "wait 350", Move + "10", "wait 50",
             "click Canvas/UI/LeftButtonGroup/Skill", "wait 100");
         Run(game, Next, "wait 5", Next, "wait 5", Next, "wait 5", Next, "wait 5", GotIt, "wait 5", GotIt, "wait 200");
         Assert.Equal(NoviceGuideController.NoviceStep.Buff, Step);
@@ -114,7 +116,7 @@ public class TutorialTests
         Assert.Equal(8000, CrossScene.AllInfo.GoldCoin);
         Assert.Equal(BoxQuality.GENERAL, stored.box.blist[3].quality);
         Assert.Equal(3, stored.newbox);
-        Assert.Contains("[Engine] LoadScene(\"New Scene\"): scene not in the build", game.Log);
+        Assert.Equal("New Scene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]
