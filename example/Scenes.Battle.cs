@@ -10,13 +10,7 @@ public static partial class Scenes
 {
     static void DaytimeNobody()
     {
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<UnityEngine.Camera>();
-        AudioSource audio = camera.AddComponent<AudioSource>();
-        Add(camera, "SoundManager");
-        Set(camera, "SoundManager", "clips", new AudioClip[0]);
-        Set(camera, "SoundManager", "subAudioSource", audio);
+        SoundCamera(new AudioClip[0]);
 
         // The UI first: GameController.Start and the players read UiController.Instance.
         GameObject canvas = Node("Canvas", null);

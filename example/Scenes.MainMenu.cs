@@ -11,15 +11,9 @@ public static partial class Scenes
 
     static void MainMenu()
     {
-        var camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<UnityEngine.Camera>();
-        camera.AddComponent<AudioSource>();
-        Add(camera, "SoundManager");
         var clips = new AudioClip[MenuSounds.Length];
         for (int i = 0; i < clips.Length; i++) clips[i] = Resources.Load<AudioClip>("Sound/" + MenuSounds[i]);
-        Set(camera, "SoundManager", "clips", clips);
-        Set(camera, "SoundManager", "subAudioSource", camera);
+        SoundCamera(clips);
 
         GameObject root = Node("UIRoot", null);
         root.AddComponent<RectTransform>();

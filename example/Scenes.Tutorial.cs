@@ -9,12 +9,7 @@ public static partial class Scenes
 {
     static void NoviceGuide()
     {
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<UnityEngine.Camera>();
-        camera.AddComponent<AudioSource>();
-        Add(camera, "SoundManager");
-        Set(camera, "SoundManager", "clips", new AudioClip[0]);
+        SoundCamera(new AudioClip[0]);
 
         // The UI first: GameController.Start and the players read UiController.Instance.
         GameObject canvas = Node("Canvas", null);

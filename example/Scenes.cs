@@ -14,11 +14,22 @@ public static partial class Scenes
         Engine.RegisterScene("NoviceGuide", NoviceGuide);
     }
 
-    static void Camera()
+    static GameObject Camera()
     {
         var camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<UnityEngine.Camera>();
+        return camera;
+    }
+
+    /// <summary>The camera with the SoundManager the scene's scripts play through; its sub-source is the camera's own.</summary>
+    static void SoundCamera(AudioClip[] clips)
+    {
+        GameObject camera = Camera();
+        camera.AddComponent<AudioSource>();
+        Add(camera, "SoundManager");
+        Set(camera, "SoundManager", "clips", clips);
+        Set(camera, "SoundManager", "subAudioSource", camera);
     }
 
     /// <summary>The persistent canvas: no-network tips, transforming and warning overlays, the quit dialog, the settings.</summary>
