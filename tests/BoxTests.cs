@@ -174,15 +174,15 @@ public class BoxTests
         Assert.Equal(8000, CrossScene.AllInfo.GoldCoin);
     }
 
-    // The renown box's button is ToggleManager's, in the rank and renown panel; it opens slot 0 as here.
+    // The renown box's button is ToggleManager's, in the rank and renown panel (slot 0, every 30 minutes).
     [Fact]
     public void TheRenownBoxGivesCoinsAndATitle()
     {
+        const string Reward = "UIRoot/RankAndRenownPanel(Clone)/Toggle/RewardPanel/";
         var game = Game.InMainMenu();
         var player = Host.Server.Players[CrossScene.AllInfo.OnlyCode];
-        BoothManager.Instance.PanelPush("BoxOpen", Game.Find("UIRoot").transform);
-        ((BoxOpenPanel)BoothManager.Instance.GetPanel("BoxOpen")).showboxopen(0, Define.BoxControlState.TIMEOPEN, null);
-        game.Run("wait 5");
+        game.Run("click UIRoot/MainMenuPanel(Clone)/Content/MainBottom/Btn-RankAndRenown", "wait 5",
+            "click " + Reward + "Box", "wait 5");
         Assert.Equal("300", Game.TextAt(Open + "Item/Info/Text"));
         game.Run("click " + Open + "Item");
         Assert.Equal("Title", Game.TextAt(Open + "Item/Kind/Text"));
@@ -192,5 +192,8 @@ public class BoxTests
         Assert.Equal(4, player.titleSet.titleset.Count);
         Assert.Equal(8300, player.GoldCoin);
         Assert.True(Now() - player.box.blist[0].StartTime < 10000);
+        game.Run("click " + Open + "BoxResult/Btn-Sure", "wait 5");
+        Assert.Equal(Vector3.zero, Game.Find(Reward + "Box").transform.localScale);
+        Assert.StartsWith("00:29:", Game.TextAt(Reward + "RewardTime"));
     }
 }
