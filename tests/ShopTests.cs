@@ -85,4 +85,27 @@ public class ShopTests
         Assert.Equal("2000", Game.TextAt(coins));
         Assert.Equal(2000, Stored().GoldCoin);
     }
+
+    [Fact]
+    public void ASupplyBoxIsBoughtAndItsPrizesShownAndAdded()
+    {
+        const string Open = "UIRoot/BoxOpenPanel(Clone)/";
+        var game = Game.InMainMenu("Alice", 8000).Run("click UIRoot/CoinPanel/Btn-Shop");
+        string box = Shop + "/Scroll View/Viewport/Content/ShopBox/GameObject/ShopBox-1/Price";
+        Assert.Equal("1000", Game.TextAt(box + "/Text"));
+
+        game.Run("click " + box, "wait 5");
+        Assert.Equal(7000, Stored().GoldCoin);
+        Assert.Equal(new[] { "Hawk" }, Stored().titleSet.titleset.Where(t => t == "Hawk"));
+        Assert.Equal(2, Stored().Towers.towers.Count);
+        Assert.Equal("1/2", Game.TextAt(Open + "Item/Count/Text"));
+        Assert.Equal("Title", Game.TextAt(Open + "Item/Kind/Text"));
+
+        game.Run("click " + Open + "Item/ShowAll");
+        Assert.Equal(2, Game.Find(Open + "BoxResult/Content").transform.childCount);
+        game.Run("click " + Open + "BoxResult/Btn-Sure", "wait 1000");
+        Assert.Contains("Hawk", CrossScene.AllInfo.titleSet.titleset);
+        Assert.Equal(7000, CrossScene.AllInfo.GoldCoin);
+        Assert.Equal("7000", Game.TextAt("UIRoot/CoinPanel/Coin/Text"));
+    }
 }
