@@ -10,6 +10,13 @@ public static partial class Scenes
 {
     static void DaytimeNobody()
     {
+        DuelField(true);
+    }
+
+    /// <summary>The duel's field and canvas, its UiController object "UI" returned; without rightControls (the "networking" scene, where
+    /// the right side is the AI or the remote player) the right side has no aim, skill or hero-switch controls.</summary>
+    static GameObject DuelField(bool rightControls)
+    {
         SoundCamera(new AudioClip[0]);
 
         // The UI first: GameController.Start and the players read UiController.Instance.
@@ -29,28 +36,12 @@ public static partial class Scenes
         GameObject ui = Node("UI", canvas);
         foreach (string side in new[] { "Left", "Right" })
         {
-            Node(side + "PlayerOperation", ui, "PlayerOperationPanel");
-            GameObject slider = Node(side + "AimSlider", ui);
-            GameObject handle = Node("Handle", slider);
-            handle.AddComponent<Image>();
-            slider.AddComponent<Slider>().handleRect = handle.GetComponent<RectTransform>();
-            slider.GetComponent<Slider>().maxValue = 100;
-            slider.GetComponent<Slider>().value = 50;
-            Add(slider, "RepeatButton");
             GameObject group = Node(side + "ButtonGroup", ui);
             GameObject move = Node("Move", group);
             move.AddComponent<Image>();
             move.AddComponent<UnityEngine.UI.Button>();
             Add(move, "RepeatButton");
             Node("LockPos", move);
-            GameObject skill = Node("Skill", group);
-            skill.AddComponent<Image>();
-            skill.AddComponent<UnityEngine.UI.Button>();
-            Node("CD", skill).AddComponent<Image>();
-            Node("SkillOnIcon", skill).AddComponent<Image>();
-            Node("SkillOffIcon", skill).AddComponent<Image>();
-            Node("Disable", skill).AddComponent<Image>();
-            Add(skill, "SkillBtn");
             GameObject hp = Node(side + "Hp", ui);
             Label("Name", hp, "");
             Label("Title", hp, "");
@@ -64,6 +55,26 @@ public static partial class Scenes
             GameObject result = Node(side + "ResultIcon", ui, "ResultShow");
             Node("Win1", result).AddComponent<Image>();
             Node("Win2", result).AddComponent<Image>();
+            if (side == "Right" && !rightControls)
+            {
+                continue;
+            }
+            Node(side + "PlayerOperation", ui, "PlayerOperationPanel");
+            GameObject slider = Node(side + "AimSlider", ui);
+            GameObject handle = Node("Handle", slider);
+            handle.AddComponent<Image>();
+            slider.AddComponent<Slider>().handleRect = handle.GetComponent<RectTransform>();
+            slider.GetComponent<Slider>().maxValue = 100;
+            slider.GetComponent<Slider>().value = 50;
+            Add(slider, "RepeatButton");
+            GameObject skill = Node("Skill", group);
+            skill.AddComponent<Image>();
+            skill.AddComponent<UnityEngine.UI.Button>();
+            Node("CD", skill).AddComponent<Image>();
+            Node("SkillOnIcon", skill).AddComponent<Image>();
+            Node("SkillOffIcon", skill).AddComponent<Image>();
+            Node("Disable", skill).AddComponent<Image>();
+            Add(skill, "SkillBtn");
             GameObject switchBtn = Node(side + "SwitchBtn", ui);
             for (int i = 0; i < 3; i++)
             {
@@ -83,7 +94,10 @@ public static partial class Scenes
         Set(ui, "UiController", "viceUiTransform", vice);
         Set(ui, "UiController", "blackPanel", black);
         Set(ui, "UiController", "leftSwitchBtn", ui.transform.Find("LeftSwitchBtn").gameObject);
-        Set(ui, "UiController", "rightSwitchBtn", ui.transform.Find("RightSwitchBtn").gameObject);
+        if (rightControls)
+        {
+            Set(ui, "UiController", "rightSwitchBtn", ui.transform.Find("RightSwitchBtn").gameObject);
+        }
         Set(ui, "UiController", "winnerLogoL", winnerLogoL);
         Set(ui, "UiController", "winnerLogoR", winnerLogoR);
         Set(ui, "UiController", "winOn", new Sprite { name = "WinOn" });
@@ -113,6 +127,7 @@ public static partial class Scenes
         BoxCollider boundBox = bound.AddComponent<BoxCollider>();
         boundBox.size = new Vector3(40, 30, 20);
         boundBox.isTrigger = true;
+        return ui;
     }
 
     /// <summary>The loading scene (MainScreenManager, MainSceneUI and the match go through it): it loads Loading.scene.</summary>

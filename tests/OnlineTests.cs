@@ -59,7 +59,7 @@ public class OnlineTests
         var game = Game.InMainMenu();
         Server.AiWaitMilliseconds = 300;
         game.Run("click " + Bottom + "GameStartButton");
-        Assert.True(Until(() => game.Log.Contains("[Engine] LoadScene(\"networking\"): scene not in the build")));
+        Assert.True(Until(() => game.Log.Contains("[Engine] loading scene networking")));
         Assert.Contains(Server.Log, l => l.StartsWith("MatchAI offered to " + CrossScene.AllInfo.UID));
     }
 
@@ -101,7 +101,7 @@ public class OnlineTests
             Assert.Equal("Alice", bobStart.Playerlist[0].Name);
             Assert.True(string.IsNullOrEmpty(bobStart.Playerlist[1].Name));
 
-            Assert.True(Until(() => game.Log.Contains("[Engine] LoadScene(\"networking\"): scene not in the build")));
+            Assert.True(Until(() => game.Log.Contains("[Engine] loading scene networking")));
             Assert.NotNull(bob.Await(Sorder.GameStart));
             Assert.Equal(MatchState.Loading, CrossScene.GameState);
             Assert.True(CrossScene.isLeft);

@@ -42,6 +42,9 @@ namespace ServerStandIn
                         case "BOXSYSTEM":
                             response = BoxSystem(FromProtobuf<BoxControl>(ReadRequest(field.Value)));
                             break;
+                        case "ADDHONOR":
+                            response = AddHonor(FromProtobuf<GameControl>(ReadRequest(field.Value)));
+                            break;
                         default:
                             response = Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
                             break;

@@ -183,11 +183,11 @@ public static class UploadData
 			//荣耀
 			System.Text.Encoding.UTF8.GetBytes(fame + string.Empty),
 			//EXP
-            null,
+            new byte[0],
 			//金钱
 			System.Text.Encoding.UTF8.GetBytes(coin + string.Empty),
             //平均TTK
-            null,
+            new byte[0],
 			//统计
             System.Text.Encoding.UTF8.GetBytes(Json.GetJson(statistica)),
            //统计

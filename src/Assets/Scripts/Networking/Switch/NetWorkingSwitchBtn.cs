@@ -18,6 +18,7 @@ public class NetWorkingSwitchBtn : MonoBehaviour
     public void AddButtonEvent(IHeroType[] heros)
     {
         btns = GetComponentsInChildren<SwitchChildBtn>(true);
+        pc.switchBtn = this;
         for (int i = 0; i < btns.Length; i++)
         {
             if (i >= heros.Length)
