@@ -153,6 +153,24 @@ public class BoxTests
         Assert.Equal("Opened", Game.TextAt(Box + "HeroBoxPanel/TextTime"));
     }
 
+    // The wins come from the battles' settlements (ADDHONOR, as the AI battle's ResultManager sends it); the client
+    // reads the count at its next login (TheHeroBoxOpensAtTenWins).
+    [Fact]
+    public void AWonBattleCountsTowardsTheHeroBox()
+    {
+        var game = Game.InMainMenu();
+        var player = Host.Server.Players[CrossScene.AllInfo.OnlyCode];
+        HeroListInfo.Instance.ConfirmCurrentSelectHero();
+        foreach (bool won in new[] { true, false, true })
+        {
+            Singleton<CoroutineManager>.Instance.StartCoroutine(UploadData.AIGameover(won, 0, 0));
+            game.Run("wait 5");
+        }
+        Assert.Equal(2, player.box.blist[2].Cost);
+        Assert.Equal(2, player.Statistics.index_1["Summary"].index_2["Add"].index_3["Win"]);
+        Assert.Equal(0, CrossScene.AllInfo.box.blist[2].Cost);
+    }
+
     [Fact]
     public void AnOpenedBoxIsReopenedWithCoins()
     {

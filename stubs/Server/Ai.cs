@@ -24,9 +24,11 @@ namespace ServerStandIn
                 return Answer(ResponseCode.GAMECONTROL_RESPONSE_DATAILLEGAL);
             }
             player.Honor += fame;
+            AddStatistics(player, control.values.Length > 4 ? control.values[4] : null);
             if (control.loser == "1")
             {
                 player.GoldCoin += coin;
+                CountWin(player);
             }
             return Answer(ResponseCode.MATCHRESPONSE);
         }

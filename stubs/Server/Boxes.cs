@@ -123,6 +123,16 @@ namespace ServerStandIn
             return Open(player, slot);
         }
 
+        // A battle won counts towards the hero box (HeroBoxpanel shows its Cost as "n/10 WINS"); once opened it counts no more.
+        void CountWin(AllInfo player)
+        {
+            Box box = player.box == null || player.box.blist == null || player.box.blist.Count <= WinSlot ? null : player.box.blist[WinSlot];
+            if (box != null && box.Cost >= 0 && box.Cost < 10)
+            {
+                box.Cost++;
+            }
+        }
+
         Response TimeOpenRefused(AllInfo player, int slot)
         {
             Box box = player.box.blist[slot];

@@ -121,6 +121,46 @@ namespace ServerStandIn
             return Answer(ResponseCode.GAMECONTROL_RESPONSE_ACHIEVEMENT);
         }
 
+        // A battle's statistics as UploadData.AIGameover sends them (JSON {a: {"Add": {c: n}}}): "Add" values are added to
+        // the stored ones, "Max" values kept when higher.
+        static void AddStatistics(AllInfo player, byte[] json)
+        {
+            if (json == null || player.Statistics == null || player.Statistics.index_1 == null)
+            {
+                return;
+            }
+            var sent = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, Dictionary<string, float>>>>(Encoding.UTF8.GetString(json));
+            foreach (var first in sent)
+            {
+                Statistics_2 second;
+                if (!player.Statistics.index_1.TryGetValue(first.Key, out second))
+                {
+                    second = new Statistics_2();
+                    second.index_2 = new Dictionary<string, Statistics_3>();
+                    player.Statistics.index_1.Add(first.Key, second);
+                }
+                foreach (var kind in first.Value)
+                {
+                    Statistics_3 third;
+                    if (!second.index_2.TryGetValue(kind.Key, out third))
+                    {
+                        third = new Statistics_3();
+                        second.index_2.Add(kind.Key, third);
+                    }
+                    if (third.index_3 == null)
+                    {
+                        third.index_3 = new Dictionary<string, float>();
+                    }
+                    foreach (var value in kind.Value)
+                    {
+                        float stored;
+                        third.index_3.TryGetValue(value.Key, out stored);
+                        third.index_3[value.Key] = kind.Key == "Max" ? Math.Max(stored, value.Value) : stored + value.Value;
+                    }
+                }
+            }
+        }
+
         // The stored statistic at "a/b/c" (Statistics_1 as the client reads it at login), 0 when there is none.
         static float StatisticValue(AllInfo player, string path)
         {
