@@ -60,6 +60,7 @@ public static partial class Scenes
         }
         Add(switchBtn, "NetWorkingSwitchBtn");
         Add(switchBtn, "animate");
+        FightCoins(vice);
         Add(ui, "UiController");
         Set(ui, "UiController", "viceUiTransform", vice);
         Set(ui, "UiController", "leftSwitchBtn", switchBtn);

@@ -271,9 +271,7 @@ public class GameController : MonoBehaviour
             leftPlayer = (Instantiate(Resources.Load(selectSceneUrl + "/towerStone_Black"), initPosition[i], Quaternion.identity) as GameObject).AddComponent<SinglePlayerMove>();
             ((SinglePlayerMove)leftPlayer).id = i;
             leftPlayer.transform.localScale = Vector3.one;
-            leftPlayer.SetInitPosition(iheroTypeArray, leftTalouPosition, energySpace, true, new Talent[][] { Singleton<TalentManager>.Instance.LoadTalentData(),
-                                                                                                                Singleton<TalentManager>.Instance.LoadTalentData(),
-                                                                                                                Singleton<TalentManager>.Instance.LoadTalentData()});
+            leftPlayer.SetInitPosition(iheroTypeArray, leftTalouPosition, energySpace, true, EquippedTalents.Of(iheroTypeArray));
             SinglePlayerMove.players[i] = leftPlayer as SinglePlayerMove;
             SetTowerSprite(leftPlayer, HeroListInfo.Instance.GetCurrentHeroInfo().tower);
         }
@@ -359,9 +357,7 @@ public class GameController : MonoBehaviour
             UiController.Instance.leftSwitchBtn.AddButtonEvent(iheroTypeArray);
         }
         leftPlayer.transform.localScale = Vector3.one;
-        leftPlayer.SetInitPosition(iheroTypeArray, leftTalouPosition, energySpace, true, new Talent[][] { Singleton<TalentManager>.Instance.LoadTalentData(),
-                                                                                                                Singleton<TalentManager>.Instance.LoadTalentData(),
-                                                                                                                Singleton<TalentManager>.Instance.LoadTalentData()});
+        leftPlayer.SetInitPosition(iheroTypeArray, leftTalouPosition, energySpace, true, EquippedTalents.Of(iheroTypeArray));
         SetTowerSprite(leftPlayer, "1");
     }
 
@@ -423,9 +419,7 @@ public class GameController : MonoBehaviour
         }
 
         leftPlayer.transform.localScale = Vector3.one;
-        leftPlayer.SetInitPosition(iheroTypeArray, leftTalouPosition, energySpace, true, new Talent[][] { Singleton<TalentManager>.Instance.LoadTalentData(),
-                                                                                                                Singleton<TalentManager>.Instance.LoadTalentData(),
-                                                                                                                Singleton<TalentManager>.Instance.LoadTalentData()});
+        leftPlayer.SetInitPosition(iheroTypeArray, leftTalouPosition, energySpace, true, EquippedTalents.Of(iheroTypeArray));
         SetTowerSprite(leftPlayer, connected ? CrossScene.templeft.TowerSkin.ToString() : (fightMode == FightMode.Single ? HeroListInfo.Instance.HeroInfoDict[3].tower : HeroListInfo.Instance.HeroInfoDict[0].tower));
     }
 
