@@ -132,4 +132,128 @@ public class TalentTests
         sniper.MainTPage.isActive = false;
         Assert.Empty(EquippedTalents.Of("Sniper"));
     }
+
+    [Fact]
+    public void TheTutorialsTowerBuffGivesItsAttackForItsTime()
+    {
+        var game = TutorialAtTheHeadshotStep();
+        for (int i = 0; i < 40 && NoviceGuideController.Instance.isEnable == 0; i++) Shoot(game, true);
+        game.Run(GotIt, "wait 5", Next, Next, Next, "wait 5", "click Canvas/UI/LeftSwitchBtn/Hero1", "wait 30", Next, Next, "wait 5",
+            "click Canvas/UI/LeftButtonGroup/Skill", "wait 350", Move + "10", "wait 50", "click Canvas/UI/LeftButtonGroup/Skill", "wait 100",
+            Next, "wait 5", Next, "wait 5", Next, "wait 5", Next, "wait 5", GotIt, "wait 5", GotIt, "wait 200", Next, "wait 5");
+        Assert.Equal(NoviceGuideController.NoviceStep.Buff, NoviceGuideController.Instance.CurrentStep);
+        Transform tower = GameController.Instance.leftPlayer.transform.Find("tower_01");
+        Buff icon = tower.Find("Tower_BuffIcon_Atk_1(Clone)").GetComponent<Buff>();
+        Assert.Equal(BuffType.Atk, icon.buffType);
+        Assert.Same(icon, TowerManager.Instance.towerBuffDict[0]);
+
+        game.Run("click Canvas/UI/LeftButtonGroup/Wrath", "wait 30");
+        ShootBehaviour me = GameController.Instance.leftPlayer.shootBehaviour;
+        Assert.False(icon.gameObject.activeSelf);
+        GameObject shown = GameObject.Find("Tower_Buff_Atk_1(Clone)");
+        Assert.True(shown.activeSelf);
+        Assert.Equal(5f, me.extraAttributes.addDamage);
+        Assert.True(tower.Find("Tower_BuffIcon_Atk_2(Clone)").gameObject.activeSelf);
+        game.Run("wait 150");
+        Assert.Equal(0f, me.extraAttributes.addDamage);
+        Assert.False(shown.activeSelf);
+    }
+
+    [Fact]
+    public void AServersTowerBuffAndTheBuffItGaveLastTheirTime()
+    {
+        var game = new Game();
+        Singleton<JsonDateManager>.Instance.LoadInfo();
+        HeroListInfo.Instance.standAloneFightMode = FightMode.Single;
+        game.Run("scene daytime_nobody", "wait 120");
+
+        // As NetWorkingMove hands on the battle server's buffs: an aim buff, level 2, in the middle of the right tower.
+        TowerManager.Instance.GenerateBuffIcon(false, new PVPServer.share.Logic.NetTowerBuff(true, 7, "Tbuff_Aim", false, 1, 2, 0.3f, Define.XTime.Now));
+        Buff icon = GameController.Instance.rightPlayer.transform.Find("tower_01/Tower_BuffIcon_Aim_2(Clone)").GetComponent<Buff>();
+        Assert.Equal(BuffType.Aim, icon.buffType);
+        Assert.Equal("Buff", icon.tag);
+        // And the buff a hit on one gave: the server's heal shown on the left for its time.
+        Define.EffShow heal = new Define.EffShow(true, Define.XTime.Now, 5, 0.3f, EffShowType.Tbuff_Heal, 1);
+        EffectManager.Instance.DealEffect(true, heal);
+        Assert.True(heal.effect.gameObject.activeSelf);
+        Assert.Equal(new Vector3(9.5f, -2, 0), heal.effect.transform.position);
+        game.Run("wait 5");
+        Assert.True(icon.gameObject.activeSelf);
+        System.Threading.Thread.Sleep(400);
+        game.Run("wait 5");
+        Assert.False(icon.gameObject.activeSelf);
+        Assert.Empty(TowerManager.Instance.towerBuffDict);
+        Assert.False(heal.effect.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheBuffEngineKeepsRefreshesCancelsAndTimesOutBuffsByTheirCompeteRule()
+    {
+        var none = new System.Collections.Generic.Dictionary<string, Define.Buff.SubBuffData>();
+        Define.Buff.BuffsData.Buffs = new System.Collections.Generic.Dictionary<string, Define.Buff.BuffData>();
+        foreach (var row in new[]
+        {
+            new Define.Data_Buff { BuffID = "Rage", DisPlay = "1", BuffCompete = Define.Buff.BuffCompete.Refresh, MaxDegree = 1, Time = "5" },
+            new Define.Data_Buff { BuffID = "Shield", DisPlay = "1", BuffCompete = Define.Buff.BuffCompete.Cancel, MaxDegree = 1, Time = "5" },
+            new Define.Data_Buff { BuffID = "Mark", DisPlay = "0", BuffCompete = Define.Buff.BuffCompete.Indie, MaxDegree = 1, Time = "5" },
+            new Define.Data_Buff { BuffID = "Flash", DisPlay = "0", BuffCompete = Define.Buff.BuffCompete.Refresh, MaxDegree = 1, Time = "0" },
+        })
+        {
+            Define.Buff.BuffsData.Buffs.Add(row.BuffID, new Define.Buff.BuffData(row, none));
+        }
+        var manager = new Define.Buff.HeroBuffManager(null);
+        manager.Add("Rage", null);
+        manager.Add("Rage", null);
+        manager.Add("Mark", null);
+        manager.Add("Mark", null);
+        Assert.Equal(new[] { "Rage", "Mark", "Mark" }, manager.AllBuff.Select(b => b.BuffID));
+        Assert.Equal(5f, manager.Uniqbuffs["Rage"].LifeTime);
+        manager.Add("Shield", null);
+        Assert.True(manager.IsBuffExist("Shield"));
+        manager.Add("Shield", null);
+        Assert.False(manager.IsBuffExist("Shield"));
+        manager.Add("Flash", null);
+        manager.Clean();
+        Assert.False(manager.IsBuffExist("Flash"));
+        manager.Remove("Mark");
+        Assert.Equal(new[] { "Rage" }, manager.AllBuff.Select(b => b.BuffID));
+    }
+
+    [Fact]
+    public void HotheadTradesHpForDamage()
+    {
+        var game = Game.InMainMenu();
+        Equip("Hothead_5");
+        Random.InitState(18);
+        game.Run("click UIRoot/MainMenuPanel(Clone)/Content/MainBottom/PvpMode",
+            "click UIRoot/GameModePanel(Clone)/GameModeGround/Mode3", "wait 120", "key J 10", "wait 80");
+        Assert.Equal(90f, Left.hp);
+        Assert.Equal("90/90", Game.TextAt("Canvas/UI/LeftHp/HpRatio"));
+        Assert.Equal(60f, Right.currnetHp);
+    }
+
+    [Fact]
+    public void EveryTalentRowMakesItsTalentWithItsTrigger()
+    {
+        Singleton<JsonDateManager>.Instance.LoadInfo();
+        var trigger = new System.Collections.Generic.Dictionary<string, TalentType>
+        {
+            { "MagicBullet", TalentType.Bullet }, { "Hawkeye", TalentType.Initialize }, { "Nerve", TalentType.Initialize },
+            { "Thrift", TalentType.Skill }, { "Refit", TalentType.Initialize }, { "Epinephrine", TalentType.Hit },
+            { "Blind", TalentType.Bullet }, { "Hothead", TalentType.Initialize }, { "LastResort", TalentType.Hit },
+            { "StrongWill", TalentType.Hit }, { "Vampire", TalentType.Bullet }, { "Surgeon", TalentType.Bullet },
+            { "PeopleOfGod", TalentType.Hit }, { "FollowUp", TalentType.Bullet }, { "Drift", TalentType.Initialize },
+        };
+        foreach (var name in trigger.Keys)
+        {
+            for (int level = 1; level <= 5; level++)
+            {
+                Talent row = Singleton<TalentManager>.Instance.LoadTalentData(name + "_" + level)[0];
+                TalentBase talent = Singleton<TalentManager>.Instance.AddTalent(null, row);
+                Assert.Equal(name + "Talent", talent.GetType().Name);
+                Assert.Equal(trigger[name], talent.talentType);
+            }
+        }
+        Assert.Throws<System.Exception>(() => Singleton<TalentManager>.Instance.AddTalent(null, new Talent { ID = "Talent_Curse_1" }));
+    }
 }
