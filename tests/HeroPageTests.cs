@@ -1,5 +1,5 @@
 // The hero page's jobs from the start: browse the heroes and see one's info, unlock one with coins, save the lineup
-// or go back, pick a skin and a tower, and choose a talent.
+// or go back, pick a skin and a tower, choose a talent, and pick, upgrade and dismantle a weapon.
 using UnityEngine;
 using Xunit;
 
@@ -120,5 +120,65 @@ public class HeroPageTests
         Assert.Null(Game.Find(talent + "Tanlent3"));
         Assert.Null(Game.Find(talent + "Tanlent3_2"));
         Assert.NotNull(Game.Find(talent + "Tanlent3_1"));
+    }
+
+    const string Weapons = Top + "List/WeaponList/Content/";
+    const string WeaponInfo = Top + "Panel/WeaponInfo/";
+    const string Upgrade = Menu + "/Content/WeaponUpgradePanel/";
+
+    [Fact]
+    public void AWeaponIsPickedUpgradedWithTwoOthersAndOneDismantled()
+    {
+        var game = Game.InMainMenu();
+        game.Run(Open, "wait 30", "click " + Top + "Buttons/Btn-Weapon", "click " + Weapons + "3");
+        Assert.Equal("Plain \u201cThunderer\u201d", Game.TextAt(WeaponInfo + "InfoPanel/Name"));
+        Assert.Equal("0/200", Game.TextAt(WeaponInfo + "InfoPanel/Exp"));
+        Assert.Equal("58", Game.TextAt(WeaponInfo + "InfoPanel/Attack/Text"));
+        Assert.Equal("3", HeroListInfo.Instance.GetCurrentHeroInfo().weapon);
+
+        game.Run("click " + WeaponInfo + "Btn-Upgrade", "click " + Weapons + "1", "click " + Weapons + "2");
+        Assert.Equal("+302", Game.TextAt(WeaponInfo + "InfoPanel/ExpGot"));
+        Assert.Equal("1500", Game.TextAt(Upgrade + "Text-Reinforced/Text"));
+        game.Run("click " + Upgrade + "Btn-Reinforced", "wait 10");
+        var revolver = Player.PlayerOwn.playerown["Revolver"].WeaponInfo;
+        Assert.False(revolver.ContainsKey("1") || revolver.ContainsKey("2"));
+        Assert.Equal(302, revolver["3"].Exp);
+        Assert.Equal(6500, Player.GoldCoin);
+        Assert.Equal(6500, CrossScene.AllInfo.GoldCoin);
+        Assert.Equal("102/300", Game.TextAt(WeaponInfo + "InfoPanel/Exp"));
+        Assert.Equal("62", Game.TextAt(WeaponInfo + "InfoPanel/Attack/Text"));
+        Assert.Null(Game.Find(Weapons + "1"));
+
+        game.Run("click " + Weapons + "4");
+        Assert.Equal("100", Game.TextAt(Upgrade + "Text-Disintegration/Text"));
+        game.Run("click " + Upgrade + "Btn-Disintegration", "wait 10");
+        Assert.False(revolver.ContainsKey("4"));
+        Assert.Equal(6600, Player.GoldCoin);
+        Assert.Equal(6600, CrossScene.AllInfo.GoldCoin);
+        Assert.Null(Game.Find(Weapons + "4"));
+    }
+
+    [Fact]
+    public void AnUpgradeTheStoredCoinsDoNotPayForIsRefused()
+    {
+        var game = Game.InMainMenu("Bob", 100);
+        CrossScene.AllInfo.GoldCoin = 8000;
+        game.Run(Open, "wait 30", "click " + Top + "Buttons/Btn-Weapon", "click " + Weapons + "3",
+            "click " + WeaponInfo + "Btn-Upgrade", "click " + Weapons + "1", "click " + Weapons + "2",
+            "click " + Upgrade + "Btn-Reinforced", "wait 10");
+        var revolver = Player.PlayerOwn.playerown["Revolver"].WeaponInfo;
+        Assert.True(revolver.ContainsKey("1") && revolver.ContainsKey("2"));
+        Assert.Equal(0, revolver["3"].Exp);
+        Assert.Equal(100, Player.GoldCoin);
+        Assert.Contains("Toust: Coin Not Enouth", game.Log);
+    }
+
+    [Fact]
+    public void WithoutTheCoinsTheUpgradeButtonIsOff()
+    {
+        var game = Game.InMainMenu("Bob", 100);
+        game.Run(Open, "wait 30", "click " + Top + "Buttons/Btn-Weapon", "click " + Weapons + "3",
+            "click " + WeaponInfo + "Btn-Upgrade", "click " + Weapons + "1");
+        Assert.False(Game.Find(Upgrade + "Btn-Reinforced").GetComponent<UnityEngine.UI.Button>().interactable);
     }
 }

@@ -39,6 +39,9 @@ namespace ServerStandIn
                         case "BUSINESS":
                             response = Business(FromProtobuf<Business>(ReadRequest(field.Value)));
                             break;
+                        case "WEAPON":
+                            response = WeaponControlled(FromProtobuf<WeaponControl>(ReadRequest(field.Value)));
+                            break;
                         case "BOXSYSTEM":
                             response = BoxSystem(FromProtobuf<BoxControl>(ReadRequest(field.Value)));
                             break;

@@ -24,6 +24,7 @@ namespace ServerStandIn
             {
                 info.PlayerOwn.playerown.Add(hero.ToString(), NewRole(hero));
             }
+            GameServer.StarterWeapons(info.PlayerOwn.playerown[HeroType.Revolver.ToString()]);
 
             // HeroListInfo: config slots 0-2 are the group lineup, 3 the challenge hero.
             string[] lineup = { HeroType.Revolver.ToString(), HeroType.Sniper.ToString(), HeroType.Bazooka.ToString(), HeroType.Revolver.ToString() };

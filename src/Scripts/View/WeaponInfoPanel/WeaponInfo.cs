@@ -207,7 +207,7 @@ public class WeaponInfo : HeroInfoPanelBase
 
     private void WeaponShow(SelectWeaponList.WeaponModeSizelInfo sizeInfo, string index)
     {
-        baseweapon = CrossScene.AllInfo.PlayerOwn.playerown[currentHero.hero].WeaponInfo[index];
+        baseweapon = CrossScene.AllInfo.PlayerOwn.playerown[currentHero.hero].WeaponInfo[index == "Default" ? "0" : index];
         SetWeaponValue(baseweapon);
         weaponIcon.Replace(sizeInfo, baseweapon);
     }
