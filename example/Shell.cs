@@ -1,4 +1,4 @@
-// The typed commands of the start: show [path], click <path>, press (or hold) <path> [frames] [dx dy],
+// The typed commands of the start: show [path], click <path>, press (or hold) <path> [frames] [dx dy], touch <path> [frames] [dx dy],
 // type <path> <text>, slide <path> <value>, key <KeyCode> [frames], wait <frames>, scene <name>, quit.
 // A path is GameObject names joined by '/'.
 using System;
@@ -35,6 +35,9 @@ public class Shell
                 case "press":
                 case "hold":
                     Press(line);
+                    break;
+                case "touch":
+                    Touch(line);
                     break;
                 case "type":
                     Type(parts);
@@ -82,6 +85,29 @@ public class Shell
 
     /// <summary>A touch held on an object for some frames, dragged by (dx, dy) screen points after the first frame
     /// if given, then lifted (the finger leaves it: pointer up and exit).</summary>
+    /// <summary>A finger on a 3D object as the camera sees it (Input's mouse, for scripts that raycast from it): put
+    /// down on the object's collider, held for some frames while it moves by dx, dy (screen units), then lifted.</summary>
+    void Touch(string line)
+    {
+        string[] parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        GameObject go = Need(parts[1]);
+        int frames = parts.Length > 2 ? int.Parse(parts[2]) : 1;
+        var culture = System.Globalization.CultureInfo.InvariantCulture;
+        Vector3 move = parts.Length > 4 ? new Vector3(float.Parse(parts[3], culture), float.Parse(parts[4], culture), 0) : Vector3.zero;
+        Collider collider = go.GetComponent<Collider>();
+        Vector3 start = Camera.main.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position);
+        Input.mousePosition = new Vector3(start.x, start.y, 0);
+        Input.Press(KeyCode.Mouse0);
+        Engine.Step();
+        for (int i = 1; i < frames; i++)
+        {
+            Input.mousePosition = new Vector3(start.x, start.y, 0) + move * i / Math.Max(1, frames - 1);
+            Engine.Step();
+        }
+        Input.Release(KeyCode.Mouse0);
+        Engine.Step();
+    }
+
     void Press(string line)
     {
         string[] parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);

@@ -35,7 +35,8 @@ public class Game
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
     /// first entry to the main menu, the hero page's lineup and pooled effects, the settings window made once (and,
     /// after the boot, the language setting that the first boot writes to the fresh preferences), the rank worked
-    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state.</summary>
+    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state,
+    /// the local pick screen's heroes and teams.</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
@@ -51,6 +52,13 @@ public class Game
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
         Loading.LED = false;
+        CrossScene.inited = false;
+        CrossScene.RoleList.Clear();
+        CrossScene.Left = new Define.Info();
+        CrossScene.Right = new Define.Info();
+        CrossScene.LeftTeam = new Define.Info[3];
+        CrossScene.RightTeam = new Define.Info[3];
+        CrossScene.isMPVP = false;
         typeof(Application).GetProperty("QuitRequested").SetValue(null, false);
     }
 

@@ -402,7 +402,9 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        // Unity's built-in layers, then the project's user layers that scripts set by number (the pick carousels put
+        // their roles on 11, the "TapArea"); other names get the next free number when first asked for.
+        static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "", "TapArea" };
 
         public int value;
 
