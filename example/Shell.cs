@@ -1,5 +1,5 @@
 // The typed commands of the start: show [path], click <path>, press (or hold) <path> [frames] [dx dy],
-// type <path> <text>, slide <path> <value>, key <KeyCode> [frames], wait <frames>, scene <name>, quit.
+// type <path> <text>, slide <path> <value>, key <KeyCode> [frames], wait <frames>, scene <name>, seed <n>, quit.
 // A path is GameObject names joined by '/'.
 using System;
 using System.IO;
@@ -54,6 +54,10 @@ public class Shell
                     break;
                 case "wait":
                     Engine.Run(parts.Length > 1 ? int.Parse(parts[1]) : 1);
+                    break;
+                case "seed":
+                    // Seeds the engine's Random (Random.InitState), so that the duel's random heroes are known.
+                    UnityEngine.Random.InitState(int.Parse(parts[1]));
                     break;
                 case "scene":
                     // Opens a registered scene by name, as Unity's editor opens a scene to play it.

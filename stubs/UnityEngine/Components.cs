@@ -141,9 +141,9 @@ namespace UnityEngine
             if (c == null || c.states.Count == 0) return;
             if (!wasLive)
             {
-                // (Re)activated: the controller starts again from its default state with default parameters.
+                // (Re)activated: the controller starts again from its default state with default parameters (cleared
+                // while it slept, so that what a script sets right after activating it holds).
                 wasLive = true;
-                parameters.Clear();
                 state = c.states[0].name;
                 stateTime = 0f;
             }
@@ -185,7 +185,11 @@ namespace UnityEngine
             }
         }
 
-        internal void Sleep() { wasLive = false; }
+        internal void Sleep()
+        {
+            wasLive = false;
+            parameters.Clear();
+        }
     }
 
     public class Animation : Behaviour
