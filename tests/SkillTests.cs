@@ -74,4 +74,136 @@ public class SkillTests
         Assert.Equal(8, Left.currentMoveEnergy);
         Assert.Equal(right - 1, Right.currentMoveEnergy);
     }
+
+    [Fact]
+    public void NinjiasParrySendsTheBulletBack()
+    {
+        var game = Duel(NinjiaVsRevolver).Run(Shot(false), "wait 30");
+        Cast(game);
+        game.Run("wait 80");
+        Assert.Equal(90f, Left.shootBehaviour.currnetHp);
+        Assert.Equal(80f, Right.shootBehaviour.currnetHp);
+    }
+
+    [Fact]
+    public void BlackmansShieldTakesTheHitIntoHisNextShot()
+    {
+        var game = Duel(BlackmanVsBowman);
+        float hp = Left.shootBehaviour.currnetHp;
+        Cast(game);
+        game.Run("key RightArrow 10", "wait 60");
+        Assert.Equal(hp, Left.shootBehaviour.currnetHp);
+        Assert.Equal(0, Left.shootBehaviour.heroSkill.isTrigger);
+    }
+
+    [Fact]
+    public void FiremagicSilencesTheEnemy()
+    {
+        var game = Duel(FiremagicVsRevolver);
+        Cast(game);
+        Assert.Equal(1, Right.shootBehaviour.silentList);
+        game.Run("click Canvas/UI/RightButtonGroup/Skill");
+        Assert.Equal(10, Right.currentMoveEnergy);
+        Assert.False(Right.skillButton.cDActive);
+        game.Run("wait 130");
+        Assert.Equal(0, Right.shootBehaviour.silentList);
+        Cast(game, false);
+    }
+
+    [Fact]
+    public void PoliceEmptiesTheMagazine()
+    {
+        var game = Duel(PoliceVsQigong);
+        int bullets = Left.shootBehaviour.currentBulletNum;
+        Cast(game);
+        game.Run("wait 40");
+        Assert.InRange(Left.shootBehaviour.currentBulletNum, 1, bullets - 2);
+        game.Run("wait 60");
+        Assert.True(Right.shootBehaviour.currnetHp <= 0);
+    }
+
+    [Fact]
+    public void BazookasNextRocketSplitsInThree()
+    {
+        var game = Duel(BazookaVsSniper);
+        Cast(game);
+        Assert.False(Left.shootBehaviour.canNotHit);
+        game.Run(Shot(true));
+        int most = 0;
+        for (int i = 0; i < 60; i++)
+        {
+            game.Run("wait 1");
+            most = Mathf.Max(most, Object.FindObjectsOfType<BazookaBullet>().Count(b => b.transform.localScale.x < 1f));
+        }
+        Assert.Equal(3, most);
+    }
+
+    [Fact]
+    public void QigongsCloneAppearsBesideTheEnemyAndPunches()
+    {
+        var game = Duel(QigongVsPolice);
+        float hp = Right.shootBehaviour.currnetHp;
+        Cast(game);
+        game.Run("wait 30");
+        QigongPunch clone = Object.FindObjectsOfType<QigongPunch>().Single();
+        Assert.InRange(clone.transform.position.x, -11f, -10f);
+        game.Run("wait 80");
+        Assert.True(Right.shootBehaviour.currnetHp < hp);
+        Assert.False(clone.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ClownsNextCardGrows()
+    {
+        var game = Duel(ClownVsBlackman);
+        Cast(game);
+        game.Run(Shot(true), "wait 20");
+        ClownBullet card = Object.FindObjectsOfType<ClownBullet>().Single();
+        Assert.Equal(2f, card.transform.localScale.x);
+    }
+
+    [Fact]
+    public void BowmansArrowRootsTheEnemy()
+    {
+        var game = Duel(BowmanVsClown);
+        Cast(game);
+        game.Run(Shot(true), "wait 60");
+        Assert.True(Right.shootBehaviour.currnetHp < Right.shootBehaviour.hp);
+        Assert.False(Right.shootBehaviourEnabled);
+    }
+
+    [Fact]
+    public void SnipersBarrierStandsForItsTime()
+    {
+        var game = Duel(SniperVsFiremagic);
+        Cast(game);
+        game.Run("wait 5");
+        Assert.Contains(Object.FindObjectsOfType<Effect>(), e => e.name.StartsWith("Skill_SniperGirl") && e.transform.position == new Vector3(0, 3, 0));
+        game.Run("wait 130");
+        Assert.DoesNotContain(Object.FindObjectsOfType<Effect>(), e => e.name.StartsWith("Skill_SniperGirl") && e.transform.position == new Vector3(0, 3, 0));
+        Assert.Equal(0, Left.shootBehaviour.heroSkill.isTrigger);
+    }
+
+    [Fact]
+    public void AimingChargesBowmansArrow()
+    {
+        var game = Duel(BowmanVsClown);
+        BowmanCharacter character = (BowmanCharacter)Left.shootBehaviour.heroCharacter;
+        Input.Press(KeyCode.J);
+        game.Run("wait 200");
+        Assert.True(character.index >= 1);
+        Assert.NotNull(Game.Find("Canvas/ViceCanvas/StorageShow(Clone)"));
+        Input.Release(KeyCode.J);
+        game.Run("wait 5");
+    }
+
+    [Fact]
+    public void ANinjiaSkinCostsLessEnergy()
+    {
+        Duel(NinjiaVsRevolver);
+        HeroSkin skin = HeroSkinManager.Instance.GetNinjiaSkin("Saoqi", Left.shootBehaviour);
+        HeroSkill skill = Left.shootBehaviour.heroSkill;
+        skin.SkinPropertyApply(skill);
+        Assert.Equal(2, skill.consume);
+    }
 }
