@@ -23,16 +23,24 @@ public static class Host
     /// <summary>The server stand-in this start talks to (a new one, empty, at each start).</summary>
     public static GameServer Server;
 
-    /// <summary>Boots the game: the server stand-in, a fresh engine, the scenes registered, the first scene loaded.</summary>
-    public static void Start()
+    /// <summary>Boots the game: the server stand-in (unless another start runs it: two starts meet on one server), a
+    /// fresh engine, the scenes registered, the first scene loaded.</summary>
+    public static void Start(bool server = true)
     {
         if (Server != null) Server.Stop();
-        Server = GameServer.Start();
+        Server = server ? GameServer.Start() : null;
         Engine.Reset();
         Application.dataPath = AssetsPath();
         PlayerPrefs.Load(null);
         Scenes.Register();
         Engine.LoadSceneNow("Login");
         Engine.Step();
+    }
+
+    /// <summary>The server stand-in alone (login, data, match and battle servers), for starts run with no server.</summary>
+    public static void StartServer()
+    {
+        Application.dataPath = AssetsPath();
+        Server = GameServer.Start();
     }
 }

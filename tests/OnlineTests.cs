@@ -126,13 +126,77 @@ public class OnlineTests
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
     }
 
+    [Fact]
+    public void TheBattleServerJudgesHitsRoundsAndTheEndWithCoinsAndFame()
+    {
+        new Game();
+        AllInfo[] info = { NewPlayer.Create("ann-code", 97), NewPlayer.Create("ben-code", 98) };
+        info[0].Name = "Ann";
+        info[1].Name = "Ben";
+        foreach (AllInfo p in info) Host.Server.Players.Add(p.OnlyCode, p);
+        int[] coins = info.Select(p => p.GoldCoin).ToArray();
+        using (var ann = new Peer())
+        using (var ben = new Peer())
+        {
+            // Paired on the challenge port (one hero each: best of three), both handed to the battle server.
+            Peer[] peers = { ann, ben };
+            for (int i = 0; i < 2; i++) peers[i].Send(MatchServer.ChallengePort, Corder.Match, DataZip.Serialize(info[i].UID));
+            int room = 0;
+            for (int i = 0; i < 2; i++)
+            {
+                int[] battle = DataZip.DeSerialize<int[]>(peers[i].Await(Sorder.BattleServer));
+                room = battle[2];
+                peers[i].Send(battle[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = room, Lon = info[i].UID }));
+            }
+            GameStartInfo start = DataZip.DeSerialize<GameStartInfo>(ben.Await(Sorder.GameInfo));
+            Assert.NotNull(ben.Await(Sorder.GameStart));
+            int hp = start.roundlist[0].Right.herolist[0].HP_;
+            Assert.Equal(HeroType.Revolver, start.roundlist[0].Left.herolist[0].type);
+            int damage = (int)Data.RawRole[HeroType.Revolver].BulletInfo.DmgParam(0, HitBody.Body, 0, 0);
+            int id = 0;
+
+            // Ann's fires are counted and relayed; her body hits on Ben take the Revolver's damage, on both screens.
+            ann.Sync(room, info[0].UID, SyncInfo.Aim(0, new ClientFire(5000), ++id));
+            ben.Await(() => ben.Updates.Any(u => u.IsLeft == 0 && u.Fire != null));
+            ann.Sync(room, info[0].UID, SyncInfo.Hit(0, 0, 0, HitBody.Body, 1, ++id));
+            ben.Await(() => ben.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null));
+            Assert.Equal(hp - damage, ben.Updates.Last(u => u.IsLeft == 1 && u.HpGroup != null).HpGroup.herolist[0].HP_);
+            ann.Await(() => ann.Updates.Any(u => u.BackIndex == id && u.HitResult != null && u.HitResult.damage == damage));
+
+            // A hit from the wrong side or for another round is not judged.
+            ben.Sync(room, info[1].UID, SyncInfo.Hit(0, 1, 0, HitBody.Body, 1, 1));
+            ann.Sync(room, info[0].UID, SyncInfo.Hit(1, 0, 0, HitBody.Body, 1, ++id));
+            ann.Await(() => ann.Updates.Any(u => u.BackIndex == id));
+            Assert.Single(ben.Updates, u => u.IsLeft == 1 && u.HpGroup != null);
+
+            // Ann wins two rounds: the game ends for both with GGInfo, and the stored players get its coins and fame.
+            for (int round = 0; round < 2; round++)
+            {
+                for (int dealt = round == 0 ? damage : 0; dealt < hp; dealt += damage)
+                    ann.Sync(room, info[0].UID, SyncInfo.Hit(round, 0, 0, HitBody.Body, 1, ++id));
+                ben.Await(() => ben.Updates.Any(u => u.RoundResult != null && u.RoundResult.ID == round));
+            }
+            RoundResult[] results = ben.Updates.Where(u => u.RoundResult != null).Select(u => u.RoundResult).ToArray();
+            Assert.Equal(new[] { false, true }, results.Select(r => r.isFinal));
+            Assert.All(results, r => Assert.Equal(0, r.Winner));
+            GGInfo end = DataZip.DeSerialize<GGInfo>(ben.Await(Sorder.GameEnd));
+            Assert.Equal(0, DataZip.DeSerialize<GGInfo>(ann.Await(Sorder.GameEnd)).Winner);
+            Assert.Equal(room, end.RoomID);
+            Assert.True(end.Win.Coin > 0 && end.Win.Fame > 0);
+            Assert.Equal(new[] { coins[0] + end.Win.Coin, coins[1] + end.Lose.Coin }, info.Select(p => p.GoldCoin));
+            Assert.Equal(new[] { end.Win.Fame, end.Lose.Fame }, info.Select(p => p.Honor));
+        }
+    }
+
     /// <summary>A second player as a plain UDP socket: orders out numbered from 1 for each server port, as the client's
-    /// OrderManager numbers them, and the server's orders in (once each).</summary>
+    /// OrderManager numbers them, and the server's orders in (once each; every SyncInfo's updates kept in order).</summary>
     class Peer : IDisposable
     {
         readonly UdpClient socket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
         readonly Dictionary<Sorder, byte[]> got = new Dictionary<Sorder, byte[]>();
         readonly Dictionary<int, int> index = new Dictionary<int, int>();
+        readonly HashSet<string> seen = new HashSet<string>();
+        public readonly List<UpdateInfo> Updates = new List<UpdateInfo>();
 
         public void Send(int port, Corder order, byte[] bytes)
         {
@@ -143,6 +207,12 @@ public class OnlineTests
             socket.Send(data, data.Length, new IPEndPoint(IPAddress.Loopback, port));
         }
 
+        /// <summary>One player's SyncInfo to the battle server (Net_out's CtoS).</summary>
+        public void Sync(int room, long uid, List<SyncInfo> info)
+        {
+            Send(MatchServer.BattlePort, Corder.SyncInfo, DataZip.Serialize(new CtoS { RoomID = room, Onlycode = uid, Info = info }));
+        }
+
         public byte[] Got(Sorder order)
         {
             byte[] bytes;
@@ -151,10 +221,16 @@ public class OnlineTests
 
         public byte[] Await(Sorder order)
         {
+            Await(() => Got(order) != null, "no " + order);
+            return Got(order);
+        }
+
+        public void Await(Func<bool> done, string what = "nothing came")
+        {
             DateTime end = DateTime.Now.AddSeconds(10);
-            while (Got(order) == null)
+            while (!done())
             {
-                if (DateTime.Now > end) throw new TimeoutException("no " + order);
+                if (DateTime.Now > end) throw new TimeoutException(what);
                 // The game's frames go on meanwhile, so the other client answers too.
                 if (socket.Available == 0)
                 {
@@ -165,10 +241,12 @@ public class OnlineTests
                 IPEndPoint from = null;
                 foreach (Order o in DataZip.DeSerialize<List<Order>>(socket.Receive(ref from)))
                 {
+                    // Unacknowledged orders come again with each new one.
+                    if (o.Index != null && !seen.Add(from.Port + ":" + o.Index)) continue;
+                    if (o.Server == Sorder.SyncInfo) Updates.AddRange(DataZip.DeSerialize<List<UpdateInfo>>(o.Bytes));
                     if (o.Server != null && !got.ContainsKey((Sorder)o.Server)) got[(Sorder)o.Server] = o.Bytes;
                 }
             }
-            return Got(order);
         }
 
         public void Dispose() { socket.Dispose(); }

@@ -3,7 +3,7 @@
 // match ports 11000 (Challenge) and 13000 (Group): two players asking in the same mode are paired (OnlineCheck, then
 // BattleServer unless one cancels the confirm), one left waiting alone is offered the AI match (MatchAI); battle port
 // 10002: each player handed over gets GameInfo, and both get GameStart once both are there; QuitGame ends the game for
-// the other player (GameEnd).
+// the other player (GameEnd). The battle itself (SyncInfo relayed and judged) is in Battle.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +37,7 @@ namespace ServerStandIn
         }
     }
 
-    public class MatchServer
+    public partial class MatchServer
     {
         public const int PingPort = 10001;
         public const int ChallengePort = 11000;
@@ -97,7 +97,7 @@ namespace ServerStandIn
             public DateTime Since;
         }
 
-        class Room
+        partial class Room
         {
             public int ID;
             public Waiting[] Players;
@@ -241,6 +241,12 @@ namespace ServerStandIn
                 case Corder.QuitGame:
                     QuitGame(port, DataZip.DeSerialize<int[]>(bytes));
                     break;
+                case Corder.SyncInfo:
+                    if (port.Number == BattlePort)
+                    {
+                        Sync(port, from, DataZip.DeSerialize<CtoS>(bytes));
+                    }
+                    break;
             }
         }
 
@@ -303,6 +309,7 @@ namespace ServerStandIn
                         Note("MatchAI offered to " + w.UID);
                         SendReliable(w.Port, w.From, Sorder.MatchAI, null);
                     }
+                    Reloads();
                     foreach (Pairing p in confirming.Where(p => (DateTime.Now - p.Since).TotalMilliseconds > ConfirmMilliseconds).ToList())
                     {
                         confirming.Remove(p);
@@ -358,23 +365,17 @@ namespace ServerStandIn
             {
                 return;
             }
-            rooms.Remove(room.ID);
             int quitter = quit[1] == 1 ? 0 : 1;
             Note("QuitGame room " + room.ID + " by " + room.Players[quitter].UID);
-            IPEndPoint other = room.Battle[1 - quitter];
-            if (other != null)
-            {
-                var end = new GGInfo { RoomID = room.ID, Winner = 1 - quitter };
-                SendReliable(port, other, Sorder.GameEnd, DataZip.Serialize(end));
-            }
+            End(port, room, 1 - quitter);
         }
 
-        /// <summary>The room's start: left and right players from their stored data, the rounds with their heroes.</summary>
+        /// <summary>The room's start: left and right players from their stored data, round 0 with their heroes (Battle.cs).</summary>
         GameStartInfo StartInfo(Room room)
         {
             var info = new GameStartInfo(room.ID);
             info.StartTime = DateTime.Now.AddSeconds(3).GetBytes();
-            var round = new Round { ID = 0, Time = 0, Left = new BattleInfo(), Right = new BattleInfo() };
+            var round = new Round { ID = 0, Time = 0 };
             for (int side = 0; side < 2; side++)
             {
                 AllInfo player = game.PlayerByUid(room.Players[side].UID);
@@ -385,6 +386,7 @@ namespace ServerStandIn
                     match.IsTitleRandom = player.title.isRandom == 1;
                 }
                 int count = room.Players[side].Port.Number == GroupPort ? 3 : 1;
+                var heroes = new List<HeroType>();
                 if (player != null && player.FightConfig != null && player.FightConfig.config != null)
                 {
                     foreach (HeroInfo hero in player.FightConfig.config.OrderBy(c => c.Key).Select(c => c.Value).Take(count))
@@ -392,12 +394,22 @@ namespace ServerStandIn
                         HeroType type;
                         Enum.TryParse(hero.hero, out type);
                         match.Heros.Add(new PVPServer.Search_Match.Hero { Type = type, Weapon = new PVPServer.Search_Match.Weapon() });
-                        (side == 0 ? round.Left : round.Right).herolist.Add(new Shero { type = type });
+                        heroes.Add(type);
                     }
+                }
+                if (side == 0)
+                {
+                    round.Left = NewSide(heroes, match.Fame);
+                }
+                else
+                {
+                    round.Right = NewSide(heroes, match.Fame);
                 }
                 info.Playerlist.Add(match);
             }
             info.roundlist = new List<Round> { round };
+            room.Start = info.StartTime.GetTime();
+            room.Rounds = RoundsOf(info);
             return info;
         }
 
