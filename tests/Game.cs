@@ -52,6 +52,7 @@ public class Game
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
         Loading.LED = false;
+        Loading.allowSceneActivation = true;
         CrossScene.inited = false;
         CrossScene.RoleList.Clear();
         CrossScene.Left = new Define.Info();
