@@ -94,6 +94,12 @@ public class SkillTests
         game.Run("key RightArrow 10", "wait 60");
         Assert.Equal(hp, Left.shootBehaviour.currnetHp);
         Assert.Equal(0, Left.shootBehaviour.heroSkill.isTrigger);
+        Assert.Equal(25f, Left.shootBehaviour.extraAttributes.addDamage);
+        game.Run(Shot(true));
+        BlackmanBullet ray = null;
+        for (int i = 0; i < 30 && ray == null; i++) ray = game.Run("wait 1") != null ? Object.FindObjectOfType<BlackmanBullet>() : null;
+        Assert.True(ray.bodyDamage > 25);
+        Assert.Equal(0f, Left.shootBehaviour.extraAttributes.addDamage);
     }
 
     [Fact]
@@ -153,23 +159,31 @@ public class SkillTests
     }
 
     [Fact]
-    public void ClownsNextCardGrows()
+    public void ClownsNextCardGrowsAndHitsTwiceAsHard()
     {
+        // The same throw without the skill takes 18 of Blackman's 110.
         var game = Duel(ClownVsBlackman);
         Cast(game);
-        game.Run(Shot(true), "wait 20");
+        game.Run("key K 30", "wait 20");
         ClownBullet card = Object.FindObjectsOfType<ClownBullet>().Single();
         Assert.Equal(2f, card.transform.localScale.x);
+        game.Run("wait 60");
+        Assert.Equal(110f - 2 * 18, Right.shootBehaviour.currnetHp);
     }
 
     [Fact]
     public void BowmansArrowRootsTheEnemy()
     {
+        // The same arrow without the skill takes 25.
         var game = Duel(BowmanVsClown);
         Cast(game);
-        game.Run(Shot(true), "wait 60");
-        Assert.True(Right.shootBehaviour.currnetHp < Right.shootBehaviour.hp);
+        game.Run("key K 5", "wait 45");
+        Assert.Equal(30f, Right.shootBehaviour.currnetHp);
         Assert.False(Right.shootBehaviourEnabled);
+        Assert.NotNull(Game.Find("Canvas/UI/RightButtonGroup/Move/LockPos/cowboy_lock(Clone)"));
+        game.Run("wait 70");
+        Assert.True(Right.shootBehaviourEnabled);
+        Assert.Null(Game.Find("Canvas/UI/RightButtonGroup/Move/LockPos/cowboy_lock(Clone)"));
     }
 
     [Fact]
