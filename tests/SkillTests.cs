@@ -198,17 +198,44 @@ public class SkillTests
         Assert.Equal(0, Left.shootBehaviour.heroSkill.isTrigger);
     }
 
-    [Fact]
-    public void AimingChargesBowmansArrow()
+    /// <summary>The left aim key held (not yet released) for some frames.</summary>
+    static HeroCharacter Charging(int seed, int frames)
     {
-        var game = Duel(BowmanVsClown);
-        BowmanCharacter character = (BowmanCharacter)Left.shootBehaviour.heroCharacter;
+        Duel(seed);
         Input.Press(KeyCode.J);
-        game.Run("wait 200");
-        Assert.True(character.index >= 1);
-        Assert.NotNull(Game.Find("Canvas/ViceCanvas/StorageShow(Clone)"));
-        Input.Release(KeyCode.J);
-        game.Run("wait 5");
+        Engine.Run(frames);
+        return Left.shootBehaviour.heroCharacter;
+    }
+
+    [Fact]
+    public void AimingChargesEachHerosLevel()
+    {
+        try
+        {
+            int level;
+            float timer;
+            BowmanCharacter bowman = (BowmanCharacter)Charging(BowmanVsClown, 200);
+            Assert.Equal(2, bowman.index);
+            Assert.True(Game.Find("Canvas/ViceCanvas/StorageShow(Clone)").activeSelf);
+            Input.Release(KeyCode.J);
+            Assert.Equal(2, ((FiremagicCharacter)Charging(FiremagicVsRevolver, 200)).index);
+            Input.Release(KeyCode.J);
+            ((BlackmanCharacter)Charging(BlackmanVsBowman, 200)).GetIndex(out level, out timer);
+            Assert.Equal(2, level);
+            Input.Release(KeyCode.J);
+            ((QigongCharacter)Charging(QigongVsPolice, 200)).GetIndex(out level);
+            Assert.Equal(2, level);
+            Input.Release(KeyCode.J);
+            SniperCharacter sniper = (SniperCharacter)Charging(SniperVsFiremagic, 60);
+            float line = Left.shootBehaviour.aimLine.transform.localScale.x;
+            Engine.Run(30);
+            Assert.InRange(sniper.timer, 1f, sniper.maxTime + 0.1f);
+            Assert.True(Left.shootBehaviour.aimLine.transform.localScale.x > line);
+        }
+        finally
+        {
+            Input.Release(KeyCode.J);
+        }
     }
 
     [Fact]
