@@ -1,5 +1,6 @@
-// The heroes' skills in the local duel (J27), cast by the skill keys (L left, UpArrow right) for energy and a
-// cooldown; the heroes come from a seeded Random (GameController.CombatSceneStartGame draws them), one duel a seed.
+// The heroes' skills in the local duel (J27), cast by the skill buttons for energy and a cooldown, the heroes' charge-up
+// while aiming and a skin's skill bonus; the heroes come from a seeded Random (GameController.CombatSceneStartGame draws
+// them), one duel a seed.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -239,12 +240,13 @@ public class SkillTests
     }
 
     [Fact]
-    public void ANinjiaSkinCostsLessEnergy()
+    public void ANinjiaSkinsSkillCostsOneMarkLess()
     {
-        Duel(NinjiaVsRevolver);
-        HeroSkin skin = HeroSkinManager.Instance.GetNinjiaSkin("Saoqi", Left.shootBehaviour);
-        HeroSkill skill = Left.shootBehaviour.heroSkill;
-        skin.SkinPropertyApply(skill);
-        Assert.Equal(2, skill.consume);
+        // Skin_Ninjia_Saoqi in SkinPropertyInfo: SkillConsumeRate 100, SkillConsume 1.
+        var game = Duel(NinjiaVsRevolver);
+        Left.shootBehaviour.heroSkin = HeroSkinManager.Instance.GetNinjiaSkin("Saoqi", Left.shootBehaviour);
+        game.Run("click Canvas/UI/LeftButtonGroup/Skill");
+        Assert.Equal(8, Left.currentMoveEnergy);
+        Assert.Equal(3, Left.shootBehaviour.heroSkill.consume);
     }
 }
