@@ -1,5 +1,6 @@
-// The heroes' skills in the local duel (J27), cast by the skill keys (L left, UpArrow right) for energy and a
-// cooldown; the heroes come from a seeded Random (GameController.CombatSceneStartGame draws them), one duel a seed.
+// The heroes' skills in the local duel (J27), cast by the skill buttons for energy and a cooldown, the heroes' charge-up
+// while aiming and a skin's skill bonus; the heroes come from a seeded Random (GameController.CombatSceneStartGame draws
+// them), one duel a seed.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -94,6 +95,12 @@ public class SkillTests
         game.Run("key RightArrow 10", "wait 60");
         Assert.Equal(hp, Left.shootBehaviour.currnetHp);
         Assert.Equal(0, Left.shootBehaviour.heroSkill.isTrigger);
+        Assert.Equal(25f, Left.shootBehaviour.extraAttributes.addDamage);
+        game.Run(Shot(true));
+        BlackmanBullet ray = null;
+        for (int i = 0; i < 30 && ray == null; i++) ray = game.Run("wait 1") != null ? Object.FindObjectOfType<BlackmanBullet>() : null;
+        Assert.True(ray.bodyDamage > 25);
+        Assert.Equal(0f, Left.shootBehaviour.extraAttributes.addDamage);
     }
 
     [Fact]
@@ -153,23 +160,31 @@ public class SkillTests
     }
 
     [Fact]
-    public void ClownsNextCardGrows()
+    public void ClownsNextCardGrowsAndHitsTwiceAsHard()
     {
+        // The same throw without the skill takes 18 of Blackman's 110.
         var game = Duel(ClownVsBlackman);
         Cast(game);
-        game.Run(Shot(true), "wait 20");
+        game.Run("key K 30", "wait 20");
         ClownBullet card = Object.FindObjectsOfType<ClownBullet>().Single();
         Assert.Equal(2f, card.transform.localScale.x);
+        game.Run("wait 60");
+        Assert.Equal(110f - 2 * 18, Right.shootBehaviour.currnetHp);
     }
 
     [Fact]
     public void BowmansArrowRootsTheEnemy()
     {
+        // The same arrow without the skill takes 25.
         var game = Duel(BowmanVsClown);
         Cast(game);
-        game.Run(Shot(true), "wait 60");
-        Assert.True(Right.shootBehaviour.currnetHp < Right.shootBehaviour.hp);
+        game.Run("key K 5", "wait 45");
+        Assert.Equal(30f, Right.shootBehaviour.currnetHp);
         Assert.False(Right.shootBehaviourEnabled);
+        Assert.NotNull(Game.Find("Canvas/UI/RightButtonGroup/Move/LockPos/cowboy_lock(Clone)"));
+        game.Run("wait 70");
+        Assert.True(Right.shootBehaviourEnabled);
+        Assert.Null(Game.Find("Canvas/UI/RightButtonGroup/Move/LockPos/cowboy_lock(Clone)"));
     }
 
     [Fact]
@@ -184,26 +199,54 @@ public class SkillTests
         Assert.Equal(0, Left.shootBehaviour.heroSkill.isTrigger);
     }
 
-    [Fact]
-    public void AimingChargesBowmansArrow()
+    /// <summary>The left aim key held (not yet released) for some frames.</summary>
+    static HeroCharacter Charging(int seed, int frames)
     {
-        var game = Duel(BowmanVsClown);
-        BowmanCharacter character = (BowmanCharacter)Left.shootBehaviour.heroCharacter;
+        Duel(seed);
         Input.Press(KeyCode.J);
-        game.Run("wait 200");
-        Assert.True(character.index >= 1);
-        Assert.NotNull(Game.Find("Canvas/ViceCanvas/StorageShow(Clone)"));
-        Input.Release(KeyCode.J);
-        game.Run("wait 5");
+        Engine.Run(frames);
+        return Left.shootBehaviour.heroCharacter;
     }
 
     [Fact]
-    public void ANinjiaSkinCostsLessEnergy()
+    public void AimingChargesEachHerosLevel()
     {
-        Duel(NinjiaVsRevolver);
-        HeroSkin skin = HeroSkinManager.Instance.GetNinjiaSkin("Saoqi", Left.shootBehaviour);
-        HeroSkill skill = Left.shootBehaviour.heroSkill;
-        skin.SkinPropertyApply(skill);
-        Assert.Equal(2, skill.consume);
+        try
+        {
+            int level;
+            float timer;
+            BowmanCharacter bowman = (BowmanCharacter)Charging(BowmanVsClown, 200);
+            Assert.Equal(2, bowman.index);
+            Assert.True(Game.Find("Canvas/ViceCanvas/StorageShow(Clone)").activeSelf);
+            Input.Release(KeyCode.J);
+            Assert.Equal(2, ((FiremagicCharacter)Charging(FiremagicVsRevolver, 200)).index);
+            Input.Release(KeyCode.J);
+            ((BlackmanCharacter)Charging(BlackmanVsBowman, 200)).GetIndex(out level, out timer);
+            Assert.Equal(2, level);
+            Input.Release(KeyCode.J);
+            ((QigongCharacter)Charging(QigongVsPolice, 200)).GetIndex(out level);
+            Assert.Equal(2, level);
+            Input.Release(KeyCode.J);
+            SniperCharacter sniper = (SniperCharacter)Charging(SniperVsFiremagic, 60);
+            float line = Left.shootBehaviour.aimLine.transform.localScale.x;
+            Engine.Run(30);
+            Assert.InRange(sniper.timer, 1f, sniper.maxTime + 0.1f);
+            Assert.True(Left.shootBehaviour.aimLine.transform.localScale.x > line);
+        }
+        finally
+        {
+            Input.Release(KeyCode.J);
+        }
+    }
+
+    [Fact]
+    public void ANinjiaSkinsSkillCostsOneMarkLess()
+    {
+        // Skin_Ninjia_Saoqi in SkinPropertyInfo: SkillConsumeRate 100, SkillConsume 1.
+        var game = Duel(NinjiaVsRevolver);
+        Left.shootBehaviour.heroSkin = HeroSkinManager.Instance.GetNinjiaSkin("Saoqi", Left.shootBehaviour);
+        game.Run("click Canvas/UI/LeftButtonGroup/Skill");
+        Assert.Equal(8, Left.currentMoveEnergy);
+        Assert.Equal(3, Left.shootBehaviour.heroSkill.consume);
     }
 }
