@@ -127,6 +127,7 @@ public static partial class Scenes
         BoxCollider boundBox = bound.AddComponent<BoxCollider>();
         boundBox.size = new Vector3(40, 30, 20);
         boundBox.isTrigger = true;
+        BattleChat(canvas, field);
         return ui;
     }
 

@@ -75,6 +75,7 @@ public static partial class Scenes
         Point("RightCowboyLock", controller, -7f);
         Add(controller, "GameController");
         Set(controller, "GameController", "energySpace", 0.5f);
+        BulletScreen(canvas, controller);
 
         GameObject guide = Node("NoviceGuideController", null);
         Node("EffectPoint", guide);

@@ -405,6 +405,7 @@ public abstract class Bullet : XCollider
                 }
                 ResetStatistica();
                 CollisionTower(col);
+                BS_hittower(col);
                 if (shootBehaviour.operation.isLeft)
                 {
                     Net_out.Hit(bulletID, global::HitBody.Tower, -1, ServerLeft);
@@ -413,6 +414,7 @@ public abstract class Bullet : XCollider
             case "Ground":
                 ResetStatistica();
                 CollisionGround(col);
+                BS_hitground(col);
                 if (shootBehaviour.operation.isLeft)
                 {
                     Net_out.Hit(bulletID, global::HitBody.Ground, -1, ServerLeft);
@@ -432,6 +434,7 @@ public abstract class Bullet : XCollider
                     StatisticaManager.Instance.StatisticaGold(true, shootBehaviour.hero.GetHero().HeroType, BonesType.MoveHeadHit, shootBehaviour.operation.isLeft);
                 }
                 CollisionHead(col);
+                BS_hithead(isMoveShot);
                 if (shootBehaviour.operation.isLeft || CrossScene.AIFight)
                     Net_out.Hit(bulletID, global::HitBody.Head, col.transform.parent.GetComponent<ShootBehaviour>().operation.ServerLeft, ServerLeft);
                 break;
@@ -448,6 +451,7 @@ public abstract class Bullet : XCollider
                     StatisticaManager.Instance.StatisticaGold(true, shootBehaviour.hero.GetHero().HeroType, BonesType.MoveHit, shootBehaviour.operation.isLeft);
                 }
                 CollisionBody(col);
+                BS_hitbody(isMoveShot);
                 if (shootBehaviour.operation.isLeft || CrossScene.AIFight)
                     Net_out.Hit(bulletID, global::HitBody.Body, col.transform.parent.GetComponent<ShootBehaviour>().operation.ServerLeft, ServerLeft);
                 break;
@@ -501,6 +505,7 @@ public abstract class Bullet : XCollider
             ResetStatistica();
             BulletManager.Instance.DestroyBullet(this);
             DL_miss();
+            BS_miss();
             if (skill != null && skill.isTrigger == 1)
             {
                 skill.isTrigger = 2;    //如果当前技能类型为激光风筝   设置技能不可用当子弹超过边界消失

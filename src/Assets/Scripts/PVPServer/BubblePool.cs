@@ -1,4 +1,5 @@
-// Missing from the first commit: the pool of chat bubbles (Bubble puts itself back in Free when it ends).
+// Missing from the first commit: the pool of chat bubbles (Bubble puts itself back in Free when it ends; the bubbles of
+// a scene left behind are gone).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,6 +19,9 @@ public static class BubblePool
     public static Bubble GetFree()
     {
         Bubble bubble;
+        // 换场景后旧的气泡已销毁
+        Free.RemoveAll(b => b == null);
+        InUse.RemoveAll(b => b == null);
         if (Free.Count > 0)
         {
             bubble = Free[0];

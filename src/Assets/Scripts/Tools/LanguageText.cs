@@ -1,11 +1,17 @@
 // Missing from the first commit: the older text look-up. A table Resources/Localization/<language> of
-// "key^text" lines; a key it lacks is looked up in Multilingual.
+// "key^text" lines, the default one ("SimChinese", as AiController names it) read at first use; a key it lacks is
+// looked up in Multilingual.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class LanguageText
 {
     public static Dictionary<string, string> TextDic = new Dictionary<string, string>();
+
+    static LanguageText()
+    {
+        ReadLanguage("SimChinese");
+    }
 
     public static void ReadLanguage(string language)
     {
