@@ -86,14 +86,42 @@ public class ChatTests
         game.Run("wait 150");
         Assert.Equal(Vector3.zero, emoji.localScale);
 
-        // What ProcessMine hands on from the battle server about the other side: its emoji and a buff text.
-        Net_in.Emoji(false, 3);
-        game.Run("wait 10");
-        Assert.Equal("Good game!", Game.TextAt("Canvas/ViceCanvas/EmojiShow/Text"));
-        Assert.Equal(GameController.Instance.rightPlayer.shootBehaviour.transform.position, emoji.position);
+        // A buff text that the battle server hands on floats over that side's hero.
         Net_in.Text(false, new List<Define.BuffText> { new Define.BuffText("Btn_Talent", 2) });
         game.Run("wait 2");
         Assert.Equal("TalentsⅡ", Game.TextAt("Canvas/ViceCanvas/MessageSystem/AnimateTest(Clone)"));
         Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void OnlineTheEmojiGoesThroughTheBattleServerBothWays()
+    {
+        // Alice (this client) paired with Bob (a plain socket, as in OnlineTests) and handed to the battle server.
+        var game = Game.InMainMenu("Alice");
+        Define.AllInfo bobInfo = ServerStandIn.NewPlayer.Create("bob-code", 99);
+        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
+        game.Run("click UIRoot/MainMenuPanel(Clone)/Content/MainBottom/GameStartButton");
+        Assert.True(OnlineTests.Until(() => Host.Server.Match.Log.Any(l => l.Contains("waits"))));
+        using (var bob = new OnlineTests.Peer())
+        {
+            bob.Send(Client.Serverip.Port, Corder.Match, Define.DataZip.Serialize(bobInfo.UID));
+            int[] battle = Define.DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
+            bob.Send(battle[1], Corder.BattleServer, Define.DataZip.Serialize(new Nums { Int = battle[2], Lon = bobInfo.UID }));
+            bob.Await(Sorder.GameStart);
+            Assert.True(OnlineTests.Until(() => Game.Find("Canvas/UI/DialogSystem/btnDialog") != null));
+            game.Run("wait 150");
+
+            // Alice's second line goes out as her emoji and the battle server hands it to Bob.
+            game.Run("click Canvas/UI/DialogSystem/btnDialog", "click Canvas/UI/DialogSystem/Button1");
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 0 && u.Emoji == 1));
+
+            // Bob's emoji comes back to Alice's client as the other side's (Net_in.OnEmoji, which DialogSystem takes).
+            int index = -1;
+            bool mine = true;
+            Net_in.OnEmoji += (left, i) => { mine = left; index = i; };
+            bob.Sync(battle[2], bobInfo.UID, Define.SyncInfo.Emoji(1, 3));
+            Assert.True(OnlineTests.Until(() => index == 3));
+            Assert.False(mine);
+        }
     }
 }

@@ -21,7 +21,7 @@ public class OnlineTests
     static MatchServer Server { get { return Host.Server.Match; } }
 
     /// <summary>Runs frames until the condition holds (the network answers in real time), at most the seconds given.</summary>
-    static bool Until(Func<bool> done, int seconds = 10)
+    internal static bool Until(Func<bool> done, int seconds = 10)
     {
         DateTime end = DateTime.Now.AddSeconds(seconds);
         while (!done())
@@ -190,7 +190,7 @@ public class OnlineTests
 
     /// <summary>A second player as a plain UDP socket: orders out numbered from 1 for each server port, as the client's
     /// OrderManager numbers them, and the server's orders in (once each; every SyncInfo's updates kept in order).</summary>
-    class Peer : IDisposable
+    internal class Peer : IDisposable
     {
         readonly UdpClient socket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
         readonly Dictionary<Sorder, byte[]> got = new Dictionary<Sorder, byte[]>();
