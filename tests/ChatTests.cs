@@ -1,6 +1,6 @@
 // Battle chat (J32) in the local duel: the taunt bubbles (Dialog, Localization/Wordofbubble), the bullet screen
-// (Bulletscreen fed by Bullet.BS_*, lines from Localization/SimChinese) and the quick chat's emoji (DialogSystem,
-// EmojiShow), with what the battle server hands on (an emoji, a buff text) shown over the other hero.
+// (Bulletscreen fed by Bullet.BS_*, lines from Localization/SimChinese), the quick chat's emoji (DialogSystem,
+// EmojiShow) and a buff text handed on by the battle server (messagesystem); online, the emoji through the battle server.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -68,7 +68,7 @@ public class ChatTests
     }
 
     [Fact]
-    public void AQuickChatLineShowsOverThePlayerAndTheOpponentsOverTheOtherHero()
+    public void AQuickChatLineShowsOverThePlayerAndABuffTextFloatsOverItsHero()
     {
         // A logged-in player (the emoji goes out with the player's id) enters the offline duel from the game modes.
         var game = Game.InMainMenu().Run("click UIRoot/MainMenuPanel(Clone)/Content/MainBottom/PvpMode",
