@@ -28,6 +28,8 @@ public static class Program
         {
             if (!shell.Run(line)) break;
         }
+        // As Unity's player does on quit, the game's own threads (the UDP client's) end with the process.
+        Environment.Exit(0);
         return 0;
     }
 }
