@@ -12,6 +12,7 @@ public static partial class Scenes
         Engine.RegisterScene("daytime_nobody", DaytimeNobody);
         Engine.RegisterScene("Loading", LoadingScene);
         Engine.RegisterScene("NoviceGuide", NoviceGuide);
+        Engine.RegisterScene("Pve", Pve);
     }
 
     static GameObject Camera()

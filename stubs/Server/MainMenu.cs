@@ -48,6 +48,10 @@ namespace ServerStandIn
             {
                 case LevelState.UP_LEVEL:
                     return UpLevel(control);
+                case LevelState.ENTER_LEVEL:
+                    return EnterLevel(control);
+                case LevelState.SETTLEMENT:
+                    return Settlement(control);
                 default:
                     return Answer(ResponseCode.GAMECONTROL_RESPONSE_UNKNOW);
             }

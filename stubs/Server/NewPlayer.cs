@@ -100,11 +100,11 @@ namespace ServerStandIn
             return info;
         }
 
-        // Statistic["Summary"]["Add"] and ["Max"] are indexed directly by the client.
+        // Statistic["Summary"]["Add"] and ["Max"] are indexed directly by the client; "100100" opens the first PVE mission.
         static Statistics_1 NewStatistics()
         {
             var add = new Statistics_3();
-            add.index_3 = new Dictionary<string, float> { { "Win", 0 }, { "Lose", 0 } };
+            add.index_3 = new Dictionary<string, float> { { "Win", 0 }, { "Lose", 0 }, { "100100", 1 } };
             var max = new Statistics_3();
             max.index_3 = new Dictionary<string, float> { { "MaxWin", 0 } };
             var summary = new Statistics_2();

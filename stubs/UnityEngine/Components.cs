@@ -163,6 +163,12 @@ namespace UnityEngine
             stateTime += dt * rate;
             Fire(s, before, stateTime);
             if (state == s.name && s.next != null && stateTime >= s.length) Enter(s.next);
+            else if (state == s.name && s.loop && s.length > 0f && stateTime >= s.length)
+            {
+                // A looping clip starts over: its events come again, the one at 0 too.
+                stateTime -= s.length;
+                Fire(s, -1f, stateTime);
+            }
         }
 
         bool Holds(AnimatorTransition t)
@@ -289,6 +295,9 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
 
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+
+        // In the main camera's view at the last frame (the engine sends OnBecameVisible/OnBecameInvisible on a change).
+        internal bool seen;
 
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }

@@ -556,6 +556,7 @@ namespace UnityEngine
                 }
                 foreach (MonoBehaviour m in Live()) CallIf(m, "Update");
                 TickAnimators();
+                TickRenderers();
                 RunInvokes();
                 RunCoroutines(false);
                 foreach (MonoBehaviour m in Live()) CallIf(m, "LateUpdate");
@@ -593,6 +594,30 @@ namespace UnityEngine
                     if (a.enabledValue && go.activeInHierarchy) a.Tick(Time.deltaTime);
                     else a.Sleep();
                 }
+        }
+
+        /// <summary>A renderer that comes into or leaves the main camera's view sends OnBecameVisible or OnBecameInvisible
+        /// to its object's scripts (its position against the camera's frustum, or the orthographic box).</summary>
+        static void TickRenderers()
+        {
+            Camera camera = Camera.main;
+            foreach (GameObject go in AllSceneObjects())
+                foreach (Renderer r in go.components.OfType<Renderer>().ToList())
+                {
+                    bool visible = camera != null && r.isVisible && InView(camera, r.transform.position);
+                    if (visible == r.seen) continue;
+                    r.seen = visible;
+                    go.SendMessage(visible ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+                }
+        }
+
+        static bool InView(Camera camera, Vector3 p)
+        {
+            Vector3 local = camera.transform.InverseTransformPoint(p);
+            float aspect = (float)Screen.width / Screen.height;
+            float halfHeight = camera.orthographic ? camera.orthographicSize : local.z * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+            if (!camera.orthographic && local.z < camera.nearClipPlane) return false;
+            return Mathf.Abs(local.y) <= halfHeight && Mathf.Abs(local.x) <= halfHeight * aspect;
         }
 
         public static void Run(int frames)

@@ -1,4 +1,5 @@
-// Missing from the first commit: what a PVE request (LevelControl, form field "PVE") asks the server: enter a mission or upgrade a research.
+// Missing from the first commit: what a PVE request (LevelControl, form field "PVE") asks the server: enter a mission, upgrade a research, or settle a mission
+// played (sent by EnemyManager at the end).
 using ProtoBuf;
 
 namespace Define
@@ -7,6 +8,7 @@ namespace Define
     public enum LevelState
     {
         ENTER_LEVEL,
-        UP_LEVEL
+        UP_LEVEL,
+        SETTLEMENT
     }
 }

@@ -60,8 +60,8 @@ public class EnemyManager : MonoBehaviour
             isRefresh = false;
             Refresh();
         }
-        //Boss被打败, 关卡结束
-        if (isHasBoss && Boss != null && Boss.currnetHp <= 0)
+        //Boss被打败, 关卡结束 (hp在Boss的Start里设置)
+        if (isHasBoss && Boss != null && Boss.hp > 0 && Boss.currnetHp <= 0)
         {
             End();
         }
@@ -189,7 +189,29 @@ public class EnemyManager : MonoBehaviour
         }
         isEnd = true;
         isPause = true;
+        //Boss被打败为胜利
+        bool isWin = Boss != null && Boss.hp > 0 && Boss.currnetHp <= 0;
+        StartCoroutine(Settlement(isWin));
         StartCoroutine(BackToMain());
+    }
+
+    //关卡结算: 胜利时服务器记录通关
+    IEnumerator Settlement(bool isWin)
+    {
+        PveModelInfo info = HeroListInfo.Instance.pveModelInfo;
+        Define.LevelControl control = new Define.LevelControl();
+        control.ID = (info.harder + 1) * 100000 + (info.pveMode == PveMode.Mission ? info.chapter * 100 + info.mission : 0);
+        control.State = Define.LevelState.SETTLEMENT;
+        control.OnlyCode = CrossScene.AllInfo.OnlyCode;
+        control.Value = isWin ? "WIN" : "LOSE";
+        Define.Request request = new Define.Request();
+        request.bys = Define.DataZip.Serialize(control);
+        WWWForm form = new WWWForm();
+        form.AddField("PVE", JsonUtility.ToJson(request));
+        WWW w = new WWW(UploadData.Server, form);
+        yield return w;
+        Define.Response response = Define.DataZip.DeSerialize<Define.Response>(w.bytes);
+        Debug.Log("PVE结算 " + control.ID + " " + control.Value + " " + response.Code);
     }
 
     IEnumerator BackToMain()

@@ -1,0 +1,150 @@
+// The PVE jobs from the start: the mission chosen and entered (a locked one or one without the energy refused), the
+// "Pve" battle against waves of enemies and the boss, and Reward mode against AI heroes.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class PveTests
+{
+    const string Bottom = "UIRoot/MainMenuPanel(Clone)/Content/MainBottom/";
+    const string Select = "UIRoot/MissionSelectPanel(Clone)/";
+
+    static Define.AllInfo Player { get { return Host.Server.Players[CrossScene.AllInfo.OnlyCode]; } }
+
+    static Dictionary<string, float> Passed { get { return Player.Statistics.index_1["Summary"].index_2["Add"].index_3; } }
+
+    /// <summary>The menu switched to PVE and the mission panel opened.</summary>
+    static Game AtMissions()
+    {
+        return Game.InMainMenu().Run("click UIRoot/MainMenuPanel(Clone)/Content/MainTopLeft/Btn-Pve", "click " + Bottom + "PveMode", "wait 2");
+    }
+
+    /// <summary>The first mission chosen and entered.</summary>
+    static Game InPve()
+    {
+        // The waves and the towers' heights from known seeds.
+        Random.InitState(5);
+        Define.XRandom.RandomSeed = Define.XRandom.CurrentRandomNum = 5;
+        return AtMissions().Run("click " + Select + "MainPanel/Mission/Mission0/Btn", "click " + Select + "Btn-Sure", "wait 2",
+            "click " + Bottom + "PveStartButton", "wait 30");
+    }
+
+    [Fact]
+    public void AnOpenMissionIsChosenAndEnteredForItsEnergy()
+    {
+        var game = AtMissions();
+        Assert.Equal("20/20", Game.TextAt(Select + "MainPanel/Reward/Condition/Barrtey/Max"));
+        Assert.Equal("Energy Cost2", Game.TextAt(Select + "MainPanel/Reward/Condition/Barrtey/Cost"));
+        Assert.Equal("200", Game.TextAt(Select + "MainPanel/Reward/GameObject/FirstReward/Coin"));
+
+        // The second mission waits for the first: refused, and Sure is off.
+        game.Run("click " + Select + "MainPanel/Mission/Mission1/Btn");
+        Assert.Contains("Toust: Level Cant Use", game.Log);
+        Assert.False(Game.Find(Select + "Btn-Sure").GetComponent<UnityEngine.UI.Button>().interactable);
+
+        game.Run("click " + Select + "MainPanel/Mission/Mission0/Btn", "click " + Select + "Btn-Sure", "wait 2");
+        Assert.Equal("NHard0 Chapter1-1", Game.TextAt(Bottom + "PveMode/Text"));
+        game.Run("click " + Bottom + "PveStartButton", "wait 30");
+        Assert.Equal("Pve", SceneManager.GetActiveScene().name);
+        Assert.Equal(18, Player.Pve.Engery);
+        Assert.Equal(18, CrossScene.AllInfo.Pve.Engery);
+        Assert.Equal(3, SinglePlayerMove.players.Length);
+        Assert.Equal(HeroType.Revolver, SinglePlayerMove.players[0].shootBehaviour.hero.GetHero().HeroType);
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void AMissionWithoutTheEnergyOrStillLockedIsRefusedByTheServer()
+    {
+        var game = AtMissions().Run("click " + Select + "Btn-Sure", "wait 2");
+        Player.Pve.Engery = 1;
+        game.Run("click " + Bottom + "PveStartButton", "wait 30");
+        Assert.Contains("Toust: Level Energy Not Enough", game.Log);
+        Assert.Equal("New Scene", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Player.Pve.Engery);
+
+        Player.Pve.Engery = 20;
+        HeroListInfo.Instance.pveModelInfo.mission = 3;
+        game.Run("click " + Bottom + "PveStartButton", "wait 30");
+        Assert.Contains("Toust: Mission 100103 is locked", game.Log);
+        Assert.Equal("New Scene", SceneManager.GetActiveScene().name);
+        Assert.Equal(20, Player.Pve.Engery);
+    }
+
+    [Fact]
+    public void InThePveBattleTheTowersShootTheWavesAndDeathBombsHurtOthers()
+    {
+        var game = InPve();
+        EnemyManager manager = EnemyManager.Instance;
+        for (int i = 0; i < 40 && !manager.strikeRecord.ContainsKey(0); i++)
+        {
+            game.Run("wait 60");
+        }
+        Assert.True(manager.strikeRecord[0] >= 1);
+        Assert.True(manager.forceGiven >= 50);
+        Assert.Equal(manager.forceGiven, SinglePlayerMove.players[1].currentMoveEnergy);
+
+        // A wave of ground enemies (Enemy2): the one killed blows up as a wall and hurts the ones beside it.
+        List<Enemy> before = manager.enemyGroup.ToList();
+        manager.SetEnemyType(1);
+        manager.isRefresh = true;
+        game.Run("wait 1");
+        List<Enemy> wave = manager.enemyGroup.Except(before).OrderByDescending(e => e.transform.position.x).ToList();
+        Assert.All(wave, e => Assert.IsType<Enemy2>(e));
+        Assert.True(wave.Count >= 3);
+        float full = wave[1].currnetHp;
+        wave[0].TakeDamage(10000);
+        game.Run("wait 60");
+        Assert.True(wave[0].isDie);
+        Assert.Equal(full - 50, wave[1].currnetHp);
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void TheBossComesUsesItsStatesAndItsDeathWinsTheMission()
+    {
+        var game = InPve();
+        EnemyManager manager = EnemyManager.Instance;
+        manager.bossRound = manager.roundNum;
+        manager.isRefresh = true;
+        game.Run("wait 2");
+        Boss boss = manager.Boss;
+        Assert.NotNull(boss);
+        var seen = new HashSet<string>();
+        Animator animator = boss.GetComponent<Animator>();
+        for (int i = 0; i < 1500 && seen.Count < 2; i++)
+        {
+            game.Run("wait 1");
+            foreach (string state in new[] { "fire", "skill_on" })
+                if (animator.GetCurrentAnimatorStateInfo(0).IsName(state)) seen.Add(state);
+        }
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+        Assert.NotEmpty(seen);
+        Assert.True(boss.transform.position.x > -11f);
+
+        boss.TakeDamage(100000);
+        game.Run("wait 60");
+        Assert.Contains(game.Log, l => l.StartsWith("PVE结算 100101 WIN"));
+        Assert.Equal(1f, Passed["100101"]);
+        game.Run("wait 150");
+        Assert.Equal("New Scene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void WhenAllThreeTowersFallTheMissionIsLost()
+    {
+        var game = InPve();
+        foreach (SinglePlayerMove player in SinglePlayerMove.players.ToList())
+        {
+            player.shootBehaviour.TakeDamage(1000, false, false, null, false);
+        }
+        game.Run("wait 60");
+        Assert.Contains("全部阵亡", game.Log);
+        Assert.Contains(game.Log, l => l.StartsWith("PVE结算 100101 LOSE"));
+        Assert.False(Passed.ContainsKey("100101"));
+        game.Run("wait 150");
+        Assert.Equal("New Scene", SceneManager.GetActiveScene().name);
+    }
+}
