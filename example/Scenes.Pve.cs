@@ -30,4 +30,27 @@ public static partial class Scenes
         wall.AddComponent<BoxCollider>().size = new Vector3(1, 20, 4);
         Add(wall, "EnergyWall");
     }
+
+    /// <summary>Reward mode: the duel's field and canvas, where GameController puts the player's tower against the
+    /// AiController's; RewardManager keeps the gold (its text, the gamble pot and its button), and the AI's aim line.</summary>
+    static void Reward()
+    {
+        DaytimeNobody();
+        GameObject canvas = GameObject.Find("Canvas");
+        GameObject gold = Node("Gold", canvas);
+        GameObject goldText = Label("Text", gold, "0");
+        GameObject gamble = Node("Gamble", canvas);
+        GameObject gambleText = Label("Text", gamble, "0");
+        GameObject gambleButton = Button("Btn-Gamble", canvas, "Gamble");
+        GameObject manager = Node("RewardManager", null);
+        manager.AddComponent<AudioSource>();
+        Add(manager, "RewardManager");
+        Set(manager, "RewardManager", "goldText", goldText);
+        Set(manager, "RewardManager", "gambleGoldText", gambleText);
+        Set(manager, "RewardManager", "goldParent", gold);
+        Set(manager, "RewardManager", "goldTransform", gold);
+        Set(manager, "RewardManager", "gambleTransform", gamble);
+        Wire(gambleButton, manager, "RewardManager", "Gamble");
+        new GameObject("LineRenderer").AddComponent<LineRenderer>();
+    }
 }

@@ -13,6 +13,7 @@ public static partial class Scenes
         Engine.RegisterScene("Loading", LoadingScene);
         Engine.RegisterScene("NoviceGuide", NoviceGuide);
         Engine.RegisterScene("Pve", Pve);
+        Engine.RegisterScene("Reward", Reward);
     }
 
     static GameObject Camera()

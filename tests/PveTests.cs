@@ -147,4 +147,41 @@ public class PveTests
         game.Run("wait 150");
         Assert.Equal("New Scene", SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void InRewardModeKilledAiHeroesEarnGoldAndTheGambleDoublesThePotOnTheNextWin()
+    {
+        var game = new Game();
+        Singleton<JsonDateManager>.Instance.LoadInfo();
+        Random.InitState(3);
+        game.Run("scene Reward", "wait 150");
+        var ai = (AiController)GameController.Instance.rightPlayer;
+        Assert.Equal(new[] { HeroType.Bazooka, HeroType.Ninjia, HeroType.Revolver, HeroType.Sniper },
+            ai.heroList.Select(h => h.hero.GetHero().HeroType).OrderBy(h => h.ToString()).ToArray());
+        Assert.IsType<PlayerController>(GameController.Instance.leftPlayer);
+
+        // The game's debug key kills the AI's hero in front; the next one comes in, the fourth death wins the round.
+        for (int i = 0; i < 4; i++)
+        {
+            game.Run("key B", "wait 200");
+        }
+        RewardManager reward = RewardManager.Instance;
+        Assert.Equal(4, reward.killNum);
+        Assert.True(ai.heroList.All(h => h.isDie));
+        int won = reward.gold;
+        Assert.InRange(won, 4 * 5, 4 * 26 + 4 * 10);
+        Assert.Equal(won.ToString(), Game.TextAt("Canvas/Gold/Text"));
+
+        // Gamble: the gold goes into the pot and the AI heroes come back.
+        game.Run("click Canvas/Btn-Gamble", "wait 200");
+        Assert.Equal(0, reward.gold);
+        Assert.Equal(won, reward.recordDeposit);
+        Assert.False(ai.shootBehaviour.isDie);
+        for (int i = 0; i < 4; i++)
+        {
+            game.Run("key B", "wait 200");
+        }
+        Assert.True(reward.gold >= 2 * won + 4 * 5);
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+    }
 }

@@ -163,6 +163,13 @@ public class GameController : MonoBehaviour
             case "Pve":
                 PveSceneStartGame();
                 break;
+            case "Reward":
+                fightMode = FightMode.Single;
+                CreateLeftPlayer();
+                rightPlayer = (Instantiate(Resources.Load(selectSceneUrl + "/towerStone_Black"), rightInitPosition.position, Quaternion.identity) as GameObject).AddComponent<AiController>();
+                rightPlayer.transform.localScale = new Vector3(-1, 1, 1);
+                rightPlayer.SetInitPosition(null, rightTalouPosition, energySpace, false);
+                break;
         }
         if (Replaying)
         {

@@ -18,7 +18,12 @@ public class AiController : MoveBehaviour
     private void Start()
     {
         RewardManager.Instance.Reset();
+        audioSource = GetComponent<AudioSource>();
         detectionTime = 1.5f;
+        aiStates[PlayerState.Idle] = new AI.State.IdleState(this, 4, 3, 3);
+        aiStates[PlayerState.Move] = new AI.State.MoveState(this, 3);
+        aiStates[PlayerState.Aim] = new AI.State.AimState(this, 3);
+        aiStates[PlayerState.Fire] = new AI.State.FireState(this, 5);
         currentState = aiStates[PlayerState.Idle];
         StartCoroutine(WaitAIEnabled());
     }
@@ -44,6 +49,7 @@ public class AiController : MoveBehaviour
         {
             aiShoot = GetRole(heroTypeArray[i]).AddComponent<AiShoot>();
             heroList.Add(aiShoot);
+            base.heroList.Add(aiShoot);
             aiShoot.Init(transform, heroTypeArray[i], operation, i);
             aiShoot.gameObject.SetActive(false);
         }
@@ -113,7 +119,7 @@ public class AiController : MoveBehaviour
     }
     public override void ExChangeHeroByDie()
     {
-        if (heroIndex < heroList.Count - 1)
+        if (heroIndex++ < heroList.Count - 1)
         {//开始换人
             StartCoroutine(ExChangeHero(2.2f, 0));
         }
