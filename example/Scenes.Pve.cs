@@ -1,6 +1,7 @@
 // The PVE scenes: "Pve" (MainBottomItem.EnterPve loads it): the duel's field and canvas with the camera set back to
 // see the field, the down-move button and its bottom, the EnemyManager that brings the waves and the boss, and the
-// energy wall behind the towers; "Reward" (PVEMainScreen's Fight loads it through "Loading").
+// energy wall behind the towers, the pick-ups' spawner; "Reward" (PVEMainScreen's Fight loads it through "Loading").
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
@@ -29,6 +30,14 @@ public static partial class Scenes
         wall.transform.position = new Vector3(16, 2, 0);
         wall.AddComponent<BoxCollider>().size = new Vector3(1, 20, 4);
         Add(wall, "EnergyWall");
+
+        // The pick-ups that cross the field (table MovingThing): heals, bombs, and the random one.
+        GameObject spawn = Node("MovingThingSpawn", null, "MovingThingSpawn");
+        Set(spawn, "MovingThingSpawn", "NextSpawnTime", 5f);
+        foreach (string thing in new[] { "Heal", "Bomb", "Rd" })
+        {
+            Set(spawn, "MovingThingSpawn", thing, PrefabLoader.Build(JObject.Parse("{\"name\":\"Moving" + thing + "\",\"components\":[{\"type\":\"SphereCollider\",\"fields\":{\"radius\":0.6}}]}")));
+        }
     }
 
     /// <summary>Reward mode: the duel's field and canvas, where GameController puts the player's tower against the

@@ -85,6 +85,12 @@ public class PveTests
         Assert.True(manager.strikeRecord[0] >= 1);
         Assert.True(manager.forceGiven >= 50);
         Assert.Equal(manager.forceGiven, SinglePlayerMove.players[1].currentMoveEnergy);
+        // The pick-ups cross the field.
+        for (int i = 0; i < 20 && Object.FindObjectOfType<MovingHeal>() == null && Object.FindObjectOfType<MovingBomb>() == null; i++)
+        {
+            game.Run("wait 60");
+        }
+        Assert.True(Object.FindObjectOfType<MovingHeal>() != null || Object.FindObjectOfType<MovingBomb>() != null);
 
         // A wave of ground enemies (Enemy2): the one killed blows up as a wall and hurts the ones beside it.
         List<Enemy> before = manager.enemyGroup.ToList();
