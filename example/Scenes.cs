@@ -14,6 +14,8 @@ public static partial class Scenes
         Engine.RegisterScene("NoviceGuide", NoviceGuide);
         Engine.RegisterScene("networking", Networking);
         Engine.RegisterScene("MainScene", MainScene);
+        Engine.RegisterScene("Pve", Pve);
+        Engine.RegisterScene("Reward", Reward);
     }
 
     static GameObject Camera()
