@@ -43,6 +43,7 @@ public class TalentTests
     /// <summary>A new player's tutorial, played through the UI up to its headshot step (the one that counts gold).</summary>
     static Game TutorialAtTheHeadshotStep()
     {
+        Random.InitState(1);
         var game = new Game().Run("click Canvas/LandUI/PageLand/QuickStartBtn", "wait 5",
             "click Canvas/LandUI/PageQuickLand/LandBtn", "wait 10",
             "type Canvas/RenamePanel/Image/InputField Alice",
