@@ -14,10 +14,13 @@ public class Game
         ResetGameStatics();
         Debug.Logged += (type, text) => Log.Add(text);
         Engine.OnException = e => Log.Add("Exception: " + e);
+        // The last test's socket to the match server closed and no ping samples, as in a fresh process.
+        if (Host.Server != null)
+        {
+            CrossScene.Quit();
+            ProcessMine.ResetPing();
+        }
         Host.Start();
-        // No socket to the match server yet and no ping samples, as in a fresh process.
-        CrossScene.Quit();
-        ProcessMine.ResetPing();
         SetStatic(typeof(Language), "Inited", false);
         Language.Init();
     }

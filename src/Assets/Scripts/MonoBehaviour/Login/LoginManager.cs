@@ -1,6 +1,6 @@
 // Missing from the first commit: the Login scene's controller. It loads the language, owns the scene's panels
-// (activation, naming, the start button) and enters the main menu from the start button, opening the socket to the
-// match server (Client) on the way.
+// (activation, naming, the start button) and enters the main menu from the start button. It opens the socket to the
+// match server (Client) when the scene starts, so that the menu has it on every way there (start button, tutorial).
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -27,14 +27,14 @@ public class LoginManager : MonoBehaviour
     {
         startbtn.GetComponent<Button>().onClick.AddListener(OnStartClick);
         isLogoEnding = true;
-    }
-
-    public void OnStartClick()
-    {
         if (Client.Client_S == null || Client.isQuit)
         {
             Client.InitSocket();
         }
+    }
+
+    public void OnStartClick()
+    {
         SceneManager.LoadScene("New Scene");
     }
 }
