@@ -50,6 +50,7 @@ public class Game
         GenericityPool<Effect>.Clear();
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
+        SetStatic(typeof(ResultManager), "instance", null);
         Loading.LED = false;
         typeof(Application).GetProperty("QuitRequested").SetValue(null, false);
     }
