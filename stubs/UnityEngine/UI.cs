@@ -21,7 +21,9 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
+        float alphaValue = 1f;
+        /// <summary>Kept within 0..1, as Unity keeps it.</summary>
+        public float alpha { get { return alphaValue; } set { alphaValue = Mathf.Clamp01(value); } }
         public bool interactable = true;
         public bool blocksRaycasts = true;
         public bool ignoreParentGroups;
