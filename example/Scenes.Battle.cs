@@ -13,8 +13,9 @@ public static partial class Scenes
         DuelField(true);
     }
 
-    /// <summary>The duel's field and canvas, its UiController object "UI" returned; without rightControls (the "networking" scene, where
-    /// the right side is the AI or the remote player) the right side has no aim, skill or hero-switch controls.</summary>
+    /// <summary>The duel's field and canvas (its UiController object "UI" returned); without rightControls (the
+    /// "networking" scene, where the AI or the remote player is on the right) the right side has no aim, skill or
+    /// hero-switch controls.</summary>
     static GameObject DuelField(bool rightControls)
     {
         SoundCamera(new AudioClip[0]);

@@ -138,9 +138,14 @@ public class AiTests
         Assert.True(Until(game, () => !Ai.shootBehaviour.isDie && State == AIState.Idle, 600));
         Assert.Equal(Ai.shootBehaviour.hp, Ai.shootBehaviour.currnetHp);
 
+        string code = CrossScene.AllInfo.OnlyCode;
         game.Run("wait 60", "key B", "wait 10");
         Assert.Equal(2, ResultManager.Instance.LeftWinCount);
         Assert.Equal("胜利", Game.TextAt(Finish + "/Result"));
+        // This settlement sends the coins with no fame (ADDHONOR's fame 0), though its panel shows some.
+        int coins = Number(Finish + "/Coin");
+        Assert.True(Until(game, () => Host.Server.Players[code].GoldCoin == 8000 + coins, 100));
+        Assert.Equal(0, Host.Server.Players[code].Honor);
     }
 
     [Fact]
