@@ -35,7 +35,8 @@ public class Game
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
     /// first entry to the main menu, the hero page's lineup and pooled effects, the settings window made once (and,
     /// after the boot, the language setting that the first boot writes to the fresh preferences), the rank worked
-    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state.</summary>
+    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state,
+    /// the last online opponents (kept by the game for the rest of the process), the duel's round wins.</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
@@ -51,6 +52,7 @@ public class Game
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
         SetStatic(typeof(ResultManager), "instance", null);
+        CrossScene.templeft = CrossScene.tempright = null;
         Loading.LED = false;
         typeof(Application).GetProperty("QuitRequested").SetValue(null, false);
     }
