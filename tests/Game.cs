@@ -39,7 +39,8 @@ public class Game
     /// first entry to the main menu, the hero page's lineup and pooled effects, the settings window made once (and,
     /// after the boot, the language setting that the first boot writes to the fresh preferences), the rank worked
     /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state,
-    /// the local pick screen's heroes and teams.</summary>
+    /// the local pick screen's heroes and teams, the last online opponents (kept by the game for the rest of the
+    /// process), the duel's round wins.</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
@@ -54,6 +55,8 @@ public class Game
         GenericityPool<Effect>.Clear();
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
+        SetStatic(typeof(ResultManager), "instance", null);
+        CrossScene.templeft = CrossScene.tempright = null;
         Loading.LED = false;
         Loading.allowSceneActivation = true;
         CrossScene.inited = false;
