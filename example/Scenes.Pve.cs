@@ -41,7 +41,8 @@ public static partial class Scenes
     }
 
     /// <summary>Reward mode: the duel's field and canvas, where GameController puts the player's tower against the
-    /// AiController's; RewardManager keeps the gold (its text, the gamble pot and its button), and the AI's aim line.</summary>
+    /// AiController's; RewardManager keeps the gold (its text, the gamble pot, the gamble and go-on buttons), and the
+    /// AI's aim line.</summary>
     static void Reward()
     {
         DaytimeNobody();
@@ -60,6 +61,8 @@ public static partial class Scenes
         Set(manager, "RewardManager", "goldTransform", gold);
         Set(manager, "RewardManager", "gambleTransform", gamble);
         Wire(gambleButton, manager, "RewardManager", "Gamble");
+        // Go on stakes the amount set in the inspector (a guess: 10 gold) from the gold; the next win adds it back.
+        Wire(Button("Btn-GoOn", canvas, "Go on"), manager, "RewardManager", "GoOn", 10);
         new GameObject("LineRenderer").AddComponent<LineRenderer>();
     }
 }

@@ -190,4 +190,56 @@ public class PveTests
         Assert.True(reward.gold >= 2 * won + 4 * 5);
         Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
     }
+
+    [Fact]
+    public void InRewardModeTheAiHeroGoesThroughItsStatesAndAimsAtThePlayer()
+    {
+        var game = new Game();
+        Singleton<JsonDateManager>.Instance.LoadInfo();
+        // Seed 2: the AI's Revolver gets the Cowboy skin; its Idle state turns to Aim at the second look (5 s).
+        Random.InitState(2);
+        game.Run("scene Reward", "wait 90");
+        var ai = (AiController)GameController.Instance.rightPlayer;
+        Assert.Contains(ai.heroList, h => h.hero.heroSkin == "Cowboy");
+        Assert.False(ai.enabled);
+        game.Run("wait 210");
+        Assert.Equal(PlayerState.Aim, ai.playerState);
+        Assert.True(ai.shootBehaviour.aimLine.activeSelf);
+        float aim = ai.shootBehaviour.aimValue;
+        game.Run("wait 20");
+        // The player's tower is lower: the AI aims down.
+        Assert.True(ai.shootBehaviour.aimValue > aim);
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void InRewardModeGoOnStakesTenGoldThatTheNextWinGivesBack()
+    {
+        var game = new Game();
+        Singleton<JsonDateManager>.Instance.LoadInfo();
+        Random.InitState(3);
+        game.Run("scene Reward", "wait 150");
+        var ai = (AiController)GameController.Instance.rightPlayer;
+        for (int i = 0; i < 4; i++)
+        {
+            game.Run("key B", "wait 200");
+        }
+        RewardManager reward = RewardManager.Instance;
+        int won = reward.gold;
+
+        game.Run("click Canvas/Btn-GoOn", "wait 200");
+        Assert.Equal(won - 10, reward.gold);
+        Assert.Equal(10, reward.recordDeposit);
+        Assert.Equal("10", Game.TextAt("Canvas/Gamble/Text"));
+        Assert.False(ai.shootBehaviour.isDie);
+        for (int i = 0; i < 4; i++)
+        {
+            game.Run("key B", "wait 200");
+        }
+        Assert.Contains("GoOn", game.Log);
+        Assert.Equal(0, reward.recordDeposit);
+        Assert.True(reward.gold >= won + 4 * 5);
+        Assert.Equal(reward.gold.ToString(), Game.TextAt("Canvas/Gold/Text"));
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+    }
 }

@@ -399,7 +399,7 @@ namespace UnityEngine
             if (value is Events.UnityEventBase ev)
             {
                 var copy = (Events.UnityEventBase)Activator.CreateInstance(value.GetType());
-                foreach (KeyValuePair<Object, string> call in ev.persistentCalls) copy.AddPersistentCall((Object)Remap(call.Key, map), call.Value);
+                foreach (Events.UnityEventBase.PersistentCall call in ev.persistentCalls) copy.AddPersistentCall((Object)Remap(call.target, map), call.method, call.argument);
                 return copy;
             }
             if (value is Array a && !(value is string))

@@ -13,23 +13,31 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        // The calls wired in the inspector: a public method without arguments on an object, run before the
-        // listeners that code adds (a prefab's event field: [{ "target": {"ref": path}, "type": T, "method": M }]).
-        internal readonly List<KeyValuePair<Object, string>> persistentCalls = new List<KeyValuePair<Object, string>>();
+        // The calls wired in the inspector: a public method on an object, without arguments or with the one argument
+        // set there (Unity's int, float, string or bool argument), run before the listeners that code adds (a
+        // prefab's event field: [{ "target": {"ref": path}, "type": T, "method": M }]).
+        internal class PersistentCall
+        {
+            public Object target;
+            public string method;
+            public object argument;
+        }
+
+        internal readonly List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
         public abstract int GetListenerCount();
 
         public int GetPersistentEventCount() { return persistentCalls.Count; }
 
-        internal void AddPersistentCall(Object target, string method) { persistentCalls.Add(new KeyValuePair<Object, string>(target, method)); }
+        internal void AddPersistentCall(Object target, string method, object argument) { persistentCalls.Add(new PersistentCall { target = target, method = method, argument = argument }); }
 
         protected void InvokePersistentCalls()
         {
-            foreach (KeyValuePair<Object, string> call in persistentCalls.ToArray())
+            foreach (PersistentCall call in persistentCalls.ToArray())
             {
-                if (!call.Key) continue;
-                System.Reflection.MethodInfo method = call.Key.GetType().GetMethod(call.Value, Type.EmptyTypes);
-                try { method.Invoke(call.Key, null); }
+                if (!call.target) continue;
+                System.Reflection.MethodInfo method = call.target.GetType().GetMethod(call.method, call.argument == null ? Type.EmptyTypes : new[] { call.argument.GetType() });
+                try { method.Invoke(call.target, call.argument == null ? null : new[] { call.argument }); }
                 catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             }
         }

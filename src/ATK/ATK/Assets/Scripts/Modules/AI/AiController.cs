@@ -33,6 +33,10 @@ public class AiController : MoveBehaviour
         yield return new WaitForSeconds(2.0f);
         enabled = true;
     }
+    private void Update()
+    {
+        if (currentState != null) currentState.OnStatProceed();
+    }
 
     public override void SetInitPosition(IHeroType[] hero, Transform energyPos, float energySpacing, bool isLeft, params Talent[][] talentArray)
     {
