@@ -188,14 +188,22 @@ public class SkillTests
     }
 
     [Fact]
-    public void SnipersBarrierStandsForItsTime()
+    public void SnipersBarrierSlowsTheEnemysBulletsForItsTime()
     {
-        var game = Duel(SniperVsFiremagic);
+        // The Sniper's last shot, aimed down, lands at x -3.7: the skill raises the barrier there (cut 0.5, 2 s).
+        var game = Duel(SniperVsFiremagic).Run("key K 120", "wait 60");
         Cast(game);
-        game.Run("wait 5");
-        Assert.Contains(Object.FindObjectsOfType<Effect>(), e => e.name.StartsWith("Skill_SniperGirl") && e.transform.position == new Vector3(0, 3, 0));
-        game.Run("wait 130");
-        Assert.DoesNotContain(Object.FindObjectsOfType<Effect>(), e => e.name.StartsWith("Skill_SniperGirl") && e.transform.position == new Vector3(0, 3, 0));
+        game.Run("wait 3", "key RightArrow 5");
+        SniperParcloseEffect barrier = Object.FindObjectsOfType<SniperParcloseEffect>().Single(e => e.transform.position.y == -3f);
+        FiremagicBullet ball = null;
+        for (int i = 0; i < 30 && ball == null; i++) ball = game.Run("wait 1") != null ? Object.FindObjectOfType<FiremagicBullet>() : null;
+        float speed = ball.currentSpeed, x = barrier.transform.position.x;
+        for (int i = 0; i < 60 && ball.transform.position.x < x; i++) game.Run("wait 1");
+        Assert.Equal(speed * 0.5f, ball.currentSpeed);
+        for (int i = 0; i < 60 && ball.transform.position.x < x + 1; i++) game.Run("wait 1");
+        Assert.Equal(speed, ball.currentSpeed);
+        game.Run("wait 120");
+        Assert.DoesNotContain(Object.FindObjectsOfType<SniperParcloseEffect>(), e => e.gameObject.activeInHierarchy);
         Assert.Equal(0, Left.shootBehaviour.heroSkill.isTrigger);
     }
 
@@ -248,5 +256,20 @@ public class SkillTests
         game.Run("click Canvas/UI/LeftButtonGroup/Skill");
         Assert.Equal(8, Left.currentMoveEnergy);
         Assert.Equal(3, Left.shootBehaviour.heroSkill.consume);
+    }
+
+    [Fact]
+    public void AWhiteSnipersBonusesApplyAtTheSetUp()
+    {
+        // In Reward mode the AI's heroes take random skins: seed 13 puts a White Sniper in front (Skin_Sniper_White:
+        // Hp +10, AimLine +10%), against the Sniper's 90 HP in the duel.
+        var game = new Game();
+        Singleton<JsonDateManager>.Instance.LoadInfo();
+        Random.InitState(13);
+        game.Run("scene Reward", "wait 60");
+        ShootBehaviour sniper = GameController.Instance.rightPlayer.shootBehaviour;
+        Assert.Equal("White", sniper.heroSkin.id);
+        Assert.Equal("100/100", Game.TextAt("Canvas/UI/RightHp/HpRatio"));
+        Assert.Equal(1.1f, sniper.aimLine.transform.localScale.x, 3);
     }
 }

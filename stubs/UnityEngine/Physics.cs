@@ -27,7 +27,15 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(transform.lossyScale, size))); } }
+        /// <summary>The box turned with its transform, held in the smallest upright box around it.</summary>
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 x = transform.TransformVector(new Vector3(size.x, 0, 0)), y = transform.TransformVector(new Vector3(0, size.y, 0)), z = transform.TransformVector(new Vector3(0, 0, size.z));
+                return new Bounds(transform.TransformPoint(center), Abs(x) + Abs(y) + Abs(z));
+            }
+        }
     }
 
     public class SphereCollider : Collider

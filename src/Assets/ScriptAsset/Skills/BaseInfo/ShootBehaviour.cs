@@ -574,6 +574,7 @@ public abstract class ShootBehaviour : MonoBehaviour, Health
         extraAttributes = new ExtraAttributes();
         LoadPlayerProperty(hero, Index);
         GetHero(hero);
+        heroSkin.SkinPropertyApply();
 
         aimValue = 50;
         animator = GetComponent<Animator>();

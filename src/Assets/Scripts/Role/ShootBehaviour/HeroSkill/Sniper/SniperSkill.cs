@@ -22,6 +22,10 @@ public class SniperParcloseSkill : HeroSkill
         {
             return;
         }
+        if (sb != null)
+        {
+            sb.OpenParclose();
+        }
     }
 
     public override void GetBullet(Bullet bullet)
