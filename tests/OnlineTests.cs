@@ -59,7 +59,7 @@ public class OnlineTests
         var game = Game.InMainMenu();
         Server.AiWaitMilliseconds = 300;
         game.Run("click " + Bottom + "GameStartButton");
-        Assert.True(Until(() => game.Log.Contains("[Engine] LoadScene(\"networking\"): scene not in the build")));
+        Assert.True(Until(() => game.Log.Contains("[Engine] loading scene networking")));
         Assert.Contains(Server.Log, l => l.StartsWith("MatchAI offered to " + CrossScene.AllInfo.UID));
     }
 
@@ -101,7 +101,7 @@ public class OnlineTests
             Assert.Equal("Alice", bobStart.Playerlist[0].Name);
             Assert.True(string.IsNullOrEmpty(bobStart.Playerlist[1].Name));
 
-            Assert.True(Until(() => game.Log.Contains("[Engine] LoadScene(\"networking\"): scene not in the build")));
+            Assert.True(Until(() => game.Log.Contains("[Engine] loading scene networking")));
             Assert.NotNull(bob.Await(Sorder.GameStart));
             Assert.Equal(MatchState.Loading, CrossScene.GameState);
             Assert.True(CrossScene.isLeft);
@@ -124,6 +124,66 @@ public class OnlineTests
         Assert.True(Until(() => Game.Find("UIRoot/LostConnectPanel/Panel") != null, 30));
         game.Run("click UIRoot/LostConnectPanel/Panel/Backbtn", "wait 2");
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void TwoPlayersFightKeptInSyncByTheBattleServer()
+    {
+        var game = Game.InMainMenu("Alice");
+        AllInfo bobInfo = NewPlayer.Create("bob-code", 99);
+        bobInfo.Name = "Bob";
+        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
+        using (var bob = new Peer())
+        {
+            bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
+            int[] handover = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
+            bob.Send(handover[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = handover[2], Lon = bobInfo.UID }));
+            bob.Await(Sorder.GameStart);
+            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
+            Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
+            GameController battle = GameController.Instance;
+            int room = CrossScene.RoomID, id = 0;
+            Assert.Equal("110/110", Game.TextAt("Canvas/UI/RightHp/HpRatio"));
+
+            // Bob moves: his tower leaves its place on Alice's screen. Alice moves: Bob is told.
+            float bobY = battle.rightPlayer.transform.position.y;
+            bob.Sync(room, bobInfo.UID, SyncInfo.Move(1, 1, ++id));
+            Assert.True(Until(() => battle.rightPlayer.transform.position.y != bobY));
+            float aliceY = battle.leftPlayer.transform.position.y;
+            game.Run("hold Canvas/UI/LeftButtonGroup/Move 40");
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 0 && u.Tower != null && u.Tower.State == SMoveState.Move), "Alice's move");
+            Assert.NotEqual(aliceY, battle.leftPlayer.transform.position.y);
+
+            // Alice aims and fires at Bob (the aim slider held): Bob sees her aim and shots, and her hit lowers his HP on
+            // both screens.
+            game.Run("press Canvas/UI/LeftAimSlider 600");
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null && u.HpGroup.herolist[0].HP_ < 110), "Bob hit");
+            Assert.Contains(bob.Updates, u => u.IsLeft == 0 && u.AimState != null);
+            Assert.Contains(bob.Updates, u => u.IsLeft == 0 && u.Fire != null);
+            Assert.True(Until(() => Game.TextAt("Canvas/UI/RightHp/HpRatio") == bob.Updates.Last(u => u.IsLeft == 1 && u.HpGroup != null).HpGroup.herolist[0].HP_ + "/110"));
+
+            // Bob casts his skill and hits Alice: her screen shows both.
+            bob.Sync(room, bobInfo.UID, SyncInfo.Skill(1, ++id, 5000));
+            Assert.True(Until(() => ((NetWorkingMove)battle.rightPlayer).isSkill));
+            bob.Sync(room, bobInfo.UID, SyncInfo.Hit(0, 1, 0, HitBody.Body, 0, ++id));
+            Assert.True(Until(() => Game.TextAt("Canvas/UI/LeftHp/HpRatio") == "90/110"));
+
+            // Bob's hits take all three of Alice's heroes: the round and the game end for both, with the finish panel.
+            while (!bob.Updates.Any(u => u.RoundResult != null))
+            {
+                bob.Sync(room, bobInfo.UID, SyncInfo.Hit(0, 1, 0, HitBody.Head, 0, ++id));
+                bob.Await(() => bob.Updates.Any(u => u.RoundResult != null || u.IsLeft == 1 && u.BackIndex == id), "hit " + id);
+            }
+            Assert.Equal(1, bob.Updates.Single(u => u.RoundResult != null).RoundResult.Winner);
+            GGInfo end = DataZip.DeSerialize<GGInfo>(bob.Await(Sorder.GameEnd));
+            Assert.True(Until(() => Game.Find("Canvas/UI/FinishPanel") != null));
+            Assert.Equal("失败", Game.TextAt("Canvas/UI/FinishPanel/Result"));
+            Assert.Equal(end.Lose.Coin.ToString(), Game.TextAt("Canvas/UI/FinishPanel/Coin"));
+            Assert.Equal(end.Lose.Fame.ToString(), Game.TextAt("Canvas/UI/FinishPanel/Fame"));
+            Assert.Equal(1, end.Winner);
+        }
     }
 
     [Fact]

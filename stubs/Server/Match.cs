@@ -418,6 +418,12 @@ namespace ServerStandIn
         {
             var copy = DataZip.DeSerialize<GameStartInfo>(DataZip.Serialize(info));
             copy.PlayerIndex = side;
+            // The towers' and energies' fixed values (Max, Min, Speed...) go out with the start only.
+            foreach (Round round in copy.roundlist)
+            {
+                round.Left.SetSerialize(true);
+                round.Right.SetSerialize(true);
+            }
             copy.Playerlist[side].Name = null;
             return copy;
         }
