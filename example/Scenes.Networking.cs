@@ -29,5 +29,6 @@ public static partial class Scenes
         Label("Fame", finish, "");
         Button("Button", finish, "Back");
         Set(ui, "UiController", "finishPanel", finish);
+        OnlineBattle(ui);
     }
 }
