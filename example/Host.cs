@@ -29,6 +29,8 @@ public static class Host
     {
         if (Server != null) Server.Stop();
         Server = server ? GameServer.Start() : null;
+        // The scenes' components are found by name among the loaded assemblies (the server stand-in loads the game's).
+        AppDomain.CurrentDomain.Load(typeof(GameController).Assembly.GetName());
         Engine.Reset();
         Application.dataPath = AssetsPath();
         PlayerPrefs.Load(null);

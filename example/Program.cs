@@ -28,6 +28,9 @@ public static class Program
         {
             if (!shell.Run(line)) break;
         }
+        // The player closes the game: OnApplicationQuit, as Unity's player calls it (the client leaves its match or
+        // battle and ends its network threads).
+        if (!Application.QuitRequested) Application.Quit();
         return 0;
     }
 }

@@ -136,6 +136,10 @@ public class MainMenuPanel : PanelBase
     public override void OnStart()
     {
         Client.PingMain = true;
+        if (Client.Client_S == null || Client.isQuit)
+        {
+            Client.InitSocket();
+        }
         bottomBg = GetComponent<Image>();
         upBg = transform.Find("Bg_up").GetComponent<Image>();
         promotionPanel = Instantiate(Resources.Load<PromotionPanel>("UIPanel/PromotionPanel"));
