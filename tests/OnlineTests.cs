@@ -1,6 +1,7 @@
 // The online jobs from the main menu against the match and battle server stand-in: ping and Matchable, the AI offer
 // to a player left alone, two players paired and handed to the battle server (the second one a plain UDP socket that
-// speaks the protocol, as the client's statics allow one client a process), cancel and quit, the lost connection.
+// speaks the protocol, as the client's statics allow one client a process), the battle kept in sync and judged
+// (moves, aims, fires, hits, skills, the round and the game's end), cancel and quit, the lost connection.
 using System;
 using System.Collections.Generic;
 using System.Linq;
