@@ -197,7 +197,15 @@ namespace ServerStandIn
                     {
                         if (order.Client != null)
                         {
-                            Handle(port, from, (Corder)order.Client, order.Bytes);
+                            try
+                            {
+                                Handle(port, from, (Corder)order.Client, order.Bytes);
+                            }
+                            catch (Exception e)
+                            {
+                                // One order the stand-in cannot read does not stop the port.
+                                Note(order.Client + " from " + from.Port + " not handled: " + e.Message);
+                            }
                         }
                     }
                 }
@@ -389,7 +397,11 @@ namespace ServerStandIn
                 var heroes = new List<HeroType>();
                 if (player != null && player.FightConfig != null && player.FightConfig.config != null)
                 {
-                    foreach (HeroInfo hero in player.FightConfig.config.OrderBy(c => c.Key).Select(c => c.Value).Take(count))
+                    // HeroListInfo's slots: 0-2 the group lineup, 3 the challenge hero.
+                    IEnumerable<HeroInfo> lineup = count == 1 && player.FightConfig.config.ContainsKey(3)
+                        ? new[] { player.FightConfig.config[3] }
+                        : player.FightConfig.config.OrderBy(c => c.Key).Select(c => c.Value).Take(count);
+                    foreach (HeroInfo hero in lineup)
                     {
                         HeroType type;
                         Enum.TryParse(hero.hero, out type);
