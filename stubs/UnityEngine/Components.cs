@@ -141,9 +141,9 @@ namespace UnityEngine
             if (c == null || c.states.Count == 0) return;
             if (!wasLive)
             {
-                // (Re)activated: the controller starts again from its default state with default parameters.
+                // (Re)activated: the controller starts again from its default state with default parameters (cleared
+                // while it slept, so that what a script sets right after activating it holds).
                 wasLive = true;
-                parameters.Clear();
                 state = c.states[0].name;
                 stateTime = 0f;
             }
@@ -185,7 +185,11 @@ namespace UnityEngine
             }
         }
 
-        internal void Sleep() { wasLive = false; }
+        internal void Sleep()
+        {
+            wasLive = false;
+            parameters.Clear();
+        }
     }
 
     public class Animation : Behaviour
@@ -402,7 +406,9 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        // Unity's built-in layers, then the project's user layers that scripts set by number (the pick carousels put
+        // their roles on 11, the "TapArea"); other names get the next free number when first asked for.
+        static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "", "TapArea" };
 
         public int value;
 
