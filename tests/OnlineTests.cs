@@ -224,6 +224,11 @@ public class OnlineTests
             Assert.Equal(hp - damage, ben.Updates.Last(u => u.IsLeft == 1 && u.HpGroup != null).HpGroup.herolist[0].HP_);
             ann.Await(() => ann.Updates.Any(u => u.BackIndex == id && u.HitResult != null && u.HitResult.damage == damage));
 
+            // Wrath takes 10 s to fill: asked for at once, it is not used.
+            ann.Sync(room, info[0].UID, SyncInfo.wrath(0, ++id));
+            ann.Await(() => ann.Updates.Any(u => u.BackIndex == id));
+            Assert.Null(ann.Updates.Single(u => u.BackIndex == id).Wrath);
+
             // A hit from the wrong side or for another round is not judged.
             ben.Sync(room, info[1].UID, SyncInfo.Hit(0, 1, 0, HitBody.Body, 1, 1));
             ann.Sync(room, info[0].UID, SyncInfo.Hit(1, 0, 0, HitBody.Body, 1, ++id));
