@@ -35,7 +35,8 @@ public class Game
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
     /// first entry to the main menu, the hero page's lineup and pooled effects, the settings window made once (and,
     /// after the boot, the language setting that the first boot writes to the fresh preferences), the rank worked
-    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state,
+    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state (no
+    /// opponent: the networking scene is the AI battle),
     /// the local pick screen's heroes and teams.</summary>
     static void ResetGameStatics()
     {
@@ -51,6 +52,10 @@ public class Game
         GenericityPool<Effect>.Clear();
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
+        CrossScene.templeft = CrossScene.tempright = null;
+        CrossScene.TempGGinfo = null;
+        NetWorkingMove.IsDieFinished = false;
+        NetWorkingShoot.IsChange = false;
         SetStatic(typeof(ResultManager), "instance", null);
         Loading.LED = false;
         Loading.allowSceneActivation = true;

@@ -160,10 +160,15 @@ public class OnlineTests
             // Alice aims and fires at Bob (the aim slider held): Bob sees her aim and shots, and her hit lowers his HP on
             // both screens.
             game.Run("press Canvas/UI/LeftAimSlider 600");
-            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null && u.HpGroup.herolist[0].HP_ < 110), "Bob hit");
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null && u.HpGroup.herolist.Any(h => h.HP_ < h.MaxHP)), "Bob hit");
             Assert.Contains(bob.Updates, u => u.IsLeft == 0 && u.AimState != null);
             Assert.Contains(bob.Updates, u => u.IsLeft == 0 && u.Fire != null);
-            Assert.True(Until(() => Game.TextAt("Canvas/UI/RightHp/HpRatio") == bob.Updates.Last(u => u.IsLeft == 1 && u.HpGroup != null).HpGroup.herolist[0].HP_ + "/110"));
+            Func<Shero> bobsHero = () =>
+            {
+                HPGroup group = bob.Updates.Last(u => u.IsLeft == 1 && u.HpGroup != null).HpGroup;
+                return group.herolist[group.currenthero];
+            };
+            Assert.True(Until(() => Game.TextAt("Canvas/UI/RightHp/HpRatio") == bobsHero().HP_ + "/" + bobsHero().MaxHP));
 
             // Bob casts his skill and hits Alice: her screen shows both.
             bob.Sync(room, bobInfo.UID, SyncInfo.Skill(1, ++id, 5000));
