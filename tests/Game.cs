@@ -14,10 +14,13 @@ public class Game
         ResetGameStatics();
         Debug.Logged += (type, text) => Log.Add(text);
         Engine.OnException = e => Log.Add("Exception: " + e);
+        // The last test's socket to the match server closed and no ping samples, as in a fresh process.
+        if (Host.Server != null)
+        {
+            CrossScene.Quit();
+            ProcessMine.ResetPing();
+        }
         Host.Start();
-        // No socket to the match server yet and no ping samples, as in a fresh process.
-        CrossScene.Quit();
-        ProcessMine.ResetPing();
         SetStatic(typeof(Language), "Inited", false);
         Language.Init();
     }
@@ -35,9 +38,9 @@ public class Game
     /// <summary>What a fresh process starts with and one boot leaves behind: the persistent canvas kept once, the
     /// first entry to the main menu, the hero page's lineup and pooled effects, the settings window made once (and,
     /// after the boot, the language setting that the first boot writes to the fresh preferences), the rank worked
-    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state (no
-    /// opponent: the networking scene is the AI battle),
-    /// the local pick screen's heroes and teams.</summary>
+    /// out, the first promotion (not shown), the leaderboards and the achievements to load, the online match state,
+    /// the local pick screen's heroes and teams, the last online opponents (kept by the game for the rest of the
+    /// process), the duel's round wins.</summary>
     static void ResetGameStatics()
     {
         SetStatic(typeof(DontDestroyCanvas), "isDontDestroy", false);
@@ -52,11 +55,11 @@ public class Game
         GenericityPool<Effect>.Clear();
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
-        CrossScene.templeft = CrossScene.tempright = null;
         CrossScene.TempGGinfo = null;
         NetWorkingMove.IsDieFinished = false;
         NetWorkingShoot.IsChange = false;
         SetStatic(typeof(ResultManager), "instance", null);
+        CrossScene.templeft = CrossScene.tempright = null;
         Loading.LED = false;
         Loading.allowSceneActivation = true;
         CrossScene.inited = false;
