@@ -28,7 +28,9 @@ public static class Program
         {
             if (!shell.Run(line)) break;
         }
-        // As Unity's player does on quit, the game's own threads (the UDP client's) end with the process.
+        // The player closes the game: OnApplicationQuit, as Unity's player calls it (the client leaves its match or
+        // battle), and the game's own threads (the UDP client's) end with the process.
+        if (!Application.QuitRequested) Application.Quit();
         Environment.Exit(0);
         return 0;
     }

@@ -55,6 +55,9 @@ public class Game
         GenericityPool<Effect>.Clear();
         CrossScene.GameState = MatchState.Idle;
         Net_in.isMatchAi = false;
+        CrossScene.TempGGinfo = null;
+        NetWorkingMove.IsDieFinished = false;
+        NetWorkingShoot.IsChange = false;
         SetStatic(typeof(ResultManager), "instance", null);
         CrossScene.templeft = CrossScene.tempright = null;
         Loading.LED = false;

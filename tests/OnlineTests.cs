@@ -1,6 +1,7 @@
 // The online jobs from the main menu against the match and battle server stand-in: ping and Matchable, the AI offer
 // to a player left alone, two players paired and handed to the battle server (the second one a plain UDP socket that
-// speaks the protocol, as the client's statics allow one client a process), cancel and quit, the lost connection.
+// speaks the protocol, as the client's statics allow one client a process), the battle kept in sync and judged
+// (moves, aims, fires, hits, skills, the round and the game's end), cancel and quit, the lost connection.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,6 +128,71 @@ public class OnlineTests
     }
 
     [Fact]
+    public void TwoPlayersFightKeptInSyncByTheBattleServer()
+    {
+        var game = Game.InMainMenu("Alice");
+        AllInfo bobInfo = NewPlayer.Create("bob-code", 99);
+        bobInfo.Name = "Bob";
+        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
+        using (var bob = new Peer())
+        {
+            bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
+            int[] handover = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
+            bob.Send(handover[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = handover[2], Lon = bobInfo.UID }));
+            bob.Await(Sorder.GameStart);
+            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
+            Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
+            GameController battle = GameController.Instance;
+            int room = CrossScene.RoomID, id = 0;
+            Assert.Equal("110/110", Game.TextAt("Canvas/UI/RightHp/HpRatio"));
+
+            // Bob moves: his tower leaves its place on Alice's screen. Alice moves: Bob is told.
+            float bobY = battle.rightPlayer.transform.position.y;
+            bob.Sync(room, bobInfo.UID, SyncInfo.Move(1, 1, ++id));
+            Assert.True(Until(() => battle.rightPlayer.transform.position.y != bobY));
+            float aliceY = battle.leftPlayer.transform.position.y;
+            game.Run("hold Canvas/UI/LeftButtonGroup/Move 40");
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 0 && u.Tower != null && u.Tower.State == SMoveState.Move), "Alice's move");
+            Assert.NotEqual(aliceY, battle.leftPlayer.transform.position.y);
+
+            // Alice aims and fires at Bob (the aim slider held): Bob sees her aim and shots, and her hit lowers his HP on
+            // both screens.
+            game.Run("press Canvas/UI/LeftAimSlider 600");
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null && u.HpGroup.herolist.Any(h => h.HP_ < h.MaxHP)), "Bob hit");
+            Assert.Contains(bob.Updates, u => u.IsLeft == 0 && u.AimState != null);
+            Assert.Contains(bob.Updates, u => u.IsLeft == 0 && u.Fire != null);
+            Func<Shero> bobsHero = () =>
+            {
+                HPGroup group = bob.Updates.Last(u => u.IsLeft == 1 && u.HpGroup != null).HpGroup;
+                return group.herolist[group.currenthero];
+            };
+            Assert.True(Until(() => Game.TextAt("Canvas/UI/RightHp/HpRatio") == bobsHero().HP_ + "/" + bobsHero().MaxHP));
+
+            // Bob casts his skill and hits Alice: her screen shows both.
+            bob.Sync(room, bobInfo.UID, SyncInfo.Skill(1, ++id, 5000));
+            Assert.True(Until(() => ((NetWorkingMove)battle.rightPlayer).isSkill));
+            bob.Sync(room, bobInfo.UID, SyncInfo.Hit(0, 1, 0, HitBody.Body, 0, ++id));
+            Assert.True(Until(() => Game.TextAt("Canvas/UI/LeftHp/HpRatio") == "90/110"));
+
+            // Bob's hits take all three of Alice's heroes: the round and the game end for both, with the finish panel.
+            while (!bob.Updates.Any(u => u.RoundResult != null))
+            {
+                bob.Sync(room, bobInfo.UID, SyncInfo.Hit(0, 1, 0, HitBody.Head, 0, ++id));
+                bob.Await(() => bob.Updates.Any(u => u.RoundResult != null || u.IsLeft == 1 && u.BackIndex == id), "hit " + id);
+            }
+            Assert.Equal(1, bob.Updates.Single(u => u.RoundResult != null).RoundResult.Winner);
+            GGInfo end = DataZip.DeSerialize<GGInfo>(bob.Await(Sorder.GameEnd));
+            Assert.True(Until(() => Game.Find("Canvas/UI/FinishPanel") != null));
+            Assert.Equal("失败", Game.TextAt("Canvas/UI/FinishPanel/Result"));
+            Assert.Equal(end.Lose.Coin.ToString(), Game.TextAt("Canvas/UI/FinishPanel/Coin"));
+            Assert.Equal(end.Lose.Fame.ToString(), Game.TextAt("Canvas/UI/FinishPanel/Fame"));
+            Assert.Equal(1, end.Winner);
+        }
+    }
+
+    [Fact]
     public void TheBattleServerJudgesHitsRoundsAndTheEndWithCoinsAndFame()
     {
         new Game();
@@ -162,6 +228,11 @@ public class OnlineTests
             ben.Await(() => ben.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null));
             Assert.Equal(hp - damage, ben.Updates.Last(u => u.IsLeft == 1 && u.HpGroup != null).HpGroup.herolist[0].HP_);
             ann.Await(() => ann.Updates.Any(u => u.BackIndex == id && u.HitResult != null && u.HitResult.damage == damage));
+
+            // Wrath takes 10 s to fill: asked for at once, it is not used.
+            ann.Sync(room, info[0].UID, SyncInfo.wrath(0, ++id));
+            ann.Await(() => ann.Updates.Any(u => u.BackIndex == id));
+            Assert.Null(ann.Updates.Single(u => u.BackIndex == id).Wrath);
 
             // A hit from the wrong side or for another round is not judged.
             ben.Sync(room, info[1].UID, SyncInfo.Hit(0, 1, 0, HitBody.Body, 1, 1));
