@@ -30,6 +30,17 @@ namespace UnityEngine
         /// <summary>Every exception a message or coroutine throws is logged here and the frame goes on, as in Unity.</summary>
         public static Action<Exception> OnException = e => Console.WriteLine("Exception: " + e);
 
+        /// <summary>An exception that ends one of the game's own threads (the UDP client's) is logged, and the player
+        /// goes on, as Unity's does.</summary>
+        static Engine()
+        {
+            System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(e =>
+            {
+                Console.WriteLine("Exception in a thread: " + e);
+                return true;
+            });
+        }
+
         class InvokeEntry
         {
             public MonoBehaviour Target;
