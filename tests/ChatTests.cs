@@ -122,6 +122,8 @@ public class ChatTests
             bob.Sync(battle[2], bobInfo.UID, Define.SyncInfo.Emoji(1, 3));
             Assert.True(OnlineTests.Until(() => index == 3));
             Assert.False(mine);
+            game.Run("wait 5");
+            Assert.Equal("Good game!", Game.TextAt("Canvas/ViceCanvas/EmojiShow/Text"));
         }
     }
 }
