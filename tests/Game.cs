@@ -49,6 +49,7 @@ public class Game
         SetStatic(typeof(HeroListInfo), "instance", null);
         GenericityPool<Effect>.Clear();
         CrossScene.GameState = MatchState.Idle;
+        CrossScene.AllInfo = new Define.AllInfo(); // the player's data, with the talents a battle hands on
         Net_in.isMatchAi = false;
         Loading.LED = false;
         typeof(Application).GetProperty("QuitRequested").SetValue(null, false);
