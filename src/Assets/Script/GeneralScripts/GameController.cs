@@ -419,7 +419,7 @@ public class GameController : MonoBehaviour
         }
 
         leftPlayer.transform.localScale = Vector3.one;
-        leftPlayer.SetInitPosition(iheroTypeArray, leftTalouPosition, energySpace, true, EquippedTalents.Of(iheroTypeArray));
+        leftPlayer.SetInitPosition(iheroTypeArray, leftTalouPosition, energySpace, true, EquippedTalents.Of(connected ? new IHeroType[0] : iheroTypeArray));
         SetTowerSprite(leftPlayer, connected ? CrossScene.templeft.TowerSkin.ToString() : (fightMode == FightMode.Single ? HeroListInfo.Instance.HeroInfoDict[3].tower : HeroListInfo.Instance.HeroInfoDict[0].tower));
     }
 

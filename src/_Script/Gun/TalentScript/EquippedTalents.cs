@@ -1,7 +1,9 @@
 // Missing from the first commit: the hand-on from the hero page's talent page to the battle set-ups. Each hero's
 // talents are the sockets of its active page (main, else vice) in CrossScene.PlayerOwn, at the level learnt (one
 // less while the next level is still being learnt), read as Define.PveGroup reads them; the rows come from
-// TalentManager.LoadTalentData. A hero the player does not hold, or an empty socket, brings none.
+// TalentManager.LoadTalentData. A hero the player does not hold, or an empty socket, brings none. The set-ups of
+// the battles played here (local duel, against the AI, PVE) hand them to the player's side; online the battle
+// server plays the battle.
 using System.Collections.Generic;
 
 public static class EquippedTalents
