@@ -93,6 +93,7 @@ public class TalentTests
         Assert.Equal("12", Game.TextAt(Coins + "CoinPanel/Text"));
         Assert.Equal(12, StatisticaManager.Instance.Gold);
         Assert.Equal(12, StatisticaManager.Instance.heroStatistica.StatisticaDataDict[true][BonesType.HeadHit].Gold);
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") || l.Contains("金币"));
     }
 
     [Fact]
