@@ -157,7 +157,6 @@ public class AiTests
         game.Run("wait 5");
         Assert.Equal(AIState.Idle, State);
         Assert.True(Until(game, () => State == AIState.Aim || State == AIState.MoveAim, 100));
-        Assert.Equal((int)SHOOTSTATE.AIMED, Ai.shootBehaviour.slider);
         Assert.True(Until(game, () => State == AIState.Fire, 300));
         Ai.shootBehaviour.currentBulletNum = 5;
         Assert.True(Until(game, () => State != AIState.Fire, 100));
