@@ -193,6 +193,50 @@ public class OnlineTests
     }
 
     [Fact]
+    public void ABulletOnATowerBuffGivesItsShooterTheBuffForItsTime()
+    {
+        var game = Game.InMainMenu("Alice");
+        AllInfo bobInfo = NewPlayer.Create("bob-code", 99);
+        bobInfo.Name = "Bob";
+        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
+        using (var bob = new Peer())
+        {
+            bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
+            int[] handover = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
+            bob.Send(handover[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = handover[2], Lon = bobInfo.UID }));
+            bob.Await(Sorder.GameStart);
+            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
+
+            // 10 s in, the battle server puts an attack buff on each tower: on Alice's screen it shows on Bob's tower.
+            Assert.True(Until(() => Server.Log.Any(l => l.StartsWith("TowerBuff")), 15));
+            Assert.True(Until(() => Game.Find("towerStone_Black(Clone)/tower_01/Tower_BuffIcon_Atk_1(Clone)") != null
+                && TowerManager.Instance.RightTower.GetComponentInChildren<Buff>() != null));
+            Buff buff = TowerManager.Instance.RightTower.GetComponentInChildren<Buff>();
+
+            // Alice fires; her bullet meets the buff on its way: the buff leaves both screens, her tower shows the
+            // attack buff, and her hit on Bob deals half as much again.
+            game.Run("press Canvas/UI/LeftAimSlider 600");
+            Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<Bullet>().Any(b => b.gameObject.activeInHierarchy)));
+            Bullet bullet = UnityEngine.Object.FindObjectsOfType<Bullet>().First(b => b.gameObject.activeInHierarchy);
+            buff.transform.position = bullet.transform.position;
+            Assert.True(Until(() => Game.Find("Tower_Buff_Atk_1(Clone)") != null));
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 0 && u.Eff != null && u.Eff[0].Type == EffShowType.Tbuff_Atk), "Alice's buff");
+            Assert.Contains(bob.Updates, u => u.TowerBuff != null && u.TowerBuff.Any(b => !b.IsCreate && b.ID == buff.id));
+            Assert.False(buff.gameObject.activeInHierarchy);
+            PVPServer.share.Logic.RawRole alices = Data.RawRole[CrossScene.CurrentRound.Left.Current.type];
+            Func<UpdateInfo, bool> buffed = u => u.IsLeft == 0 && u.HitResult != null && bob.Updates.IndexOf(u) > bob.Updates.FindIndex(e => e.Eff != null);
+            bob.Await(() => bob.Updates.Any(buffed), "Alice's hit");
+            HitResult hit = bob.Updates.First(buffed).HitResult;
+            Assert.Contains(hit.damage, new[] { 0, 1 }.Select(part => (int?)((int)alices.BulletInfo.DmgParam(part, (HitBody)hit.hiton, 0, 0) * 3 / 2)));
+
+            // Its time over (3 s), the buff's effect leaves her screen.
+            Assert.True(Until(() => Game.Find("Tower_Buff_Atk_1(Clone)") == null, 5));
+        }
+    }
+
+    [Fact]
     public void TheBattleServerJudgesHitsRoundsAndTheEndWithCoinsAndFame()
     {
         new Game();

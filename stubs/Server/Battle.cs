@@ -137,7 +137,7 @@ namespace ServerStandIn
                 {
                     me.state.Current = RoleState.Aimming;
                     me.state.StartTime = DateTime.Now;
-                    mine.AimState = new Aim { AimStart = DateTime.Now, AimLineParam = 100 };
+                    mine.AimState = new Aim { AimStart = DateTime.Now, AimLineParam = 100 + 50 * BuffLevel(room, side, EffShowType.Tbuff_Aim) };
                     mine.state = me.state;
                 }
                 if (info.AimValue != null)
@@ -239,6 +239,11 @@ namespace ServerStandIn
         /// the round. Returns the round's winner, or -1.</summary>
         int Hit(Room room, int side, RawRole role, Define.Hit hit, UpdateInfo mine, List<UpdateInfo> updates)
         {
+            if (hit.Round == room.RoundIndex && hit.hiton == HitBody.TowerBuff)
+            {
+                TakeTowerBuff(room, side, hit, mine);
+                return -1;
+            }
             if (hit.Round != room.RoundIndex || hit.HitonLeft != 1 - side || (hit.hiton != HitBody.Body && hit.hiton != HitBody.Head))
             {
                 return -1;
@@ -246,7 +251,7 @@ namespace ServerStandIn
             Round round = room.Rounds[room.RoundIndex];
             BattleInfo target = side == 0 ? round.Right : round.Left;
             RawRole targetRole = Data.RawRole[target.Current.type];
-            int damage = (int)role.BulletInfo.DmgParam(hit.BulletHitPart, hit.hiton, 0, 0);
+            int damage = (int)role.BulletInfo.DmgParam(hit.BulletHitPart, hit.hiton, 0, 0) * (2 + BuffLevel(room, side, EffShowType.Tbuff_Atk)) / 2;
             target.Current.HP_ = Math.Max(0, target.Current.HP_ - damage);
             room.Coins[side] += Math.Max(1, damage / 10);
             mine.HitResult = new HitResult(room.RoundIndex, hit.hiton, damage, null, null, targetRole.BodyInfo.HitrecoverTime);

@@ -318,6 +318,7 @@ namespace ServerStandIn
                         SendReliable(w.Port, w.From, Sorder.MatchAI, null);
                     }
                     Reloads();
+                    OfferTowerBuffs();
                     foreach (Pairing p in confirming.Where(p => (DateTime.Now - p.Since).TotalMilliseconds > ConfirmMilliseconds).ToList())
                     {
                         confirming.Remove(p);
