@@ -215,8 +215,8 @@ public class OnlineTests
                 && TowerManager.Instance.RightTower.GetComponentInChildren<Buff>() != null));
             Buff buff = TowerManager.Instance.RightTower.GetComponentInChildren<Buff>();
 
-            // Alice fires; her bullet meets the buff on its way: the buff leaves both screens, her tower shows the
-            // attack buff, and her hit on Bob deals half as much again.
+            // Alice fires a volley at Bob (the slider held) and the buff is put in one bullet's way: the buff leaves both
+            // screens, her tower shows the attack buff, and her next hit on Bob deals half as much again.
             game.Run("press Canvas/UI/LeftAimSlider 600");
             Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<Bullet>().Any(b => b.gameObject.activeInHierarchy)));
             Bullet bullet = UnityEngine.Object.FindObjectsOfType<Bullet>().First(b => b.gameObject.activeInHierarchy);
