@@ -99,15 +99,9 @@ public class ChatTests
         // Alice (this client) paired with Bob (a plain socket, as in OnlineTests) and handed to the battle server.
         var game = Game.InMainMenu("Alice");
         Define.AllInfo bobInfo = ServerStandIn.NewPlayer.Create("bob-code", 99);
-        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
-        game.Run("click UIRoot/MainMenuPanel(Clone)/Content/MainBottom/GameStartButton");
-        Assert.True(OnlineTests.Until(() => Host.Server.Match.Log.Any(l => l.Contains("waits"))));
         using (var bob = new OnlineTests.Peer())
         {
-            bob.Send(Client.Serverip.Port, Corder.Match, Define.DataZip.Serialize(bobInfo.UID));
-            int[] battle = Define.DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
-            bob.Send(battle[1], Corder.BattleServer, Define.DataZip.Serialize(new Nums { Int = battle[2], Lon = bobInfo.UID }));
-            bob.Await(Sorder.GameStart);
+            int[] battle = OnlineTests.InBattleWith(game, bob, bobInfo);
             Assert.True(OnlineTests.Until(() => Game.Find("Canvas/UI/DialogSystem/btnDialog") != null));
             game.Run("wait 150");
 

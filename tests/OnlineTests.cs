@@ -34,6 +34,20 @@ public class OnlineTests
         return true;
     }
 
+    /// <summary>Alice's client (in the menu) asks for a match, Bob (a plain peer) asks in the same mode, both are handed
+    /// to the battle server and the game starts; the handover (battle server port, room) is returned.</summary>
+    internal static int[] InBattleWith(Game game, Peer bob, AllInfo bobInfo)
+    {
+        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
+        game.Run("click " + Bottom + "GameStartButton");
+        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
+        bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
+        int[] handover = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
+        bob.Send(handover[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = handover[2], Lon = bobInfo.UID }));
+        bob.Await(Sorder.GameStart);
+        return handover;
+    }
+
     [Fact]
     public void ThePingIsAnsweredAndTheStartButtonFollowsMatchable()
     {
@@ -133,15 +147,9 @@ public class OnlineTests
         var game = Game.InMainMenu("Alice");
         AllInfo bobInfo = NewPlayer.Create("bob-code", 99);
         bobInfo.Name = "Bob";
-        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
-        game.Run("click " + Bottom + "GameStartButton");
-        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
         using (var bob = new Peer())
         {
-            bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
-            int[] handover = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
-            bob.Send(handover[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = handover[2], Lon = bobInfo.UID }));
-            bob.Await(Sorder.GameStart);
+            int[] handover = InBattleWith(game, bob, bobInfo);
             Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
             Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
             GameController battle = GameController.Instance;
@@ -198,15 +206,9 @@ public class OnlineTests
         var game = Game.InMainMenu("Alice");
         AllInfo bobInfo = NewPlayer.Create("bob-code", 99);
         bobInfo.Name = "Bob";
-        Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
-        game.Run("click " + Bottom + "GameStartButton");
-        Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
         using (var bob = new Peer())
         {
-            bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
-            int[] handover = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
-            bob.Send(handover[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = handover[2], Lon = bobInfo.UID }));
-            bob.Await(Sorder.GameStart);
+            int[] handover = InBattleWith(game, bob, bobInfo);
             Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
 
             // 10 s in, the battle server puts an attack buff on each tower: on Alice's screen it shows on Bob's tower.
