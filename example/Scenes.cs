@@ -16,6 +16,7 @@ public static partial class Scenes
         Engine.RegisterScene("MainScene", MainScene);
         Engine.RegisterScene("Pve", Pve);
         Engine.RegisterScene("Reward", Reward);
+        Engine.RegisterScene("Shop", Shop);
     }
 
     static GameObject Camera()

@@ -1,5 +1,6 @@
 // The shop's jobs from the start: open it from the coin panel, buy a limited-time item, not enough coins refused,
-// refresh it (coins, ad), buy a supply box; every coin panel follows the balance.
+// refresh it (coins, ad), buy a supply box; every coin panel follows the balance. The older shop screen ("Shop",
+// ShopMain): a skin bought through its purchase window; a weapon dearer than the coins refused there.
 using System.Linq;
 using Define;
 using UnityEngine.UI;
@@ -107,5 +108,41 @@ public class ShopTests
         Assert.Contains("Hawk", CrossScene.AllInfo.titleSet.titleset);
         Assert.Equal(7000, CrossScene.AllInfo.GoldCoin);
         Assert.Equal("7000", Game.TextAt("UIRoot/CoinPanel/Coin/Text"));
+    }
+
+    const string Window = "Canvas/PurcheaseWindow/";
+
+    [Fact]
+    public void TheOlderShopScreenSellsASkinThroughThePurchaseWindow()
+    {
+        var game = Game.InMainMenu("Alice", 8000).Run("scene Shop", "wait 60");
+        game.Run("touch SkinPos/Revolver(Clone)/Cowboy(Clone) 3", "wait 30");
+        Assert.Equal("2000", Game.TextAt("Canvas/Shop/BuySkin/Text"));
+
+        game.Run("click Canvas/Shop/BuySkin", "click " + Window + "ConfirmBtn", "wait 20");
+        Assert.Contains("Toust: Purchease Success", game.Log);
+        Assert.Contains("Cowboy", Stored().PlayerOwn.playerown["Revolver"].SkinInfo);
+        Assert.Equal(6000, Stored().GoldCoin);
+        Assert.Contains("Cowboy", CrossScene.PlayerOwn["Revolver"].SkinInfo);
+        Assert.Equal(6000, CrossScene.AllInfo.GoldCoin);
+        Assert.Null(Game.Find("Canvas/Shop/BuySkin"));
+        game.Run("wait 800");
+        Assert.Equal("6000", Game.TextAt("Canvas/CoinPanel/Coin/Text"));
+    }
+
+    [Fact]
+    public void TheOlderShopScreenRefusesAWeaponDearerThanTheCoins()
+    {
+        // The tab out, the carousel turned up to the last hero (Blackman, locked), the tab in again.
+        var game = Game.InMainMenu("Alice", 3000).Run("scene Shop", "wait 60", "click Canvas/BackBtn", "wait 40",
+            "click Canvas/UpRole", "wait 40", "click Canvas/TabPanel/ShopBtn", "wait 40");
+        Assert.Equal("Blackman", ShopMain.SM.CurrentRole.Name);
+        Assert.Equal("5000", Game.TextAt("Canvas/Shop/BuyWeapon/Text"));
+
+        game.Run("click Canvas/Shop/BuyWeapon", "click " + Window + "ConfirmBtn", "wait 20");
+        Assert.Contains("Toust: Purchease Fail", game.Log);
+        Assert.NotNull(Game.Find(Window + "ConfirmBtn"));
+        Assert.Equal(3000, Stored().GoldCoin);
+        Assert.Equal(3000, CrossScene.AllInfo.GoldCoin);
     }
 }

@@ -37,7 +37,8 @@ namespace ServerStandIn
                             response = Achievement(FromProtobuf<GameControl>(ReadRequest(field.Value)));
                             break;
                         case "BUSINESS":
-                            response = Business(FromProtobuf<Business>(ReadRequest(field.Value)));
+                            response = IsOlderBusiness(field.Value) ? OlderBusiness(JsonConvert.DeserializeObject<Business>(field.Value))
+                                : Business(FromProtobuf<Business>(ReadRequest(field.Value)));
                             break;
                         case "WEAPON":
                             response = WeaponControlled(FromProtobuf<WeaponControl>(ReadRequest(field.Value)));
@@ -53,7 +54,7 @@ namespace ServerStandIn
                             break;
                     }
                 }
-                catch (Exception)
+                catch (Exception e) when (!(e is Refused))
                 {
                     response = Answer(ResponseCode.GAMECONTROL_RESPONSE_DATAILLEGAL);
                 }

@@ -114,6 +114,11 @@ namespace ServerStandIn
                     context.Response.OutputStream.Write(answer, 0, answer.Length);
                     context.Response.Close();
                 }
+                catch (Refused)
+                {
+                    context.Response.StatusCode = 400;
+                    context.Response.Close();
+                }
                 catch (Exception)
                 {
                     try

@@ -68,6 +68,12 @@ public static class CrossScene
 
                 AllInfo.AddOwn(tempname);
             }
+            foreach (WeaponModeSizelInfo size in (List<WeaponModeSizelInfo>)Singleton<JsonDateManager>.Instance.WeaponSize["content"].ToObject(typeof(List<WeaponModeSizelInfo>)))
+            {
+                WTR[size.hero + "_Pos"] = size.position;
+                WTR[size.hero + "_Rot"] = size.rotation;
+                WTR[size.hero + "_Sca"] = size.scale;
+            }
         }
     }
 

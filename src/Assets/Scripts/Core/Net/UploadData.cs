@@ -151,6 +151,14 @@ public static class UploadData
             }
 			
 		}
+        else
+        {
+            Purchease.AddSNW(ID);
+            if (Purchease.PW != null)
+            {
+                Purchease.PW.PurcheaseSuccess();
+            }
+        }
 	}
 
 	public static IEnumerator AIGameover(bool isplayerWin, int coin, int fame)
