@@ -94,6 +94,7 @@ public class PveTests
 
         // A wave of ground enemies (Enemy2): the one killed blows up as a wall and hurts the ones beside it.
         List<Enemy> before = manager.enemyGroup.ToList();
+        manager.refreshTime = 1000; // no timed wave of a random kind in the same frame
         manager.SetEnemyType(1);
         manager.isRefresh = true;
         game.Run("wait 1");
