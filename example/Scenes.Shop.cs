@@ -1,8 +1,8 @@
 // The older shop screen "Shop" (ShopMain; no scene of the game loads it, the start's `scene Shop` does): the role
 // carousel (GroupRole_S, made from CrossScene.RoleList) on its drag strip, the skin and weapon carousels' places
 // and strips, the neighbour roles' buttons, the shop tab (in when the scene starts; its button, its back button) with
-// the intros and buy buttons, the aim slider of the hero's shooting preview (aaaaa), the purchase window and the
-// coin panel.
+// the intros and buy buttons, the home button (back to "Login"), the aim slider of the hero's shooting preview
+// (aaaaa), the purchase window and the coin panel.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -73,6 +73,7 @@ public static partial class Scenes
             Set(main, "ShopMain", "Buy" + kind + "Text", buy.transform.Find("Text").GetComponent<Text>());
             Wire(buy, main, "ShopMain", "ClickBuy" + kind);
         }
+        Wire(Button("HomeBtn", canvas, "Home"), main, "ShopMain", "ClickBack");
         GameObject back = Button("BackBtn", canvas, "Back");
         back.SetActive(false);
         Set(main, "ShopMain", "BackBtn", back);
