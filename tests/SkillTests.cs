@@ -59,6 +59,17 @@ public class SkillTests
     }
 
     [Fact]
+    public void TheSkillButtonComesBackWhenItsCooldownEnds()
+    {
+        // Full energy again before the cooldown ends: no energy change turns the button back on.
+        var game = Duel(NinjiaVsRevolver);
+        Cast(game);
+        game.Run("wait 400");
+        Assert.Equal(10, Left.currentMoveEnergy);
+        Cast(game);
+    }
+
+    [Fact]
     public void RevolverLocksTheEnemyAndWinsTheHpTrade()
     {
         var game = Duel(RevolverVsFiremagic);

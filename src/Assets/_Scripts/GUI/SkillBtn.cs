@@ -84,8 +84,8 @@ public class SkillBtn : UnityEngine.MonoBehaviour, IPointerDownHandler, IPointer
     /// </summary>
     public void SetCDActive(bool value)
     {
-        interactable = !value;
         CD.gameObject.SetActive(value);
+        interactable = !value;
     }
 
     /// <summary>设置CD值</summary>
