@@ -39,6 +39,18 @@ public class HeroPageTests
     }
 
     [Fact]
+    public void TheHeroPageOpensAgainAfterLoggingInAgain()
+    {
+        // The page's pooled effects (Back gives them to the pool) go with the menu scene; key B is the game's way to Login.
+        var game = Game.InMainMenu();
+        game.Run(Open, "wait 30", "click " + Menu + "/Content/HeroBottom/MainBottom/Btn-Back", "wait 30", "key B", "wait 10",
+            "click Canvas/LandUI/PageQuickLand/LandBtn", "wait 10", "click Canvas/StartBtn", "wait 10",
+            Open, "wait 30", "click " + Top + "List/HeroList/Content/Ninjia");
+        Assert.DoesNotContain(game.Log, line => line.StartsWith("Exception"));
+        Assert.Equal("Ninja", Game.TextAt(Info + "NameGround/Name"));
+    }
+
+    [Fact]
     public void AHeroWithoutEnoughCoinsIsRefused()
     {
         var game = Game.InMainMenu("Bob", 500);

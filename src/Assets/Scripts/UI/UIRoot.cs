@@ -52,6 +52,7 @@ public class UIRoot : MonoBehaviour
         FunctionExtend.Clear();
         GenericityPool<BoxresultItem>.Clear();
         GenericityPool<WeaponStars>.Clear();
+        GenericityPool<Effect>.Clear();
         Pool.Clear();
 
         if (onDestroy != null)
