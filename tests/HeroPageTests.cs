@@ -112,7 +112,9 @@ public class HeroPageTests
         var game = Game.InMainMenu();
         CrossScene.AllInfo.Towers.towers.Add("2");
         Player.Towers.towers.Add("2");
-        game.Run(Open, "wait 30", "click " + Top + "Buttons/Btn-Tower", "click " + Top + "List/TowerList/Content/2", "wait 30");
+        game.Run(Open, "wait 30", "click " + Top + "Buttons/Btn-Tower", "click " + Top + "List/TowerList/Content/4", "wait 30");
+        Assert.Equal("Fort (locked)", Game.TextAt(Top + "Panel/TowerInfo/Name"));
+        game.Run("click " + Top + "List/TowerList/Content/2", "wait 30");
         Assert.Equal("Shield", Game.TextAt(Top + "Panel/TowerInfo/Name"));
         Assert.Equal("Blocks one shot a round.", Game.TextAt(Top + "Panel/TowerInfo/Info"));
         game.Run(Sure, "wait 30");
