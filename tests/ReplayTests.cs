@@ -74,6 +74,14 @@ public class ReplayTests : IDisposable
     }
 
     [Fact]
+    public void OpeningTheListAgainShowsEachBattleOnce()
+    {
+        SaveBattle(2, "Training", "Alice", "Carol", new DateTime(2026, 12, 9, 9, 15, 0));
+        Game.InMainMenu().Run("click RePlay/Btn-Replay", "wait 5", "click RePlay/Btn-Replay", "wait 5");
+        Assert.Equal(new[] { "Training" }, Tags());
+    }
+
+    [Fact]
     public void NoSavedBattlesShowAnEmptyList()
     {
         Game.InMainMenu().Run("click RePlay/Btn-Replay", "wait 5");

@@ -46,6 +46,11 @@ public class BattleMove : MonoBehaviour
     }
     public void CreateBattleTag(List<Save.Battle> List)
     {
+        foreach (var Bt in BattleTagList)
+        {
+            Destroy(Bt);
+        }
+        BattleTagList.Clear();
         if (List.Count <= 10)
         {
             for (int i = 0; i < List.Count; i++)
