@@ -193,6 +193,32 @@ public class PveTests
     }
 
     [Fact]
+    public void InRewardModeTheGambleCoinsCountTheGoldAndPotTextsToTheRealGoldAndPot()
+    {
+        var game = new Game();
+        Singleton<JsonDateManager>.Instance.LoadInfo();
+        Random.InitState(3);
+        game.Run("scene Reward", "wait 150", "key B", "wait 200", "key B", "wait 200", "key B", "wait 200", "key B", "wait 200");
+        RewardManager reward = RewardManager.Instance;
+        int won = reward.gold;
+
+        // The coins fly from the gold to the pot one by one: half way both texts are between.
+        game.Run("click Canvas/Btn-Gamble", "wait 50");
+        Assert.InRange(int.Parse(Game.TextAt("Canvas/Gamble/Text")), 1, won - 1);
+        Assert.Equal(won, int.Parse(Game.TextAt("Canvas/Gold/Text")) + int.Parse(Game.TextAt("Canvas/Gamble/Text")));
+        game.Run("wait 150");
+        Assert.Equal("0", Game.TextAt("Canvas/Gold/Text"));
+        Assert.Equal(won.ToString(), Game.TextAt("Canvas/Gamble/Text"));
+
+        // The win sends the doubled pot back to the gold; go on then stakes 10 from an empty pot.
+        game.Run("key B", "wait 200", "key B", "wait 200", "key B", "wait 200", "key B", "wait 200");
+        Assert.Equal(reward.gold.ToString(), Game.TextAt("Canvas/Gold/Text"));
+        Assert.Equal("0", Game.TextAt("Canvas/Gamble/Text"));
+        game.Run("click Canvas/Btn-GoOn", "wait 200");
+        Assert.Equal("10", Game.TextAt("Canvas/Gamble/Text"));
+    }
+
+    [Fact]
     public void InRewardModeTheAiHeroGoesThroughItsStatesAndAimsAtThePlayer()
     {
         var game = new Game();

@@ -38,7 +38,7 @@ public partial class Effect : MonoBehaviour
         }
     }
 
-    public void Play(Transform parent, float time)
+    public virtual void Play(Transform parent, float time)
     {
         PlayAndDontDestroy(parent);
         Invoke("Destroy", time);
