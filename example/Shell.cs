@@ -161,6 +161,9 @@ public class Shell
         var button = go.GetComponent<Button>();
         var toggle = go.GetComponent<Toggle>();
         bool any = button != null || toggle != null;
+        // A scale of 0 on it or a parent leaves it no area on the screen: no touch reaches it.
+        for (Transform t = go.transform; t != null; t = t.parent)
+            if (t.localScale == Vector3.zero) throw new InvalidOperationException(go.name + " is hidden (scale 0)");
         if (button != null && !button.Click()) throw new InvalidOperationException(go.name + " is not interactable");
         if (toggle != null) toggle.Click();
         var data = new PointerEventData { pointerPress = go, pointerCurrentRaycast = new RaycastResult { gameObject = go } };

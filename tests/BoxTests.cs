@@ -95,6 +95,24 @@ public class BoxTests
         Assert.Equal(Vector3.zero, Game.Find(Box + "NormalBoxShow/BoxShow0/Box").transform.localScale);
     }
 
+    // The tutorial's box (INIT_USER: GENERAL, Cost 0) skipped for nothing: the entry panel is hidden then, so its box
+    // takes no click that would open it again, and the prizes shown are the ones added.
+    [Fact]
+    public void ASkippedBoxIsNotOpenedAgainFromItsHiddenEntryPanel()
+    {
+        var game = InMainMenu(8000, p => p.box.blist[3] = new Define.Box { quality = Define.BoxQuality.GENERAL });
+        var player = Server();
+        game.Run("click " + Box + "NormalBoxShow/BoxShow0/Box");
+        Assert.Equal("0", Game.TextAt(Open + "NormalBoxEnter/SkipCoin/number"));
+        game.Run("click " + Open + "NormalBoxEnter/Unlock", "wait 5", "click " + Open + "NormalBoxEnter/SkipCoin", "wait 5");
+        string prize = Game.TextAt(Open + "Item/Info/Text");
+        game.Run("click " + Open + "NormalBoxEnter/BoxGround/Box", "wait 5");
+        Assert.Equal(prize, Game.TextAt(Open + "Item/Info/Text"));
+        game.Run("click " + Open + "Item/ShowAll", "click " + Open + "BoxResult/Btn-Sure", "wait 5");
+        Assert.Equal(8000 + int.Parse(prize), player.GoldCoin);
+        Assert.Equal(8000 + int.Parse(prize), CrossScene.AllInfo.GoldCoin);
+    }
+
     // No rewarded video is ever filled, so BoxEnter shows an interstitial; its end sends ADOPEN with the ad token.
     [Fact]
     public void ABattleBoxIsSkippedByAnAd()
@@ -210,7 +228,7 @@ public class BoxTests
         Assert.Equal(4, player.titleSet.titleset.Count);
         Assert.Equal(8300, player.GoldCoin);
         Assert.True(Now() - player.box.blist[0].StartTime < 10000);
-        game.Run("click " + Open + "BoxResult/Btn-Sure", "wait 5");
+        game.Run("click " + Open + "Item", "click " + Open + "BoxResult/Btn-Sure", "wait 5");
         Assert.Equal(Vector3.zero, Game.Find(Reward + "Box").transform.localScale);
         Assert.StartsWith("00:29:", Game.TextAt(Reward + "RewardTime"));
     }
