@@ -36,12 +36,15 @@ public class OnlineTests
 
     /// <summary>Alice's client (in the menu) asks for a match, Bob (a plain peer) asks in the same mode, both are handed
     /// to the battle server and the game starts; the handover (battle server port, room) is returned.</summary>
-    internal static int[] InBattleWith(Game game, Peer bob, AllInfo bobInfo)
+    internal static int[] InBattleWith(Game game, Peer bob, AllInfo bobInfo, bool bobFirst = false)
     {
         Host.Server.Players.Add(bobInfo.OnlyCode, bobInfo);
+        // The one asking first is the server's left side (0), the other the right (1).
+        if (bobFirst) bob.Send(MatchServer.GroupPort, Corder.Match, DataZip.Serialize(bobInfo.UID));
+        if (bobFirst) Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
         game.Run("click " + Bottom + "GameStartButton");
         Assert.True(Until(() => Server.Log.Any(l => l.Contains("waits"))));
-        bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
+        if (!bobFirst) bob.Send(Client.Serverip.Port, Corder.Match, DataZip.Serialize(bobInfo.UID));
         int[] handover = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
         bob.Send(handover[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = handover[2], Lon = bobInfo.UID }));
         bob.Await(Sorder.GameStart);
@@ -197,6 +200,49 @@ public class OnlineTests
             Assert.Equal(end.Lose.Coin.ToString(), Game.TextAt("Canvas/UI/FinishPanel/Coin"));
             Assert.Equal(end.Lose.Fame.ToString(), Game.TextAt("Canvas/UI/FinishPanel/Fame"));
             Assert.Equal(1, end.Winner);
+        }
+    }
+
+    [Fact]
+    public void ThePlayerPairedSecondSeesItsOwnSideHitsHandOverAndTheWinWhenTheOtherQuits()
+    {
+        var game = Game.InMainMenu("Alice");
+        AllInfo bobInfo = NewPlayer.Create("bob-code", 99);
+        bobInfo.Name = "Bob";
+        using (var bob = new Peer())
+        {
+            // Bob asked first: Alice's client is the server's right side, shown as her own on the left of her screen.
+            InBattleWith(game, bob, bobInfo, true);
+            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
+            Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
+            int room = CrossScene.RoomID, id = 0;
+            Assert.Equal("Bob", Game.TextAt("Canvas/UI/RightHp/Name"));
+
+            // Alice moves: Bob is told of the right side's tower, at the height her screen shows it.
+            game.Run("hold Canvas/UI/LeftButtonGroup/Move 40");
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 1 && u.Tower != null && u.Tower.State == SMoveState.Move), "Alice's move");
+            BattleInfo right = CrossScene.CurrentRound.Right;
+            Assert.True(Until(() => right.tower.IsStoped(right.StartTime) && right.Height / 100f == GameController.Instance.leftPlayer.transform.position.y));
+
+            // Bob's hits on the right side lower Alice's own HP; her first hero's death hands on to her next one.
+            bob.Sync(room, bobInfo.UID, SyncInfo.Hit(0, 0, 0, HitBody.Body, 1, ++id));
+            Assert.True(Until(() => Game.TextAt("Canvas/UI/LeftHp/HpRatio") == "90/110"));
+            Assert.Equal("110/110", Game.TextAt("Canvas/UI/RightHp/HpRatio"));
+            while (!bob.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null && u.HpGroup.currenthero == 1))
+            {
+                bob.Sync(room, bobInfo.UID, SyncInfo.Hit(0, 0, 0, HitBody.Head, 1, ++id));
+                bob.Await(() => bob.Updates.Any(u => u.IsLeft == 0 && u.BackIndex == id), "hit " + id);
+            }
+            Assert.True(Until(() => GameController.Instance.leftPlayer.shootBehaviour.hero.GetHero().HeroType == HeroType.Sniper, 5));
+
+            // Bob quits: the server gives Alice the win, and her panel shows it with the winner's coins and fame.
+            bob.Send(MatchServer.BattlePort, Corder.QuitGame, DataZip.Serialize(new[] { room, 1 }));
+            GGInfo end = DataZip.DeSerialize<GGInfo>(bob.Await(Sorder.GameEnd));
+            Assert.Equal(1, end.Winner);
+            Assert.True(Until(() => Game.Find("Canvas/UI/FinishPanel") != null));
+            Assert.Equal("胜利", Game.TextAt("Canvas/UI/FinishPanel/Result"));
+            Assert.Equal(end.Win.Coin.ToString(), Game.TextAt("Canvas/UI/FinishPanel/Coin"));
+            Assert.Equal(end.Win.Fame.ToString(), Game.TextAt("Canvas/UI/FinishPanel/Fame"));
         }
     }
 
