@@ -239,6 +239,33 @@ public class OnlineTests
     }
 
     [Fact]
+    public void TheOtherPlayersHealFromATowerBuffShowsOnTheScreen()
+    {
+        var game = Game.InMainMenu("Alice");
+        AllInfo bobInfo = NewPlayer.Create("bob-code", 99);
+        using (var bob = new Peer())
+        {
+            InBattleWith(game, bob, bobInfo);
+            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
+            Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
+            game.Run("press Canvas/UI/LeftAimSlider 600");
+            bob.Await(() => bob.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null && u.HpGroup.herolist.Any(h => h.HP_ < h.MaxHP)), "Bob hit");
+
+            // The heal buff comes third (30 s in); Bob's bullet takes it and gives him back a fifth of his HP on Alice's screen.
+            Func<PVPServer.share.Logic.NetTowerBuff> heal = () => bob.Updates.Where(u => u.TowerBuff != null).SelectMany(u => u.TowerBuff)
+                .FirstOrDefault(b => b.IsCreate && !b.isLeft && b.Name == "Tbuff_Heal");
+            for (int i = 0; i < 4 && heal() == null; i++)
+            {
+                try { bob.Await(() => heal() != null); } catch (TimeoutException) { }
+            }
+            string before = Game.TextAt("Canvas/UI/RightHp/HpRatio");
+            bob.Sync(CrossScene.RoomID, bobInfo.UID, SyncInfo.Hit(0, 1, 0, HitBody.TowerBuff, 0, 1000, 0, heal().ID));
+            Assert.True(Until(() => Game.TextAt("Canvas/UI/RightHp/HpRatio") != before));
+            Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+        }
+    }
+
+    [Fact]
     public void TheBattleServerJudgesHitsRoundsAndTheEndWithCoinsAndFame()
     {
         new Game();

@@ -140,6 +140,35 @@ public class PveTests
     }
 
     [Fact]
+    public void AHitOnTheBossVitalPartDoesDoubleDamage()
+    {
+        var game = InPve();
+        EnemyManager manager = EnemyManager.Instance;
+        manager.bossRound = manager.roundNum;
+        manager.isRefresh = true;
+        game.Run("wait 2");
+        Boss boss = manager.Boss;
+        // Its head in the fire state, its body in the skill state.
+        Collider vital = null;
+        for (int i = 0; i < 1500 && vital == null; i++)
+        {
+            game.Run("wait 1");
+            vital = boss.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.tag == "Vital");
+        }
+        Bullet bullet = null;
+        for (int i = 0; i < 300 && bullet == null; i++)
+        {
+            game.Run("wait 1");
+            bullet = Object.FindObjectsOfType<Bullet>().FirstOrDefault(b => b.gameObject.activeInHierarchy && !(b is BazookaBullet));
+        }
+        float hp = boss.currnetHp;
+        bullet.transform.position = vital.transform.position;
+        game.Run("wait 2");
+        Assert.Equal(hp - bullet.bodyDamage * 2, boss.currnetHp);
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
     public void WhenAllThreeTowersFallTheMissionIsLost()
     {
         var game = InPve();
