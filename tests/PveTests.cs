@@ -109,15 +109,21 @@ public class PveTests
         Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
     }
 
-    [Fact]
-    public void TheBossComesUsesItsStatesAndItsDeathWinsTheMission()
+    /// <summary>The next wave is the boss's.</summary>
+    static Boss BossComes(Game game)
     {
-        var game = InPve();
         EnemyManager manager = EnemyManager.Instance;
         manager.bossRound = manager.roundNum;
         manager.isRefresh = true;
         game.Run("wait 2");
-        Boss boss = manager.Boss;
+        return manager.Boss;
+    }
+
+    [Fact]
+    public void TheBossComesUsesItsStatesAndItsDeathWinsTheMission()
+    {
+        var game = InPve();
+        Boss boss = BossComes(game);
         Assert.NotNull(boss);
         var seen = new HashSet<string>();
         Animator animator = boss.GetComponent<Animator>();
@@ -143,11 +149,7 @@ public class PveTests
     public void AHitOnTheBossVitalPartDoesDoubleDamage()
     {
         var game = InPve();
-        EnemyManager manager = EnemyManager.Instance;
-        manager.bossRound = manager.roundNum;
-        manager.isRefresh = true;
-        game.Run("wait 2");
-        Boss boss = manager.Boss;
+        Boss boss = BossComes(game);
         // Its head in the fire state, its body in the skill state.
         Collider vital = null;
         for (int i = 0; i < 1500 && vital == null; i++)
