@@ -157,6 +157,15 @@ public class SkillTests
     }
 
     [Fact]
+    public void BazookasRocketHurtsTheEnemy()
+    {
+        var game = Duel(BazookaVsSniper);
+        float hp = Right.shootBehaviour.currnetHp;
+        game.Run(Shot(true), "wait 80");
+        Assert.Equal(hp - 35, Right.shootBehaviour.currnetHp);
+    }
+
+    [Fact]
     public void QigongsCloneAppearsBesideTheEnemyAndPunches()
     {
         var game = Duel(QigongVsPolice);

@@ -175,7 +175,7 @@ public class BazookaBullet : Bullet
     public override void Fire(ShootBehaviour shootBehaviour)
     {
         base.Fire(shootBehaviour);
-        bodyDamage = (int)(_bodyDamage * shootBehaviour.extraAttributes.addDamage);
+        bodyDamage = (int)(_bodyDamage + shootBehaviour.extraAttributes.addDamage);
         headDamage = (int)(bodyDamage * playerProperty.BulletHeadDamage);
         SetBazookaEffectDamage(shootBehaviour);
 
