@@ -48,6 +48,9 @@ public class OnlineTests
         int[] handover = DataZip.DeSerialize<int[]>(bob.Await(Sorder.BattleServer));
         bob.Send(handover[1], Corder.BattleServer, DataZip.Serialize(new Nums { Int = handover[2], Lon = bobInfo.UID }));
         bob.Await(Sorder.GameStart);
+        // The battle set up on Alice's screen, Bob as its right player, and the game started.
+        Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
+        Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
         return handover;
     }
 
@@ -153,8 +156,6 @@ public class OnlineTests
         using (var bob = new Peer())
         {
             int[] handover = InBattleWith(game, bob, bobInfo);
-            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
-            Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
             GameController battle = GameController.Instance;
             int room = CrossScene.RoomID, id = 0;
             Assert.Equal("110/110", Game.TextAt("Canvas/UI/RightHp/HpRatio"));
@@ -213,8 +214,6 @@ public class OnlineTests
         {
             // Bob asked first: Alice's client is the server's right side, shown as her own on the left of her screen.
             InBattleWith(game, bob, bobInfo, true);
-            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
-            Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
             int room = CrossScene.RoomID, id = 0;
             Assert.Equal("Bob", Game.TextAt("Canvas/UI/RightHp/Name"));
 
@@ -255,7 +254,6 @@ public class OnlineTests
         using (var bob = new Peer())
         {
             int[] handover = InBattleWith(game, bob, bobInfo);
-            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
 
             // 10 s in, the battle server puts an attack buff on each tower: on Alice's screen it shows on Bob's tower.
             Assert.True(Until(() => Server.Log.Any(l => l.StartsWith("TowerBuff")), 15));
@@ -292,8 +290,6 @@ public class OnlineTests
         using (var bob = new Peer())
         {
             InBattleWith(game, bob, bobInfo);
-            Assert.True(Until(() => GameController.Instance != null && GameController.Instance.rightPlayer is NetWorkingMove));
-            Assert.True(Until(() => XTime.Now > CrossScene.GameStart.AddMilliseconds(300)));
             game.Run("press Canvas/UI/LeftAimSlider 600");
             bob.Await(() => bob.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null && u.HpGroup.herolist.Any(h => h.HP_ < h.MaxHP)), "Bob hit");
 
