@@ -290,7 +290,8 @@ public class OnlineTests
         using (var bob = new Peer())
         {
             InBattleWith(game, bob, bobInfo);
-            game.Run("press Canvas/UI/LeftAimSlider 600");
+            // A short hold: hurt, Bob's first hero is still in when the heal comes (held 600 frames, hers fired six times and felled it).
+            game.Run("press Canvas/UI/LeftAimSlider 120");
             bob.Await(() => bob.Updates.Any(u => u.IsLeft == 1 && u.HpGroup != null && u.HpGroup.herolist.Any(h => h.HP_ < h.MaxHP)), "Bob hit");
 
             // The heal buff comes third (30 s in); Bob's bullet takes it and gives him back a fifth of his HP on Alice's screen.

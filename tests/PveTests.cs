@@ -16,9 +16,9 @@ public class PveTests
     static Dictionary<string, float> Passed { get { return Player.Statistics.index_1["Summary"].index_2["Add"].index_3; } }
 
     /// <summary>The menu switched to PVE and the mission panel opened.</summary>
-    static Game AtMissions()
+    static Game AtMissions(Game game = null)
     {
-        return Game.InMainMenu().Run("click UIRoot/MainMenuPanel(Clone)/Content/MainTopLeft/Btn-Pve", "click " + Bottom + "PveMode", "wait 2");
+        return (game ?? Game.InMainMenu()).Run("click UIRoot/MainMenuPanel(Clone)/Content/MainTopLeft/Btn-Pve", "click " + Bottom + "PveMode", "wait 2");
     }
 
     /// <summary>The first mission chosen and entered.</summary>
@@ -127,15 +127,18 @@ public class PveTests
         Assert.NotNull(boss);
         var seen = new HashSet<string>();
         Animator animator = boss.GetComponent<Animator>();
-        for (int i = 0; i < 1500 && seen.Count < 2; i++)
+        // Until it fires after a skill.
+        for (int i = 0; i < 3000 && !(seen.Contains("skill_on") && animator.GetCurrentAnimatorStateInfo(0).IsName("fire")); i++)
         {
             game.Run("wait 1");
             foreach (string state in new[] { "fire", "skill_on" })
                 if (animator.GetCurrentAnimatorStateInfo(0).IsName(state)) seen.Add(state);
         }
         Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
-        Assert.NotEmpty(seen);
+        Assert.Equal(2, seen.Count);
         Assert.True(boss.transform.position.x > -11f);
+        // The head, shut in the skill state, takes hits again after it.
+        Assert.True(boss.transform.Find("Head").GetComponent<Collider>().ColliderIsOpenSwitch());
 
         boss.TakeDamage(100000);
         game.Run("wait 60");
@@ -143,6 +146,9 @@ public class PveTests
         Assert.Equal(1f, Passed["100101"]);
         game.Run("wait 150");
         Assert.Equal("New Scene", SceneManager.GetActiveScene().name);
+        // The next mission is open.
+        AtMissions(game).Run("click " + Select + "MainPanel/Mission/Mission1/Btn");
+        Assert.True(Game.Find(Select + "Btn-Sure").GetComponent<UnityEngine.UI.Button>().interactable);
     }
 
     [Fact]
@@ -171,9 +177,10 @@ public class PveTests
     }
 
     [Fact]
-    public void WhenAllThreeTowersFallTheMissionIsLost()
+    public void WhenAllThreeTowersFallTheMissionIsLostAndCanBePlayedAgain()
     {
         var game = InPve();
+        BossFires(game);
         foreach (SinglePlayerMove player in SinglePlayerMove.players.ToList())
         {
             player.shootBehaviour.TakeDamage(1000, false, false, null, false);
@@ -184,6 +191,67 @@ public class PveTests
         Assert.False(Passed.ContainsKey("100101"));
         game.Run("wait 150");
         Assert.Equal("New Scene", SceneManager.GetActiveScene().name);
+
+        // Again in the same run: the boss's bullets of the first mission went with its scene.
+        AtMissions(game).Run("click " + Select + "Btn-Sure", "wait 2", "click " + Bottom + "PveStartButton", "wait 30");
+        BossFires(game);
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+    }
+
+    /// <summary>The boss comes and fires, until its bullet is gone.</summary>
+    static void BossFires(Game game)
+    {
+        BossComes(game);
+        bool fired = false;
+        for (int i = 0; i < 3000 && !(fired && Object.FindObjectOfType<EnemyBullet>() == null); i++)
+        {
+            game.Run("wait 1");
+            fired |= Object.FindObjectOfType<EnemyBullet>() != null;
+        }
+        Assert.True(fired);
+    }
+
+    [Fact]
+    public void TheBossThatFiresTwiceInARowGoesBackToIdleEachTime()
+    {
+        var game = InPve();
+        BossFires(game);
+        Boss boss = EnemyManager.Instance.Boss;
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        System.Func<object> state = () => typeof(Boss).GetProperty("currentState", flags).GetValue(boss);
+        for (int i = 0; i < 600 && !state().Equals(EnemyStateManager.EnemyBehavior.Idle); i++)
+        {
+            game.Run("wait 1");
+        }
+        // Its idle state's choice, fire, once more.
+        typeof(Boss).GetMethod("ChangeState", flags).Invoke(boss, new object[] { EnemyStateManager.EnemyBehavior.Fire });
+        game.Run("wait 90");
+        Assert.Equal(EnemyStateManager.EnemyBehavior.Idle, state());
+    }
+
+    [Fact]
+    public void ABombShotBesideTheSelectedTowerThatFellsItHandsOverToTheNext()
+    {
+        var game = InPve();
+        ShootBehaviour first = SinglePlayerMove.players[0].shootBehaviour;
+        first.currnetHp = 1;
+        Object.FindObjectOfType<MovingThingSpawn>().Spawn("MovingThing_Bomb");
+        Bullet bullet = null;
+        for (int i = 0; i < 300 && bullet == null; i++)
+        {
+            game.Run("wait 1");
+            bullet = Object.FindObjectsOfType<Bullet>().FirstOrDefault(b => b.gameObject.activeInHierarchy && !(b is BazookaBullet));
+        }
+        foreach (MovingBomb bomb in Object.FindObjectsOfType<MovingBomb>())
+        {
+            bomb.transform.position = first.transform.position;
+        }
+        bullet.transform.position = first.transform.position;
+        game.Run("wait 120");
+        Assert.True(first.isDie);
+        Assert.Equal(2, SinglePlayerMove.survival);
+        Assert.NotSame(first.moveBehaviour, GameController.Instance.leftPlayer);
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
     }
 
     [Fact]

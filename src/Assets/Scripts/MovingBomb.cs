@@ -32,7 +32,7 @@ public class MovingBomb : MonoBehaviour
     {
         if (player != null && Vector3.Distance(player.shootBehaviour.transform.position, transform.position) <= Range)
         {
-            player.shootBehaviour.TakeDamage(Damage);
+            player.shootBehaviour.TakeDamage(Damage, false);
         }
     }
 }

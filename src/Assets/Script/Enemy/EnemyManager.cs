@@ -44,6 +44,12 @@ public class EnemyManager : MonoBehaviour
         isRefresh = true;
     }
 
+    //敌人子弹的对象池随场景销毁 (怪物的由GameController清空)
+    private void OnDestroy()
+    {
+        GenericityPool<EnemyBullet>.Clear();
+    }
+
     private void Update()
     {
         if (isPause)
@@ -195,7 +201,7 @@ public class EnemyManager : MonoBehaviour
         StartCoroutine(BackToMain());
     }
 
-    //关卡结算: 胜利时服务器记录通关
+    //关卡结算: 胜利时服务器和本地记录通关
     IEnumerator Settlement(bool isWin)
     {
         PveModelInfo info = HeroListInfo.Instance.pveModelInfo;
@@ -212,6 +218,11 @@ public class EnemyManager : MonoBehaviour
         yield return w;
         Define.Response response = Define.DataZip.DeSerialize<Define.Response>(w.bytes);
         Debug.Log("PVE结算 " + control.ID + " " + control.Value + " " + response.Code);
+        if (isWin && response.Code == Define.ResponseCode.PVE_SETTLEMENT_SUCCESS)
+        {
+            //本地的通关记录(选关界面据此开启下一关)
+            CrossScene.AllInfo.Statistic.Add("Summary", control.ID.ToString());
+        }
     }
 
     IEnumerator BackToMain()

@@ -41,7 +41,7 @@ public class Boss1 : Boss
         AddState(EnemyStateManager.EnemyBehavior.Idle, idleState);
         EnemyState fireState = new EnemyState(OnFireEnter, OnFireUpdate, null, EnemyStateManager.EnemyBehavior.Idle);
         AddState(EnemyStateManager.EnemyBehavior.Fire, fireState);
-        EnemyState skillState = new EnemyState(OnSkillEnter, OnSkillUpdate, null, EnemyStateManager.EnemyBehavior.Idle);
+        EnemyState skillState = new EnemyState(OnSkillEnter, OnSkillUpdate, OnSkillExit, EnemyStateManager.EnemyBehavior.Idle);
         AddState(EnemyStateManager.EnemyBehavior.Skill, skillState);
 
         isCallArmy = false;
