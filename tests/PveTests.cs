@@ -151,23 +151,25 @@ public class PveTests
         Assert.True(Game.Find(Select + "Btn-Sure").GetComponent<UnityEngine.UI.Button>().interactable);
     }
 
+    /// <summary>A bullet in flight from an unselected tower (not a Bazooka rocket, which splits), if there is one.</summary>
+    static Bullet TowerBullet()
+    {
+        return Object.FindObjectsOfType<Bullet>().FirstOrDefault(b => b.gameObject.activeInHierarchy && !(b is BazookaBullet));
+    }
+
     [Fact]
     public void AHitOnTheBossVitalPartDoesDoubleDamage()
     {
         var game = InPve();
         Boss boss = BossComes(game);
-        // Its head in the fire state, its body in the skill state.
+        // Its head in the fire state, its body in the skill state; a bullet in flight in the same frame.
         Collider vital = null;
-        for (int i = 0; i < 1500 && vital == null; i++)
+        Bullet bullet = null;
+        for (int i = 0; i < 1500 && (vital == null || bullet == null); i++)
         {
             game.Run("wait 1");
             vital = boss.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.tag == "Vital");
-        }
-        Bullet bullet = null;
-        for (int i = 0; i < 300 && bullet == null; i++)
-        {
-            game.Run("wait 1");
-            bullet = Object.FindObjectsOfType<Bullet>().FirstOrDefault(b => b.gameObject.activeInHierarchy && !(b is BazookaBullet));
+            bullet = TowerBullet();
         }
         float hp = boss.currnetHp;
         bullet.transform.position = vital.transform.position;
@@ -240,7 +242,7 @@ public class PveTests
         for (int i = 0; i < 300 && bullet == null; i++)
         {
             game.Run("wait 1");
-            bullet = Object.FindObjectsOfType<Bullet>().FirstOrDefault(b => b.gameObject.activeInHierarchy && !(b is BazookaBullet));
+            bullet = TowerBullet();
         }
         foreach (MovingBomb bomb in Object.FindObjectsOfType<MovingBomb>())
         {
