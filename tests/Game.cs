@@ -14,10 +14,15 @@ public class Game
         ResetGameStatics();
         Debug.Logged += (type, text) => Log.Add(text);
         Engine.OnException = e => Log.Add("Exception: " + e);
-        // The last test's socket to the match server closed and no ping samples, as in a fresh process.
+        // The last test's socket to the match server closed, its threads ended, and no ping samples, as in a fresh
+        // process (a thread still asleep would go on with the next test's socket).
         if (Host.Server != null)
         {
             CrossScene.Quit();
+            foreach (System.Threading.Thread thread in new[] { Client.MainRecv_Thread, Client.Resend_Thread, Client.Ping_Thread })
+            {
+                if (thread != null) thread.Join(5000);
+            }
             ProcessMine.ResetPing();
         }
         Host.Start();
