@@ -16,9 +16,13 @@ public class AiTests
 
     /// <summary>A logged-in player in the main menu clicks the start button; left alone, the match server offers the
     /// AI match (MatchAI) and the battle loads; then the frames of the first frame (the AI starts 2 s later, InitAimManager).</summary>
-    static Game InAiBattle(bool oneHero = false)
+    static Game InAiBattle(bool oneHero = false, string seed = null)
     {
         var game = Game.InMainMenu();
+        if (seed != null)
+        {
+            game.Run("seed " + seed);
+        }
         if (oneHero)
         {
             // What GameModePanel's Mode1 (challenge) sets; its button is not interactable in this build.
@@ -206,5 +210,33 @@ public class AiTests
         Assert.Null(State);
         Assert.True(Until(game, () => State == AIState.Idle, 60));
         Assert.NotSame(first, Ai.shootBehaviour);
+    }
+
+    [Fact]
+    public void WhenBothSidesHeroesFallWithinTheHandOverBothHandOverAndTheLastDeathEndsTheBattle()
+    {
+        Game game = InAiBattle();
+        MoveBehaviour me = GameController.Instance.leftPlayer;
+        game.Run("wait 60");
+        me.shootBehaviour.TakeDamage(10000, false, false);
+        // The AI's hero falls while the player's next hero is not yet in (and has no Dialog yet).
+        game.Run("wait 30", "key B", "wait 150");
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+        Assert.Same(me.heroList[1], me.shootBehaviour);
+        Assert.True(me.heroList[1].gameObject.activeSelf);
+        Assert.Same(Ai.heroList[1], Ai.shootBehaviour);
+        Assert.True(Ai.heroList[1].gameObject.activeSelf);
+
+        game.Run("key B", "wait 150", "key B", "wait 10");
+        Assert.Equal("胜利", Game.TextAt(Finish + "/Result"));
+    }
+
+    [Fact]
+    public void AnAiBlackmanChargesAndFiresItsShot()
+    {
+        Game game = InAiBattle(seed: "6");
+        Assert.Equal("Blackman", AiMatching.Instance.AiHerotypeArray[0]);
+        Assert.True(Until(game, () => Ai.shootBehaviour.currentBulletNum < Ai.shootBehaviour.bulletCapacity, 1500));
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
     }
 }

@@ -950,7 +950,7 @@ public abstract class ShootBehaviour : MonoBehaviour, Health
         {
             colliders[i].enabled = false;
         }
-        if (Eps)
+        if (Eps && Eps.shootBehaviour.DLG)
         {
             Eps.shootBehaviour.DLG.KillDialog();
         }
