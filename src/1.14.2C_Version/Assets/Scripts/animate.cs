@@ -92,7 +92,7 @@ public class animate : MonoBehaviour
     {
         Debug.Log("startanimate");
         paramstime = new List<float>();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < Mathf.Max(5, time.Length); i++)
         {
             paramstime.Add(0);
         }
@@ -193,7 +193,7 @@ public class animate : MonoBehaviour
     }
     void shake()
     {
-        Vector3 vec = transform.localPosition;
+        Vector3 vec = originalvec;
         Debug.Log(vec);
         if (timeforshow > paramstime[0])
         {
