@@ -81,7 +81,7 @@ public class BazookaBullet : Bullet
     {
         for (int i = 0; i < damage.Length; i++)
         {
-            effectDamage[i] = (int)(damage[i] * shootBehaviour.extraAttributes.addDamage);
+            effectDamage[i] = (int)(damage[i] + shootBehaviour.extraAttributes.addDamage);
         }
     }
     #endregion
