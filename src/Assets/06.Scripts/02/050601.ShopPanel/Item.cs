@@ -107,6 +107,7 @@ public class ShopBoxItem : MonoBehaviour
         WWW w = new WWW(UploadData.Server, form);
         yield return w;
         Response response = DataZip.DeSerialize<Response>(w.bytes);
+        boxProp = new List<NewBean.Prop>();
         switch (response.Code)
         {
             case ResponseCode.GOLDCOIN_NOT_ENOUGHT:
