@@ -200,6 +200,12 @@ public class ShopLimittime : MonoBehaviour
         
         Debug.LogError(w.text);
         
+        if (!string.IsNullOrEmpty(w.error))
+        {
+            BoxEnter.flag = false;
+            isFresh = false;
+            yield break;
+        }
         Response response = DataZip.DeSerialize<Response>(w.bytes);
         switch (response.Code)
         {
