@@ -169,8 +169,15 @@ public class BoxShow : MonoBehaviour
         {
             boxopenpanel = (BoxOpenPanel)BoothManager.Instance.GetPanel("BoxOpen");
         }
-        float temp = (long)(Define.XTime.Now - (new System.DateTime(1970, 01, 01, 8, 0, 0) + new System.TimeSpan(CrossScene.AllInfo.box.blist[boxnumber].StartTime * System.TimeSpan.TicksPerMillisecond))).TotalSeconds;
-        timesecond = 900f - temp;
+        if (CrossScene.AllInfo.box.blist[boxnumber].StartTime == 0 || CrossScene.AllInfo.box.blist[boxnumber].StartTime == 555555)
+        {
+            timesecond = 900f;
+        }
+        else
+        {
+            float temp = (long)(Define.XTime.Now - (new System.DateTime(1970, 01, 01, 8, 0, 0) + new System.TimeSpan(CrossScene.AllInfo.box.blist[boxnumber].StartTime * System.TimeSpan.TicksPerMillisecond))).TotalSeconds;
+            timesecond = 900f - temp;
+        }
         boxopenpanel.setentercontent(boxnumber, state, timesecond);
     }
 
