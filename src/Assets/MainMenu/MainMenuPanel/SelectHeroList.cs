@@ -61,7 +61,7 @@ public class SelectHeroList : ScrollList
         ScrollButton button = new GameObject(heroName).AddComponent<ScrollButton>();
         button.transform.SetParent(groupRect);
         button.name = heroName;
-        button.IsEnable(!CrossScene.AllInfo.PlayerOwn.playerown[heroName].isLock, ScrollButton.LockType.lockUI_hero_eff);
+        button.IsEnable(CrossScene.AllInfo.PlayerOwn.playerown.ContainsKey(heroName) && !CrossScene.AllInfo.PlayerOwn.playerown[heroName].isLock, ScrollButton.LockType.lockUI_hero_eff);
         buttonDict.Add(button.name, button);
         button.buttonClick.AddListener(() => { onSelectClick(button, button.name); });
         AvatarSystem.Instance.InitHeroAvatar(heroName, heroName + "All", "Default");
@@ -83,7 +83,7 @@ public class SelectHeroList : ScrollList
         foreach (string heroName in buttonDict.Keys)
         {
             CheckContainsProp(buttonDict[heroName], ScrollButton.LockType.lockUI_hero_eff,
-                ScrollButton.NewEffectType.Other, PropType.HERO, !CrossScene.AllInfo.PlayerOwn.playerown[heroName].isLock, heroName);
+                ScrollButton.NewEffectType.Other, PropType.HERO, CrossScene.AllInfo.PlayerOwn.playerown.ContainsKey(heroName) && !CrossScene.AllInfo.PlayerOwn.playerown[heroName].isLock, heroName);
 
         }
     }
