@@ -57,9 +57,9 @@ public class OrderManager
             {
                 Debug.Log(e);
             }
+            group = OrderDic[ip];
         }
 
-        group = OrderDic[ip];
         if (orders.Count > 0)
         {
             group.Absorb(orders.Last().Back);
@@ -93,14 +93,15 @@ public class OrderManager
 
     public List<Order> SendOut(IPEndPoint ip, Order order, bool single = false)
     {
+        OrderGroup group;
         lock (OrderDic)
         {
             if (!OrderDic.ContainsKey(ip))
             {
                 OrderDic.Add(ip, new OrderGroup(ip, 0));
             }
+            group = OrderDic[ip];
         }
-        OrderGroup group = OrderDic[ip];
         group.LastSend = System.DateTime.Now;
 
         return group.RegistOrders(ref order, single);
@@ -134,11 +135,14 @@ public class OrderManager
         if (OrderDic.Count > 0)
         {
             List<IPEndPoint> RemoveList = new List<IPEndPoint>();
-            foreach (var item in OrderDic.Keys)
+            lock (OrderDic)
             {
-                if (OrderDic[item].IsOutofTime || OrderDic[item].Reset)
+                foreach (var item in OrderDic.Keys)
                 {
-                    RemoveList.Add(item);
+                    if (OrderDic[item].IsOutofTime || OrderDic[item].Reset)
+                    {
+                        RemoveList.Add(item);
+                    }
                 }
             }
             lock (OrderDic)
@@ -423,7 +427,7 @@ public class ACK
     #region Property
     [JsonProperty("C"), ProtoMember(1)]
     public int Current;
-    [JsonProperty("L"), ProtoMember(1)]
+    [JsonProperty("L"), ProtoMember(2)]
     public int Last;
 
     #endregion
