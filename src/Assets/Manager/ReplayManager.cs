@@ -39,6 +39,7 @@ namespace PVPServer.share
             Thread.Sleep(100);
             PlayStart = XTime.Now;
             Running = true;
+            Playthread = new Thread(new ReplayManager().PlayingThread);
             Playthread.Start();
         }
 
