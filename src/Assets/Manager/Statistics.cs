@@ -66,7 +66,7 @@ public class Statistics
 
         if (!Statistic[hero]["Min"].ContainsKey(type))
         {
-            Statistic[hero]["Min"].Add(type, 0);
+            Statistic[hero]["Min"].Add(type, min);
         }
         if (min < Statistic[hero]["Min"][type])
         {
