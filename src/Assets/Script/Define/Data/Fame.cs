@@ -24,6 +24,7 @@ namespace Define
                             return i > 0 ? i - 1 : i;
                         }
                     }
+                    return set.Count > 0 ? set.Count - 1 : 0;
                 }
                 return 0;
             }
@@ -37,7 +38,7 @@ namespace Define
             else
             {
                 int tem = value + value_;
-                value = tem >= set[ProtectedRank].Fame ? tem : set[ProtectedRank].Fame;
+                value = (tem >= set[ProtectedRank].Fame || value < set[ProtectedRank].Fame) ? tem : set[ProtectedRank].Fame;
             }
         }
         public static RankConfig GetFromFame(int fame)
