@@ -37,6 +37,7 @@ public class EnemyManager : MonoBehaviour
     private int enemyType;
     private float lastRefreshTime;
     private bool isEnd;
+    private bool isSettled;
 
     private void Awake()
     {
@@ -216,6 +217,7 @@ public class EnemyManager : MonoBehaviour
         form.AddField("PVE", JsonUtility.ToJson(request));
         WWW w = new WWW(UploadData.Server, form);
         yield return w;
+        isSettled = true;
         Define.Response response = Define.DataZip.DeSerialize<Define.Response>(w.bytes);
         Debug.Log("PVE结算 " + control.ID + " " + control.Value + " " + response.Code);
         if (isWin && response.Code == Define.ResponseCode.PVE_SETTLEMENT_SUCCESS)
@@ -228,6 +230,10 @@ public class EnemyManager : MonoBehaviour
     IEnumerator BackToMain()
     {
         yield return new WaitForSeconds(3f);
+        while (!isSettled)
+        {
+            yield return null;
+        }
         SceneManager.LoadScene("New Scene");
     }
 }
