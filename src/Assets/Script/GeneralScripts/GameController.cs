@@ -230,7 +230,7 @@ public class GameController : MonoBehaviour
             SceneManager.LoadScene("New Scene");
         }
         TPS = PlaySpeed;
-        if (Input.GetKeyDown(KeyCode.B))
+        if (rightPlayer != null && Input.GetKeyDown(KeyCode.B))
         {
             rightPlayer.shootBehaviour.TakeDamage(10000, false, false);
         }
