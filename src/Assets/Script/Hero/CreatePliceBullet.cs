@@ -36,6 +36,11 @@ public class CreatePliceBullet : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        Net_in.OnFire -= OnFire;
+    }
+
     public void ResetIndex()
     {
         index = -1;
