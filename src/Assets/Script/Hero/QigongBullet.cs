@@ -91,7 +91,7 @@ public class QigongBullet : Bullet
 
     private void SetBulletByLevel(int num)
     {
-        bodyDamage = this.damage[num];
+        bodyDamage = this.damage[num] + (int)shootBehaviour.extraAttributes.addDamage;
         headDamage = (int)(bodyDamage * playerProperty.BulletHeadDamage);
         currentSpeed = speed[num] + shootBehaviour.extraAttributes.addBulletSpeed;
         transform.localScale = ((QigongCharacter)character).size[num];
