@@ -29,6 +29,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager> {
 			if (!string.IsNullOrEmpty(www.error))
 			{
 				Debug.LogError(www.error);
+				assetsDic.Remove(hero);
 				yield break;
 			}
 			AddCaching(hero,www.assetBundle);
