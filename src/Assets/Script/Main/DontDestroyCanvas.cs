@@ -16,6 +16,7 @@ public class DontDestroyCanvas : MonoBehaviour {
     private Image warning;
 	private QuitGamePanel quitGamePanel;
     private Thread runInBackground;
+    private volatile bool needReload;
 
     void Awake(){
 		if (!isDontDestroy) { 
@@ -34,6 +35,11 @@ public class DontDestroyCanvas : MonoBehaviour {
 	}
 
 	void Update () {
+		if (needReload) {
+			needReload = false;
+			SceneManager.LoadScene(0);
+			return;
+		}
 		if (!LoginManager.isLogoEnding) {
 			return;
 		}
@@ -133,7 +139,7 @@ public class DontDestroyCanvas : MonoBehaviour {
     {
         System.Threading.Thread.Sleep(90000);
 
-        SceneManager.LoadScene(0);
+        needReload = true;
 
     }
 
