@@ -108,10 +108,7 @@ public class EffectManager
         for (int i = effectIdList.Count - 1; i >= 0; i--)
         {
             var effect = effectDict[effectIdList[i]];
-            if ((XTime.Now - effect.Start).TotalSeconds >= effect.Lifetime)
-            {
-                DeleteEffect(effect);
-            }
+            DeleteEffect(effect);
         }
     }
 
