@@ -88,6 +88,7 @@ public class BoothManager {
         PanelBase panelBase = panelDict[panelName];
         if (panelStack.Contains(panelBase)) {
             Debug.LogError(panelBase.name + "该面板已存在");
+            return;
         }
         if (panelStack.Count > 0) {
             panelStack.Peek().OnPanelPause();
