@@ -270,6 +270,13 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
 
         yield return w;
 
+        if (!string.IsNullOrEmpty(w.error))
+        {
+            warning.transform.localScale = Vector3.zero;
+            DontDestroyCanvas.Instance.HideTransforming();
+            yield break;
+        }
+
 
         Response response = DataZip.DeSerialize<Response>(w.bytes);
 
@@ -402,6 +409,11 @@ public class MainMenuHeroInfo : HeroInfoPanelBase
             case ResponseCode.REWARDROTE_RESPONSE:
 
                 break;
+        }
+        if (response.Code != ResponseCode.GAMECONTROL_RESPONSE_BUY_THINGS && response.Code != ResponseCode.GOLDCOIN_NOT_ENOUGHT)
+        {
+            warning.transform.localScale = Vector3.zero;
+            DontDestroyCanvas.Instance.HideTransforming();
         }
     }
     private void addhero()
