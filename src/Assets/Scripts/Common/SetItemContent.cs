@@ -176,6 +176,7 @@ public class SetItemContent : MonoBehaviour
     {
         //调整utem大小 修复item时 成就达成后时item变小的bug
         reward.transform.localScale = Vector3.one;
+        rewarddic.Clear();
         if (achievementpanel.set[key].Coin != 0)
         {
             rewardcoinnum.gameObject.SetActive(true);
