@@ -206,7 +206,10 @@ public class WeaponScrollListButton : MonoBehaviour
     {
         if (selectWeaponList.IsContainsFromFuseWeapon(currentFuseWeapon))
         {
-            fuseEffect.Destroy();
+            if (fuseEffect != null)
+            {
+                fuseEffect.Destroy();
+            }
             fuseEffect = null;
         }
         else
