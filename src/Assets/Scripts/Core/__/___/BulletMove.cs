@@ -203,7 +203,7 @@ public class BulletMove
         double v = this.Start.y;
         if (vh != 0)
         {
-            double a = Math.Pow(h / vh, 2) + v - vv * h / vh;
+            double a = ag * Math.Pow(h / vh, 2) + v - vv * h / vh;
             double c = (vh * vv - 2 * ag * h) / Math.Pow(vh, 2);
             double s = ag / Math.Pow(vh, 2) * 100;
             return new float[] { (float)a, (float)c, (float)s };
