@@ -158,7 +158,10 @@ public class NoviceGuideController : MonoBehaviour
     {
         SoundManager.instance.Play("btn-sure");
         switchUiSceneBtn.interactable = false;
-        StartCoroutine(WaitHeroUnlock());
+        if (CrossScene.AllInfo.PlayerOwn.playerown[HeroType.Revolver.ToString()].isLock)
+            StartCoroutine(QuickUp());
+        else
+            StartCoroutine(WaitHeroUnlock());
     }
 
     #region 生成删除步骤特效
@@ -375,6 +378,8 @@ public class NoviceGuideController : MonoBehaviour
     private IEnumerator QuickUp()
     {
         yield return NoviceEnd();
+        if (CrossScene.AllInfo.PlayerOwn.playerown[HeroType.Revolver.ToString()].isLock)
+            yield break;
         yield return WaitHeroUnlock();
     }
     #region 开始步骤
@@ -863,8 +868,10 @@ public class NoviceGuideController : MonoBehaviour
         request.bys = Define.DataZip.Serialize<Define.GameControl>(gameControl);
         sendData.AddField("CONTROL", JsonUtility.ToJson(request));
         Debug.Log(UploadData.Server);
+        switchUiSceneBtn.interactable = false;
         WWW w = new WWW(UploadData.Server, sendData);
         yield return w;
+        switchUiSceneBtn.interactable = true;
 
         if (!(w.error == "" || w.error == null))
         {
