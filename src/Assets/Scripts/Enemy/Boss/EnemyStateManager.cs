@@ -34,7 +34,7 @@ public class EnemyStateManager
 
     public void ChangeState(EnemyBehavior eb)
     {
-        if (!enemyState.ContainsKey(eb) && eb != EnemyBehavior.Die)
+        if (!enemyState.ContainsKey(eb))
         {
             Debug.LogError(eb + "  该Boss没有这个状态");
             return;
