@@ -610,6 +610,10 @@ public class NetWorkingShoot : ShootBehaviour
         {
             yield return null;
         }
+        if (serverFireList.Count == 0)
+        {
+            yield break;
+        }
 
         moveBehaviour.StateChange(PlayerState.Fire);
         hero.SetAimValue(this, fire.AimValue / 100f);
