@@ -358,7 +358,7 @@ public class HeroListInfo {
         switch (currentFightMode) {
             case FightMode.Challenge:
                 heroInfoList.heroInfoList = new List<HeroInfo>();
-                heroInfoList.heroInfoList.Add(SelectHeroInfoList.heroInfoList[3]);
+                heroInfoList.heroInfoList.Add(SelectHeroInfoList.heroInfoList[0]);
                 break;
 
             case FightMode.Group:
@@ -368,7 +368,7 @@ public class HeroListInfo {
                 heroInfoList.heroInfoList.Add(SelectHeroInfoList.heroInfoList[2]);
                 break;
         }
-        Debug.Log(SelectHeroInfoList.heroInfoList[3]);
+        Debug.Log(SelectHeroInfoList.heroInfoList.Count);
         return heroInfoList;
     }
 
