@@ -96,6 +96,10 @@ public class MPVPBtn : MonoBehaviour {
             {
                 Group.CurrentRole.Mpvpbtn.ReLease();
             }
+            if (Tar != null)
+            {
+                Tar.GetComponent<SelectRole>().Mpvpbtn = null;
+            }
 
             Tar = Group.CurrentRole.transform;
             GetComponent<Image>().sprite = MainScreenManager.MSM.ImgDic[Tar.name.Replace("(Clone)", string.Empty)];
