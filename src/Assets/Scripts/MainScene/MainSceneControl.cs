@@ -13,6 +13,7 @@ public class MainSceneControl : MonoBehaviour {
     private Vector3 oriPosLeft = new Vector3(-4f, 4.3f, 19.6f);
     private Vector3 offset = new Vector3(0f, -2f, 0f);
     public float scaleMultiple = .8f;
+    [SerializeField]
     private List<GameObject> roleResList = new List<GameObject>();
     private List<GameObject> roleListR = new List<GameObject>();
     private List<GameObject> roleListL = new List<GameObject>();
