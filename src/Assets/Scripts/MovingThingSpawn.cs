@@ -8,6 +8,7 @@ public class MovingThingSpawn : MonoBehaviour
     public GameObject Heal;
     public GameObject Bomb;
     public GameObject Rd;
+    private GameObject LastSpawned;
 
     public static Dictionary<string, MovingThingInfo> Info = new Dictionary<string, MovingThingInfo>();
     public class MovingThingInfo
@@ -107,6 +108,7 @@ public class MovingThingSpawn : MonoBehaviour
         Vector3 SpawnPos = new Vector3((Left == CrossScene.isLeft ? 1f : -1f) * 16f
             , Define.MRandom.Range(-1.5f, 5f), 0);
         GameObject MyMovingHeal = Instantiate(Prefab, SpawnPos, Quaternion.Euler(-90, 0, 0));
+        LastSpawned = MyMovingHeal;
         if (MyMovingHeal.GetComponent<MovingHeal>() == null)
             MyMovingHeal.AddComponent<MovingHeal>();
         MovingHeal ToMH = MyMovingHeal.GetComponent<MovingHeal>();
@@ -119,6 +121,7 @@ public class MovingThingSpawn : MonoBehaviour
     {
         Vector3 SpawnPos = new Vector3((Left == CrossScene.isLeft ? 1f : -1f) * 16f, Define.MRandom.Range(-1.5f, 5f), 0f);
         GameObject MyMovingBomb = Instantiate(Prefab, SpawnPos, Quaternion.Euler(-90, 0, 0));
+        LastSpawned = MyMovingBomb;
         if (MyMovingBomb.GetComponent<MovingBomb>() == null) MyMovingBomb.AddComponent<MovingBomb>();
         MyMovingBomb.transform.localScale = Vector3.one*Info["MovingThing_Bomb"].Size.Value;
         MyMovingBomb.GetComponent<MovingBomb>().MoveToRight = !Left;
@@ -130,7 +133,7 @@ public class MovingThingSpawn : MonoBehaviour
     {
         Vector3 SpawnPos = new Vector3((Left == CrossScene.isLeft ? 1f : -1f) * 16f
             , Define.MRandom.Range(-1.5f, 5f), 0);
-        GameObject MyMovingHeal = Instantiate(Rd, SpawnPos, Quaternion.Euler(-90, 0, 0));
+        LastSpawned = null;
 
 
         int RandomFactor = 0;
@@ -155,7 +158,9 @@ public class MovingThingSpawn : MonoBehaviour
                 }
             }
         }
-        MyMovingHeal.transform.localScale = Vector3.one*Info["MovingThing_Random"].Size.Value;
+        GameObject MyMovingHeal = LastSpawned;
+        if (MyMovingHeal != null)
+            MyMovingHeal.transform.localScale = Vector3.one*Info["MovingThing_Random"].Size.Value;
     }
 
     public void AddInfo(string ID)
