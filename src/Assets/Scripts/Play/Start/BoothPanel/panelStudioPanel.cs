@@ -139,8 +139,10 @@ public class StudioPanel : PanelBase
 
         warnningcontent.text = string.Empty;
 
+        warnningback.onClick.RemoveAllListeners();
         warnningback.onClick.AddListener(backwarnning);
 
+        warnningsure.onClick.RemoveAllListeners();
         warnningsure.onClick.AddListener(surewarnning);
 
         warnning.transform.localScale = Vector3.zero;
@@ -161,11 +163,13 @@ public class StudioPanel : PanelBase
         //刚进来的时候默认第一个为选中状态
         itemlist[0].clickself();
 
+        upgrade.onClick.RemoveAllListeners();
         upgrade.onClick.AddListener(() =>
         {
             clickupgrade(choosenproject);
         });
 
+        back.onClick.RemoveAllListeners();
         back.onClick.AddListener(clickback);
 
         
