@@ -51,6 +51,10 @@ public class TitleItem : MonoBehaviour
 
         num = number;
 
+        if (titlepanel != null) btn.onClick.RemoveListener(titlepanel.setrandomfalse);
+        btn.onClick.RemoveListener(clickbtn);
+        btn.onClick.RemoveListener(choosenext);
+
         titlepanel = transform.parent.parent.parent.parent.GetComponent<TitlePanel>();
 
         //抬起监听已经选择随机出现的方法
