@@ -88,7 +88,7 @@ public class UIRoot : MonoBehaviour
 		}
         
 		if (isDown) {
-			isUi = UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject (Input.GetTouch (0).fingerId);
+			isUi = Input.touchCount > 0 ? UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject (Input.GetTouch (0).fingerId) : UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject ();
 		}
         #endregion
 
