@@ -29,7 +29,7 @@ public class StorageShow : MonoBehaviour {
     }
 
     public void Show(int index,float rate) {
-        if (index > sprites.Length) return;
+        if (index >= sprites.Length) return;
         sprites[index].fillAmount = rate;
     }
 }
