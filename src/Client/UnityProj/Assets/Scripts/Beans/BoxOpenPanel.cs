@@ -13,6 +13,7 @@ public class BoxOpenPanel : PanelBase
     public List<NewBean.Prop> boxProp;
 
     public int boxnumber = -1;
+    private bool boxListOk;
 
     public override void OnPanelEnter()
     {
@@ -112,6 +113,7 @@ public class BoxOpenPanel : PanelBase
         yield return w;
         Debug.LogError(w.text);
         Response response = DataZip.DeSerialize<Response>(w.bytes);
+        boxListOk = response.Code == Define.ResponseCode.BOX_RESPONSE;
         switch (response.Code)
         {
             case Define.ResponseCode.BOX_RESPONSE:
@@ -201,7 +203,13 @@ public class BoxOpenPanel : PanelBase
     IEnumerator show(int number, Define.BoxControlState style, string AdString)
     {
         boxnumber = number;
+        boxListOk = false;
         yield return GetBoxList(boxnumber, style, AdString);
+        if (!boxListOk)
+        {
+            DontDestroyCanvas.Instance.HideTransforming();
+            yield break;
+        }
         boxitem.transform.localScale = Vector3.one;
         boxitem.showfirst(number);
         Debug.Log("showfirst");
