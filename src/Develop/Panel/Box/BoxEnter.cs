@@ -179,6 +179,14 @@ public class BoxEnter : MonoBehaviour
         IronSourceEvents.onRewardedVideoAdEndedEvent += onRewardedVideoAdEndedEvent;
     }
 
+    private void OnDestroy()
+    {
+        IronSourceEvents.onRewardedVideoAdClosedEvent -= IronSourceEvents_onRewardedVideoAdClose;
+        IronSourceEvents.onRewardedVideoAdClosedDemandOnlyEvent -= Close;
+        IronSourceEvents.onInterstitialAdShowSucceededEvent -= IronSourceEvents_onInterstitialAdRewardedEvent;
+        IronSourceEvents.onRewardedVideoAdEndedEvent -= onRewardedVideoAdEndedEvent;
+    }
+
     private void Close(string obj)
     {
         Debug.LogError("Close");
@@ -211,6 +219,11 @@ public class BoxEnter : MonoBehaviour
 
     private void AdFinished(string s)
     {
+        if (!flag)
+        {
+            return;
+        }
+        flag = false;
         AdString = "ADStart";
         AdFinishTime = DateTime.Now.Millisecond + string.Empty;
         AdString += AdFinishTime.Trim();
