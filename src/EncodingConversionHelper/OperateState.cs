@@ -40,7 +40,7 @@ namespace Define
             {
                 Remove(tmp[i]);
             }
-            return temp;
+            return Dic.Count == 0 || temp;
         }
         public bool Moveable
         {
