@@ -110,7 +110,7 @@ namespace Define
             }
             for (int i = 0; i < tmp.Count; i++)
             {
-                this.Remove(tmp[i]);
+                BuffDic[tmp[i].data.ParamMethod].Remove(tmp[i]);
             }
         }
         public void Add(SubBuff buff)
@@ -127,10 +127,12 @@ namespace Define
             else {
                 BuffDic[data.ParamMethod][buff] = buff.MainValue;
             }
+            Update();
         }
         public void Remove(SubBuff buff)
         {
             BuffDic[buff.data.ParamMethod].Remove(buff);
+            Update();
         }
         public float GetValue()
         {
