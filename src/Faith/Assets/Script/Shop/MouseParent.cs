@@ -52,6 +52,9 @@ public class MouseParent : MonoBehaviour
         else if (kind == "ShopBox")
         {
             stargrid.transform.localScale = Vector3.zero;
+            infogrid.transform.localScale = Vector3.one;
+            infolist[0].gameObject.SetActive(true);
+            infolist[1].gameObject.SetActive(true);
             for (int i = 2; i < 4; i++)
             {
                 infolist[i].gameObject.SetActive(false);
