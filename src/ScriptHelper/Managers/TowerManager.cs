@@ -115,6 +115,7 @@ public class TowerManager
     {
         LeftTower.Clear();
         RightTower.Clear();
+        towerBuffDict.Clear();
     }
     #endregion
     /// <summary>
