@@ -24,8 +24,11 @@ public class Buff : MonoBehaviour
         }
         particle.Play();
         this.buffType = buffType;
-        this.level = towerbuff.Level;
-        this.id = towerbuff.ID;
+        if (towerbuff != null)
+        {
+            this.level = towerbuff.Level;
+            this.id = towerbuff.ID;
+        }
         this.towerBuff = towerbuff;
     }
 
