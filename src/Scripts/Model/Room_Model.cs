@@ -40,7 +40,7 @@ namespace Define
 				CrossScene.AllInfo.PVESocket[Socket] = "LOCK";
 				return;
 			}
-			if (Role == string.Empty)
+			if (string.IsNullOrEmpty(Role))
 			{
 				CrossScene.AllInfo.PVESocket[Socket] = null;
 				return;
