@@ -33,12 +33,12 @@ public class NoDrawingButton : Graphic, DefineButton, IPointerDownHandler, IPoin
 
     protected override void OnEnable()
     {
-
+        base.OnEnable();
     }
 
     protected override void OnDisable()
     {
-
+        base.OnDisable();
     }
 
     public override void SetMaterialDirty()
