@@ -117,8 +117,14 @@ public class TitlePanel : PanelBase {
     /// </summary>
     private void setcontent()
     {
+        for (int i = 0; i < owntitle.Count; i++)
+        {
+            owntitle[i].gameObject.SetActive(false);
+        }
+        owntitle.Clear();
+        titlecontent.Clear();
         choosetitle(0);
-        titlestring = CrossScene.AllInfo.title.title;
+        titlestring = new List<string>(CrossScene.AllInfo.title.title);
         for (int i = 0; i < 5; i++)
         {
             titleblanklist[i].setcontent(i);
@@ -171,7 +177,7 @@ public class TitlePanel : PanelBase {
 
     void choosenext()
     {
-        if (chosennum + 1 < RankFameManager.Instance.CurrentRank)
+        if (chosennum + 1 < RankFameManager.Instance.CurrentRank && chosennum + 1 < titleblanklist.Count)
         {
             choosetitle(chosennum + 1);
         }
@@ -325,7 +331,7 @@ public class TitlePanel : PanelBase {
         CrossScene.AllInfo.title.isRandom = 1;
         //owntitle 当前拥有的称号
         int totalTitle = RankFameManager.Instance.CurrentRank;
-        int selected = Mathf.Min(totalTitle, owntitle.Count);
+        int selected = Mathf.Min(Mathf.Min(totalTitle, owntitle.Count), titleblanklist.Count);
         Debug.Log("随机次数" + selected);
         TitleItem[] allTitle = owntitle.ToArray();
         //打乱数组顺序
