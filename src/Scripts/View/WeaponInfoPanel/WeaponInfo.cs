@@ -276,7 +276,7 @@ public class WeaponInfo : HeroInfoPanelBase
     public void Refresh()
     {
         weaponUpgradePanel.CloseWeaponInfoPanel();                              //关闭强化信息面板
-        Define.Weapon weapon = CrossScene.AllInfo.PlayerOwn.playerown[currentHero.hero].WeaponInfo[currentHero.weapon];
+        Define.Weapon weapon = CrossScene.AllInfo.PlayerOwn.playerown[currentHero.hero].WeaponInfo[currentHero.weapon == "Default" ? "0" : currentHero.weapon];
         int oldLevel = (int)weaponExp.x;
         SetWeaponValue(weapon);
         weaponIcon.RefreshLevel((int)weaponExp.x);
