@@ -136,6 +136,7 @@ public class MissionSelectPanel : PanelBase
             Chapters[i].transform.parent.Find("Show/Text").GetComponent<Text>().text = Multilingual.GetLanguage("Mission_Chapter" + i);
 
             int temp = i;
+            Chapters[i].onClick.RemoveAllListeners();
             Chapters[i].onClick.AddListener(() => { Clickchapter(temp); });
 
         }
@@ -145,6 +146,7 @@ public class MissionSelectPanel : PanelBase
             Missions[i].transform.Find("Missionword").GetComponent<Text>().text = Multilingual.GetLanguage("Mission_Word");
             Missions[i].transform.Find("Number").GetComponent<Text>().text = (i + 1).ToString();
             int temp = i;
+            Missions[i].onClick.RemoveAllListeners();
             Missions[i].onClick.AddListener(() => { Clickmission(temp); });
             Missions[i].onClick.AddListener(() => { SoundManager.instance.Play("btn-change"); });
         }
@@ -155,6 +157,7 @@ public class MissionSelectPanel : PanelBase
             Hard[i].transform.Find("Text").GetComponent<Text>().text = Multilingual.GetLanguage("Mission_Hard" + i);
 
             int temp = i;
+            Hard[i].onClick.RemoveAllListeners();
             Hard[i].onClick.AddListener(() => { Changehard(temp); });
         }
         endlessmission.transform.localScale = Vector3.zero;
@@ -802,7 +805,7 @@ public class MissionSelectPanel : PanelBase
         }
         else if (chapter == 0)
         {
-            sceneid = ((harder + 1) * 100000 + Missions.Length).ToString();
+            sceneid = ((harder + 1) * 100000 + 300 + Missions.Length).ToString();
         }
         else if (chapter == 1 && mission > 0)
         {
