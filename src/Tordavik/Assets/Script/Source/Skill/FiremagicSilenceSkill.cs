@@ -135,6 +135,15 @@ public class FiremagicSilenceSkill : HeroSkill
 
 	public override void BreakSkill()
 	{
+		if (isTrigger != 0 && oppositePlayer != null)
+		{
+			shootBehaviour.RemoveForbidChangerHero();
+			oppositePlayer.RemoveSilent();
+			oppositePlayer.RemoveForbidChangerHero();
+			oppositePlayer = null;
+			firingTarget = 0;
+			isfiring = true;
+		}
 		isTrigger = 0;
 		DestroyEffect();
 		if (silentEffect != null)
