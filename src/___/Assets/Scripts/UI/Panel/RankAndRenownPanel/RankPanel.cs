@@ -96,6 +96,10 @@ public void Init()
     {
         grid.enabled = false;
     }
+    void Update()
+    {
+        if (ifshowself) movetoself();
+    }
     void setgrid()
     {
         float height = gridy * maxnumber;
@@ -186,6 +190,7 @@ public void Init()
     void movetoself() 
     {
         int uid = int.Parse(togglemanager.playerrank.text);
+        uid = Mathf.Min(Mathf.Min(uid, 93) - 2, Mathf.Max(maxnumber - maxshow, 0)) + 2;
         if (uid-2 != positionmode)
         {
             
