@@ -186,6 +186,7 @@ public class RenownPanel : MonoBehaviour
     void movetoself()
     {
         int uid = int.Parse(togglemanager.playerrank.text);
+        uid = Mathf.Min(Mathf.Min(uid, 93) - 2, Mathf.Max(maxnumber - maxshow, 0)) + 2;
         if (uid - 2 != positionmode)
         {
 
