@@ -460,6 +460,12 @@ public class MainBottomItem : MainMenuItem
 
         WWW w = new WWW(UploadData.Server, form);
         yield return w;
+        if (!string.IsNullOrEmpty(w.error))
+        {
+            Debug.LogError(w.error);
+            isEnterPve = false;
+            yield break;
+        }
         Response response = DataZip.DeSerialize<Response>(w.bytes);
         switch (response.Code)
         {
