@@ -93,11 +93,24 @@ public class MainMenuTests
     }
 
     [Fact]
+    public void ATitleTakenBackWithBackIsNotKept()
+    {
+        var game = Game.InMainMenu();
+        game.Run("click " + Menu + "/Content/MainBottom/Btn-Title/Title/Button",
+            "click " + Title + "/TitleScroll/Viewport/Content/Titleitem(Clone)", "click " + Title + "/Btn-Back");
+        Assert.Equal("", CrossScene.AllInfo.title.title[0]);
+        game.Run("click " + Menu + "/Content/MainBottom/Btn-Title/Title/Button");
+        Assert.Equal("", Game.TextAt(Title + "/Resulttitle/Text"));
+    }
+
+    [Fact]
     public void AStudioProjectIsResearchedWithCoins()
     {
         var game = Game.InMainMenu();
         var player = Host.Server.Players[CrossScene.AllInfo.OnlyCode];
         string project = Studio + "/ScrollView/Viewport/Content/Project1";
+        // Opened twice: one research pays once.
+        game.Run("click " + Top + "Btn-Studio", "click " + Studio + "/Btn-Back");
         game.Run("click " + Top + "Btn-Studio", "click " + project, "click " + Studio + "/Btn-Sure");
         Assert.Equal("Pay 1000 coins to raise Firepower to level 1?", Game.TextAt(Studio + "/Warning/Text"));
         game.Run("click " + Studio + "/Warning/Sure", "wait 5");
