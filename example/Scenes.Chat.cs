@@ -1,4 +1,4 @@
-// The battle chat in the battle scenes' canvas (J32): the bullet screen that GameController.BS names (Bullet.BS_* feed
+// The battle chat in the battle scenes' canvas: the bullet screen that GameController.BS names (Bullet.BS_* feed
 // it), and the quick chat (DialogSystem's buttons), the emoji shown over a hero (EmojiShow) and the floating buff
 // texts (messagesystem). The taunt bubbles need nothing here: each hero adds its Dialog, and BubblePool loads
 // UIPanel/UIItem/Bubble under the HP layer.

@@ -1,4 +1,4 @@
-// The battle's gold panels (J28): the CoinPanelController under a battle canvas, with the centre, left and right
+// The battle's gold panels: the CoinPanelController under a battle canvas, with the centre, left and right
 // FightCoinPanel counters and the two points the fight reminders (UIPanel/UIItem/FightRemindItem) rise from. The
 // scenes where StatisticaManager counts gold build it: the tutorial (its headshot step turns the count on) and
 // the battle against the AI ("networking" offline).

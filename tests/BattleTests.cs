@@ -1,4 +1,4 @@
-// The local duel in scene "daytime_nobody" (J26), driven by the game's own input: the move button held, the aim keys
+// The local duel in scene "daytime_nobody", driven by the game's own input: the move button held, the aim keys
 // pressed and released, the debug kill key; the heroes come from a seeded Random so that each test knows its pair.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Battle chat (J32) in the local duel: the taunt bubbles (Dialog, Localization/Wordofbubble), the bullet screen
+// Battle chat in the local duel: the taunt bubbles (Dialog, Localization/Wordofbubble), the bullet screen
 // (Bulletscreen fed by Bullet.BS_*, lines from Localization/SimChinese), the quick chat's emoji (DialogSystem,
 // EmojiShow) and a buff text handed on by the battle server (messagesystem); online, the emoji through the battle server.
 using System.Collections.Generic;

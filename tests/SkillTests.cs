@@ -1,4 +1,4 @@
-// The heroes' skills in the local duel (J27), cast by the skill buttons for energy and a cooldown, the heroes' charge-up
+// The heroes' skills in the local duel, cast by the skill buttons for energy and a cooldown, the heroes' charge-up
 // while aiming and a skin's skill bonus; the heroes come from a seeded Random (GameController.CombatSceneStartGame draws
 // them), one duel a seed.
 using System.Globalization;

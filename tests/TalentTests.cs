@@ -1,4 +1,4 @@
-// Talents in battle and the battle's gold (J28), tower buffs and the buff engine (J29).
+// Talents in battle and the battle's gold, tower buffs and the buff engine.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
