@@ -158,9 +158,8 @@ public class MovingThingSpawn : MonoBehaviour
                 }
             }
         }
-        GameObject MyMovingHeal = LastSpawned;
-        if (MyMovingHeal != null)
-            MyMovingHeal.transform.localScale = Vector3.one*Info["MovingThing_Random"].Size.Value;
+        if (LastSpawned != null)
+            LastSpawned.transform.localScale = Vector3.one*Info["MovingThing_Random"].Size.Value;
     }
 
     public void AddInfo(string ID)
