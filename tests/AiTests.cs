@@ -169,6 +169,15 @@ public class AiTests
     }
 
     [Fact]
+    public void WhenTheRollOnItsFirstAimSaysFireTheAiFiresAtOnce()
+    {
+        // With seed 2 the roll on entering aim chooses the quick shot: the fire comes within 0.3 s, not after the aim time.
+        Game game = InAiBattle(seed: "2");
+        Assert.True(Until(game, () => State == AIState.Aim || State == AIState.MoveAim, 300));
+        Assert.True(Until(game, () => State == AIState.Fire, 20));
+    }
+
+    [Fact]
     public void AHitSendsTheAimingAiToHitAndTheHitsEndBackToIdle()
     {
         Game game = InAiBattle();

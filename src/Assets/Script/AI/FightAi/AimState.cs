@@ -53,12 +53,12 @@ namespace AI.FightAI
 			currentTransitionState = transitionState;
 			enterTime = Time.time;
 			float distance = aiMove.CheckPositionDistance ();
+			aimTime = Random.Range (1.5f, 3.0f);
 			if (Random.Range (0, 10) < 7) {
 				CheckFire (aiMove, distance);
 			}
 			lastDirection = aiMove.shootBehaviour.hero.AimDirection (distance);
 			aimSpeed = Mathf.Abs (aimSpeed) * lastDirection;
-			aimTime = Random.Range (1.5f, 3.0f);
 		}
 
 		protected void OnAim (FightAiMove aiMove)
