@@ -509,6 +509,10 @@ public class TalentIcon : MonoBehaviour
     {
         isTiming = false;
 
+        TalentX tref = CrossScene.PlayerOwn[TalentPanelManager.TPM.CurrentRole].TalentList[Name];
+
+        Level = tref.Level;
+
         if (Level < 5)
         {
             Price = int.Parse(Json.GetValue("Talent", "ID", "Talent_" + Name + "_" + (Level + 1).ToString(), "Coin"));
@@ -522,10 +526,6 @@ public class TalentIcon : MonoBehaviour
 
             Price = -1;
         }
-
-        TalentX tref = CrossScene.PlayerOwn[TalentPanelManager.TPM.CurrentRole].TalentList[Name];
-
-        Level = tref.Level;
 
         Image.color = new Color(1, 1, 1, 1);
 
