@@ -77,6 +77,7 @@ public static class UploadData
                     LoginManager.Instance.startbtn.SetActive(true);
                     CrossScene.CoinInit();
                 }
+                CloseAccountPanel();
                 break;
 			case ResponseCode.LOGIN_RESPONSE_UNKONW_ERROR:
 					Toust.Pull("0x00009812 错误", 2f);
@@ -84,7 +85,6 @@ public static class UploadData
 			case ResponseCode.LOGIN_RESPONSE_ACCOUNT_LOGIN:
 				break;
 			}
-			CloseAccountPanel();
 		}
 	}
 
