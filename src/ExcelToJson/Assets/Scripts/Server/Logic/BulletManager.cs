@@ -26,19 +26,19 @@ namespace PVPServer.share.Logic
                         Delete.Add(kv.Key);
                     }
                 }
-            }
-            for (int i = 0; i < Delete.Count; i++)
-            {
-                BulletDic.Remove(Delete[i]);
+                for (int i = 0; i < Delete.Count; i++)
+                {
+                    BulletDic.Remove(Delete[i]);
+                }
             }
             Delete = null;
         }
         public ServerFire Regist(SBullet bullet, float bsp = 1, int copy = 0)
         {
-            Current += 1;
-            bullet.ID = Current;
             lock (BulletDic)
             {
+                Current += 1;
+                bullet.ID = Current;
                 BulletDic.Add(Current, bullet);
                 for (int i = 0; i < copy; i++)
                 {
@@ -63,9 +63,12 @@ namespace PVPServer.share.Logic
             
         public SBullet Bullet(int ID)
         {
-            if (BulletDic.ContainsKey(ID))
+            lock (BulletDic)
             {
-                return BulletDic[ID];
+                if (BulletDic.ContainsKey(ID))
+                {
+                    return BulletDic[ID];
+                }
             }
             return null;
         }
